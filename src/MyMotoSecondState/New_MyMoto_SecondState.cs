@@ -1,0 +1,462 @@
+using UnityEngine;
+using MathFx;
+
+namespace MyMotoSecondState
+{
+	//第二个状态任务
+
+	//初始状态
+	public class None : State<MyMoto>
+	{
+		public None(MyMoto pOwner) 
+		{ 
+			m_pOwner = pOwner; 
+		}
+		
+		public override void Enter ()
+		{	
+            this.m_pOwner.ue = STATUS.NONE;
+		}
+		
+		public override void Execute (float fTimeElapsed)
+		{
+				
+		}
+		
+		public override void Exit ()
+		{	
+				
+		}
+		
+	}
+
+	/// <summary>
+	/// The second-track idle state runs one of two polling loops chosen by m_nTick. As Enter always
+	/// sets m_nTick to 2, only the weapon-aim branch runs unless something else sets it to 1.
+	/// </summary>
+	public class Idle : State<MyMoto>
+	{
+		public Idle(MyMoto pOwner) 
+		{ 
+			m_pOwner = pOwner; 
+		}
+		
+		public override void Enter ()
+		{	
+			m_pOwner.ue = STATUS.IDLE;
+			// Tick 2 is the weapon-aim poll. Tick 1 is the auto-attack poll, which picks a target
+			// on the left, then the right, then forward.
+			m_nTick = 2;
+			m_nTime = 0.0f;
+			// Work runs at most once per 0.01 s of accumulated time. m_nTimeCount keeps the whole
+			// elapsed slice so the cooldown below advances by real time.
+			m_nTimeMax = 0.01f;
+		}
+		
+		public override void Execute (float fTimeElapsed)
+		{
+			if(m_nTick == 1)
+			{
+				m_nTime = m_nTime + fTimeElapsed;
+				if(m_nTime >= m_nTimeMax)
+				{
+					m_nTimeCount = m_nTime;
+					m_nTime = 0;
+					
+					//经过慢速
+					if(m_pOwner.tr.m_Scene.yn == SceneState.STATUS.SLOW)
+					{
+						return;
+					}
+					
+					if(m_pOwner.ts != MyMotoState.STATUS.WALK)
+					{
+						return;
+					}
+					
+					// ur is a cooldown timer: 0 means ready, and any positive value counts up
+					// until it reaches 3.6 s, then resets to 0. Setting it to 0.001 below starts
+					// it, so a successful attack blocks the next one for about 3.6 s.
+					if(m_pOwner.ur > 0)
+					{
+						m_pOwner.ur = m_pOwner.ur + m_nTimeCount;
+						if(m_pOwner.ur >= 3.6f)
+						{
+							m_pOwner.ur = 0;
+						}
+					}
+					
+					if(m_pOwner.ur > 0)
+					{
+						return;
+					}
+					
+					
+					// The order of the lookups gives priority. A target found by wr wins, then ws,
+					// then the parameterless ࢠ, and only the first match triggers an attack.
+					AiMoto pAttackTarget = m_pOwner.wr();
+					bool blUseSkill = false;
+					if(pAttackTarget != null)
+					{
+						
+						m_pOwner.uk = pAttackTarget;
+						// zt records the chosen side for the scene: 1 with the wr target, -1 with
+						// ws, and 0 with the parameterless ࢠ.
+						m_pOwner.tr.m_Scene.yp.zt = 1;
+						m_pOwner.xf();
+						
+						blUseSkill = true;
+						
+					}
+					else
+					{
+						pAttackTarget = m_pOwner.ws();
+						if(pAttackTarget != null)
+						{
+							
+							m_pOwner.uk = pAttackTarget;
+							m_pOwner.tr.m_Scene.yp.zt = -1;
+							m_pOwner.ࠕ();	
+							
+							blUseSkill = true;
+						}
+						else
+						{
+							pAttackTarget = m_pOwner.ࢠ();
+							if(pAttackTarget != null)
+							{
+								m_pOwner.uk = pAttackTarget;
+								m_pOwner.tr.m_Scene.yp.zt = 0;
+								m_pOwner.ࢩ();
+								blUseSkill = true;
+							}
+						}
+					}
+					
+					if(blUseSkill == true)
+					{
+						// Any non-zero value starts the cooldown above, and 0.001 makes it start
+						// from almost zero.
+						m_pOwner.ur = 0.001f;
+						m_pOwner.tr.m_Scene.zq();
+					}
+				}
+			}
+			else if(m_nTick == 2)
+			{
+				
+				m_nTime = m_nTime + fTimeElapsed;
+				if(m_nTime >= m_nTimeMax)
+				{
+					m_nTimeCount = m_nTime;
+					m_nTime = 0;
+					
+					//经过慢速
+					if(m_pOwner.tr.m_Scene.yn == SceneState.STATUS.SLOW)
+					{
+						
+						// Moving the aim sprite to x = 1024 puts it away from the target for every
+						// early exit below, except the one for a held item that is not a weapon,
+						// which leaves the sprite where it is.
+						m_pOwner.tr.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
+						return;
+					}
+					
+					if( m_pOwner.ts != MyMotoState.STATUS.WALK && 
+						m_pOwner.ts != MyMotoState.STATUS.MOVE_LEFT &&
+						m_pOwner.ts != MyMotoState.STATUS.MOVE_RIGHT )
+					{
+						m_pOwner.tr.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
+						return;
+					}
+					
+					if(m_pOwner.tr.m_Scene.ࠌ == null)
+					{
+						m_pOwner.tr.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
+						return;
+					}
+					
+					// Aiming needs a held item whose state is PICK_WEAPONS. With no item at all,
+					// the check above has already run, so ࠌ is not null here.
+					if(m_pOwner.tr.m_Scene.ࠌ.ࡒ != ItemState.STATUS.PICK_WEAPONS)
+					{
+						return;
+					}
+					
+					
+					// A target is accepted only if it is not already being hit or reset, so one
+					// rider cannot be locked twice in a row.
+					AiMoto pAttackTarget = m_pOwner.ࢠ(36);
+					if(pAttackTarget != null)
+					{
+						if(pAttackTarget.ࡉ != AiMotoState.STATUS.HIT && pAttackTarget.ࡉ != AiMotoState.STATUS.RESET)
+						{
+						
+						m_pOwner.tr.m_Scene.ys.uk = pAttackTarget;
+						m_pOwner.ࡨ();
+							
+						// -1 matches no branch, so this state does nothing more until it is left.
+						// Setting ys.uk before calling ࡨ hands the target to ys first.
+						m_nTick = -1;
+						
+					
+						}
+				
+						
+					}
+				}
+				
+			}
+		}
+		
+		public override void Exit ()
+		{	
+				
+		}
+	}
+	
+	
+	/// <summary>
+	/// AttackLeft, AttackRight and AttackForward share one timeline: 0.3 s wind-up, then oj on the
+	/// target, then 1 s before ࡓ ends the attack. They differ only in the status they record.
+	/// </summary>
+	public class AttackLeft : State<MyMoto>
+	{
+		public AttackLeft(MyMoto pOwner) 
+		{ 
+			m_pOwner = pOwner; 
+		}
+		
+		public override void Enter ()
+		{	
+			m_pOwner.ue = STATUS.ATTACK_LEFT;
+			
+			
+			m_nTick = 1;
+			m_nTime = 0;
+			m_nTimeMax = 0.3f;
+		}
+		
+		public override void Execute (float fTimeElapsed)
+		{	
+			// The camera keeps tracking every frame, whichever phase the attack is in.
+			m_pOwner.tr.m_Scene.ࢲ();
+			if(m_nTick == 1)
+			{
+				m_nTime = m_nTime + fTimeElapsed;
+				if(m_nTime >= m_nTimeMax)
+				{	
+					m_nTime = 0;
+					m_nTick = 2;
+				}
+			}
+			else if(m_nTick == 2)
+			{
+				// If uk is null, the state stays at tick 2 and retries each frame, so the attack
+				// waits rather than skipping the hit.
+				if(m_pOwner.uk != null)
+				{
+					m_pOwner.uk.oj();
+					
+					// oj is called on the target once only, because the state moves straight on to
+					// tick 3.
+					m_nTick = 3;
+					m_nTime = 0;
+					m_nTimeMax = 1;
+						
+				}
+
+			}
+			else if(m_nTick == 3)
+			{
+				m_nTime = m_nTime + fTimeElapsed;
+				if(m_nTime >= m_nTimeMax)
+				{	
+					m_pOwner.ࡓ();
+					m_nTick = -1;
+				}
+			}
+		}
+		
+		public override void Exit ()
+		{	
+
+		}
+		
+	}	
+	
+	public class AttackRight : State<MyMoto>
+	{
+		public AttackRight(MyMoto pOwner) 
+		{ 
+			m_pOwner = pOwner; 
+		}
+		
+		public override void Enter ()
+		{	
+			m_pOwner.ue = STATUS.ATTACK_RIGHT;
+			
+
+
+			Debug.Log("moto second state 进入: "+m_pOwner.ࡦ());
+			
+			m_nTick = 1;
+			m_nTime = 0;
+			m_nTimeMax = 0.3f;
+		}
+		
+		public override void Execute (float fTimeElapsed)
+		{	
+			m_pOwner.tr.m_Scene.ࢲ();
+			if(m_nTick == 1)
+			{
+				m_nTime = m_nTime + fTimeElapsed;
+				if(m_nTime >= m_nTimeMax)
+				{	
+					m_nTime = 0;
+					m_nTick = 2;
+				}
+			}
+			else if(m_nTick == 2)
+			{
+				if(m_pOwner.uk != null)
+				{
+					m_pOwner.uk.oj();
+					
+					m_nTick = 3;
+					m_nTime = 0;
+					m_nTimeMax = 1;
+						
+				}
+
+			}
+			else if(m_nTick == 3)
+			{
+				m_nTime = m_nTime + fTimeElapsed;
+				if(m_nTime >= m_nTimeMax)
+				{	
+					m_pOwner.ࡓ();
+					m_nTick = -1;
+				}
+			}
+		}
+		
+		public override void Exit ()
+		{	
+
+		}
+	}
+	
+		public class AttackForward : State<MyMoto>
+	{
+		public AttackForward(MyMoto pOwner) 
+		{ 
+			m_pOwner = pOwner; 
+		}
+		
+		public override void Enter ()
+		{	
+			m_pOwner.ue = STATUS.ATTACK_FORWARD;
+			
+
+
+			Debug.Log("moto second state 进入: "+m_pOwner.ࡦ());
+			
+			m_nTick = 1;
+			m_nTime = 0;
+			m_nTimeMax = 0.3f;
+		}
+		
+		public override void Execute (float fTimeElapsed)
+		{	
+			m_pOwner.tr.m_Scene.ࢲ();
+			if(m_nTick == 1)
+			{
+				m_nTime = m_nTime + fTimeElapsed;
+				if(m_nTime >= m_nTimeMax)
+				{	
+					m_nTime = 0;
+					m_nTick = 2;
+				}
+			}
+			else if(m_nTick == 2)
+			{
+				if(m_pOwner.uk != null)
+				{
+					m_pOwner.uk.oj();
+					
+					m_nTick = 3;
+					m_nTime = 0;
+					m_nTimeMax = 1;
+						
+				}
+
+			}
+			else if(m_nTick == 3)
+			{
+				m_nTime = m_nTime + fTimeElapsed;
+				if(m_nTime >= m_nTimeMax)
+				{	
+					m_pOwner.ࡓ();
+					m_nTick = -1;
+				}
+			}
+		}
+		
+		public override void Exit ()
+		{	
+
+		}
+	}
+	
+	/// <summary>
+	/// AutoAttack plays a sound, calls sb on the held item and hides the aim sprite, then waits 0.6
+	/// s and goes idle at tick -1. Enter reads ࠌ without a null check, so it needs a held item.
+	/// </summary>
+	public class AutoAttack : State<MyMoto>
+	{
+		public AutoAttack(MyMoto pOwner) 
+		{ 
+			m_pOwner = pOwner; 
+		}
+		
+		public override void Enter ()
+		{	
+			
+			SoundManger.abi(Comm.ࡧ, 1f);
+			m_pOwner.ue = STATUS.AUTO_ATTACK;
+			
+			
+			m_nTick = 1;
+			m_nTime = 0;
+			m_nTimeMax = 0.6f;
+			// Enter reads ࠌ without checking for null, so this state must only be entered while an
+			// item is held, as the idle weapon poll ensures.
+			m_pOwner.tr.m_Scene.ࠌ.sb();
+			m_pOwner.tr.m_AimSprte.gameObject.SetActive(false);
+		}
+		
+		public override void Execute (float fTimeElapsed)
+		{	
+
+
+			if(m_nTick == 1)
+			{
+				m_nTime = m_nTime + fTimeElapsed;
+				if(m_nTime >= m_nTimeMax)
+				{	
+					m_nTick = -1;
+				}
+			}
+	
+		}
+		
+		public override void Exit ()
+		{	
+
+		}
+		
+	}	
+	
+	
+}
