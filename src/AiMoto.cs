@@ -157,6 +157,8 @@ public class AiMoto
     /// </summary>
     public int m_nSpeedFlag;
 
+    public int m_nRank; // place in the race, set by Scene.GetPlayerRank
+
     public int m_nMoveBackFrame;
 
     /// <summary>
@@ -198,7 +200,7 @@ public class AiMoto
     {
         mId = nID;
         m_Scene = sence;
-        m_Client = Client.ps();
+        m_Client = Client.Singleton();
         m_SceneWin = m_Client.m_SceneWin;
         m_CurStatus = STATUS.NONE;
         //---- 第一状态机
@@ -244,7 +246,7 @@ public class AiMoto
             {
                 // Eases toward cruise at twice the template's acm per second; with acm 5 and a 60
                 // fps delta, each frame adds about 0.17.
-                m_fMoveTargetSpeed += m_MotoTemplate.acm * 2f * delta;
+                m_fMoveTargetSpeed += m_MotoTemplate.m_nSpeed * 2f * delta;
 
                 // Overshoot is clamped to cruise; reaching cruise ends a boost, so the scene's
                 // boost counter zg is given back here.
@@ -255,7 +257,7 @@ public class AiMoto
                     {
                         // Releases the boost slot taken in SetSpeedFlag; without it zg would only
                         // grow and boosts would stop being granted.
-                        m_Scene.zg--;
+                        m_Scene.m_AiBoostCount--;
                     }
 
                     m_nSpeedFlag = 0;
@@ -264,7 +266,7 @@ public class AiMoto
             else if (m_fMoveTargetSpeed > m_fCruiseSpeed)
             {
                 // Decelerating to cruise never touches zg, since only flag 1 holds a slot.
-                m_fMoveTargetSpeed -= m_MotoTemplate.acm * 2f * delta;
+                m_fMoveTargetSpeed -= m_MotoTemplate.m_nSpeed * 2f * delta;
                 if (m_fMoveTargetSpeed < m_fCruiseSpeed)
                 {
                     m_fMoveTargetSpeed = m_fCruiseSpeed;
@@ -296,13 +298,13 @@ public class AiMoto
         {
             // Flag 1 is a boost capped by the scene counter zg: at most three bikes boost at once
             // (zg 0, 1, 2 admit one more).
-            if (nSpeedFlag == 1 && m_Scene.zg <= 2)
+            if (nSpeedFlag == 1 && m_Scene.m_AiBoostCount <= 2)
             {
-                m_Scene.zg++;
+                m_Scene.m_AiBoostCount++;
                 m_nSpeedFlag = 1;
                 // Cruise becomes 34 to 38 plus 6% of the scene's acn, capped at 39; with acn 50
                 // the range is 37 to 41, clamped to 39.
-                m_fCruiseSpeed = UnityEngine.Random.Range(34f, 38f) + m_Scene.ys.vn.acn * 0.06f;
+                m_fCruiseSpeed = UnityEngine.Random.Range(34f, 38f) + m_Scene.m_Player.m_MotoTemplate.m_nRange * 0.06f;
 
                 if (m_fCruiseSpeed > 39)
                 {
@@ -311,7 +313,7 @@ public class AiMoto
 
                 // Target speed jumps straight to 36 to 39 plus the same bonus, capped at 40, so
                 // the bike starts above cruise and eases back down.
-                m_fMoveTargetSpeed = UnityEngine.Random.Range(36f, 39f) + m_Scene.ys.vn.acn * 0.06f;
+                m_fMoveTargetSpeed = UnityEngine.Random.Range(36f, 39f) + m_Scene.m_Player.m_MotoTemplate.m_nRange * 0.06f;
                 if (m_fMoveTargetSpeed > 40)
                 {
                     m_fMoveTargetSpeed = 40;
@@ -332,7 +334,7 @@ public class AiMoto
             {
                 // Flag 2 restores the per-bike cruise from the road data and does not change the
                 // flag, so it can be applied again at once.
-                m_fCruiseSpeed = m_Scene.yr.ࡎ[mId];
+                m_fCruiseSpeed = m_Scene.m_Road.ࡎ[mId];
             }
         }
     }
@@ -345,10 +347,10 @@ public class AiMoto
     {
         // Everything per bike is indexed by mId in the road data, so mId must be in range for ࡉ,
         // ace and ࡎ.
-        RoadTemplate roadData = m_Scene.yr;
+        RoadTemplate roadData = m_Scene.m_Road;
         int motoID = roadData.ࡉ[mId];
-        m_MotoTemplate = m_Client.m_MotoTemplateManager.tj(motoID);
-        GameObject motoPrefab = Resources.Load("Perfabs/" + m_MotoTemplate.acl) as GameObject;
+        m_MotoTemplate = m_Client.m_MotoTemplateManager.GetTemplate(motoID);
+        GameObject motoPrefab = Resources.Load("Perfabs/" + m_MotoTemplate.m_szLogo) as GameObject;
         try
         {
             // A failed instantiate is only logged, leaving m_SkatingboardObj null, and the lines
@@ -357,7 +359,7 @@ public class AiMoto
         }
         catch (ArgumentException e)
         {
-            Debug.LogError(m_MotoTemplate.acl + e.ToString());
+            Debug.LogError(m_MotoTemplate.m_szLogo + e.ToString());
         }
         m_SkatingboardObj.name = mId.ToString();
         m_SkatingboardObj.transform.parent = m_Client.m_MapObj.transform;
@@ -395,7 +397,7 @@ public class AiMoto
         m_SkatingboardObj.transform.Find("Shadow").localPosition = new Vector3(0, -0.1f, 0);
         // Bikes share three waypoint paths picked by mId mod 3, so bikes 0, 3 and 6 follow the
         // same line.
-        m_pointList = m_SceneWin.m_Scene.yz[mId % 3];
+        m_pointList = m_SceneWin.m_Scene.m_ObstaclePaths[mId % 3];
         m_nPointType = roadData.abu;
 
         // Path direction 1 starts at waypoint 1 and -1 starts at the last one; any other value
@@ -476,12 +478,12 @@ public class AiMoto
             // index id - 10000.
             if (itemId < 10000)
             {
-                Item item = m_SceneWin.m_Scene.yu[itemId - 100];
-                item.rt(mId);
+                Item item = m_SceneWin.m_Scene.m_Items[itemId - 100];
+                item.Collect(mId);
             }
             else
             {
-                Car car = m_SceneWin.m_Scene.zc[itemId - 10000];
+                Car car = m_SceneWin.m_Scene.m_Cars[itemId - 10000];
                 //制造车祸
                 var r = UnityEngine.Random.Range(0, 1000);
                 // One chance in 1000 per check of crashing into the car; otherwise the bike
@@ -492,7 +494,7 @@ public class AiMoto
                 }
                 else
                 {
-                    m_fMoveTargetSpeed = car.pg;
+                    m_fMoveTargetSpeed = car.m_fSpeed;
                 }
             }
         }
@@ -505,7 +507,7 @@ public class AiMoto
     /// </summary>
     public void SlowDown()
     {
-        iTween.alb(m_SkatingboardObj, 0.1f);
+        iTween.SetSpeed(m_SkatingboardObj, 0.1f);
     }
 
     /// <summary>
@@ -513,7 +515,7 @@ public class AiMoto
     /// </summary>
     public void ResumeSpeed()
     {
-        iTween.alb(m_SkatingboardObj, 1f);
+        iTween.SetSpeed(m_SkatingboardObj, 1f);
     }
 
     /// <summary>

@@ -111,15 +111,15 @@ public class Car
     ///
     public bool Create()
     {
-        RoadTemplate tmp = m_Scene.m_ANRoadTemp;
-        int id = tmp.m_listCarId[m_nID];
+        RoadTemplate tmp = m_Scene.m_Road;
+        int id = tmp.acf[m_nID];
         //获取车子的系统内的对象
-        m_nItemTemplate = m_nClient.m_ItemManager.GetItem(id);
+        m_nItemTemplate = m_nClient.m_ItemManager.GetTemplateAt(id);
 
         // Lanes share three path sets, numbered 3 to 5. Lanes 0, 3 and 6, for example, all use set
         // 3.
-        m_vListPathWayPoint = m_nSceneWin.m_Scene.m_vNCarWayPathNode[m_nID % 3 + 3];
-        m_nMoveDir = tmp.m_nMoveDir;
+        m_vListPathWayPoint = m_nSceneWin.m_Scene.m_ObstaclePaths[m_nID % 3 + 3];
+        m_nMoveDir = tmp.abu;
         
         if (m_nMoveDir == 1)
         {
@@ -130,7 +130,7 @@ public class Car
             m_nTowardIndex = m_vListPathWayPoint.Length - 1;
         }
 
-        GameObject kPrefab = (GameObject)Resources.Load("Perfabs/" + m_nItemTemplate._kAssetsName);
+        GameObject kPrefab = (GameObject)Resources.Load("Perfabs/" + m_nItemTemplate.Model);
         m_nPrefab = (GameObject)GameObject.Instantiate(kPrefab); 
         m_nPrefab.name = (m_nID + 10000).ToString();
         m_nPrefab.transform.parent = m_nClient.m_MapObj.transform;
@@ -139,7 +139,7 @@ public class Car
         m_fSpeedFactorh = m_fSpeed;
         
         //创建位置
-        float[] birthPos = tmp.m_faListCarBirthPoint[m_nID];
+        float[] birthPos = tmp.ࡻ[m_nID];
         try
         {
             // The birth point overrides the start index chosen from the move direction. A short
@@ -157,7 +157,7 @@ public class Car
         //创建速度
         try
         {
-            m_fSpeed = tmp.m_listCarSpeed[m_nID];
+            m_fSpeed = tmp.ࡐ[m_nID];
         }
         catch (System.IndexOutOfRangeException)
         {
@@ -167,9 +167,9 @@ public class Car
         }
 
         // Cars flagged in their template are also listed in the scene's friend-car list.
-        if (m_nItemTemplate.m_nBeByPlayerPress == 1)
+        if (m_nItemTemplate.IsEffect == 1)
         {
-            m_Scene.m_vNFriendCar.Add(this);
+            m_Scene.m_FriendCars.Add(this);
         }
 
         ChangeToCreate();

@@ -103,7 +103,7 @@ public class Client : MonoBehaviour
             {
                 if (m_nEscapeCount >= 2)
                 {
-                    if (m_RunSdk.GetRunSdkState() == 0)
+                    if (m_RunSdk.ExitGame() == 0)
                     {
                         m_PublicWin.ShowExitWin();
                     }
@@ -309,16 +309,16 @@ public class Client : MonoBehaviour
         m_RoadTemplateManager = new RoadTemplateManager();
         // The template managers and player data load before any window, because the windows read
         // them.
-        m_RoadTemplateManager.Init();
+        m_RoadTemplateManager.Create();
 
         m_ItemManager = new ItemTemplateManager();
-        m_ItemManager.Init();
+        m_ItemManager.Create();
 
         m_MotoTemplateManager = new MotoTemplateManager();
-        m_MotoTemplateManager.Init();
+        m_MotoTemplateManager.Create();
 
         m_GiftEemplateManger  = new GiftTemplateManager();
-        m_GiftEemplateManger.__init();
+        m_GiftEemplateManger.Create();
         
         m_nPlayerBase = new PlayerBase();
         m_nPlayerBase.Init();

@@ -83,6 +83,19 @@ public class Comm
     public static string Game_Sound_Fail = "Game_Sound_Fail";
     public static string Game_DaoDan_Attack = "Game_DaoDan_Attack";
     public static string Game_DaoDan_BaoZha = "Game_DaoDan_BaoZha";
+
+    // One slot of PlayerBase.m_ItemCount per item
+    public static int[] configItemId = new int[] { 1, 2, 3, 4, 5, 6 };
+    // By item slot: unused, speed rate, sprint seconds, nitrogen factor, top speed and acceleration added
+    public static float[] ItemValue = new float[] { 0, 1.1f, 3, 2, 0.5f, 1 };
+    // The first stamina maximum, and the stamina given on the first start
+    public const int configAddPhysicalCount = 10;
+    // Stamina that a race takes
+    public const int nStartGameNeedPhysical = 1;
+    // Gold that unlocks a level
+    public const int m_nMapLockPrice = 2000;
+    // Distance after which a fired missile bursts
+    public const float MISSILE_MAX_DISTANCE = 200f;
     
     public Comm()
     {

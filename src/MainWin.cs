@@ -42,7 +42,7 @@ public class MainWin : MonoBehaviour {
 	
 	void Awake()
 	{
-		m_Client= Client.ps();
+		m_Client= Client.Singleton();
 		m_Client.m_MainWin=this;
 		// Left edge of the screen in UI units: half the screen width, negated, scaled by the
 		// client ratio.
@@ -73,13 +73,13 @@ public class MainWin : MonoBehaviour {
 		
 		m_MotoNodeObj	= m_Win.transform.Find("moto").gameObject;
 		
-		m_nCurrentMotoIndex=m_Client.m_nPlayerBase.m_nCurrentMotoIndex;
+		m_nCurrentMotoIndex=m_Client.m_nPlayerBase.m_CurrentMotoIndex;
 		
 		// The menu opens on the bike saved as current, so that index must be valid for
 		// m_MotoBagMangage.
-		ShowMoto(m_Client.m_nPlayerBase.m_MotoBagMangage[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex]);
 		
-		if(m_Client.m_RunSdk.isShowMore()>0)//isShowMore是否显示
+		if(m_Client.m_RunSdk.GetMoreGame()>0)//isShowMore是否显示
 		{
 			m_MoreGameObj.SetActive(true);			
 		}
@@ -149,31 +149,32 @@ public class MainWin : MonoBehaviour {
 	}
 	
 	//摩托
-	void ShowMoto(MotoItem Template)
+	public void ShowMoto(MotoItem Template)
 	{
 		ClearMotoModle();
-		LoadMoto(Template.m_nMotoTemplate.m_szUi,m_MotoNodeObj);
+		LoadMoto(Template.m_Moto.m_szUi,m_MotoNodeObj);
 		
 		m_Client.m_PublicWin.ShowMotoName(Template);
-		if(Template.m_nStatus==0)
+		if(Template.m_IsSelected==0)
 		{
 			m_StarBtn.GetComponent<UISprite>().spriteName="Main_lock_bt";
 		}
-		else if(Template.m_nStatus==1)
+		else if(Template.m_IsSelected==1)
 		{
 			// This has to run before m_nCurrentMotoIndex is copied into the player data, otherwise
 			// it would demote the newly shown bike.
-			m_Client.m_nPlayerBase.m_MotoBagMangage[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nStatus=1;
-			m_Client.m_nPlayerBase.m_nCurrentMotoIndex=m_nCurrentMotoIndex;
-			Template.m_nStatus=2;
+			m_Client.m_nPlayerBase.m_MotoList[m_Client.m_nPlayerBase.m_CurrentMotoIndex].m_IsSelected=1;
+			m_Client.m_nPlayerBase.m_CurrentMotoIndex=m_nCurrentMotoIndex;
+			Template.m_IsSelected=2;
 			m_StarBtn.GetComponent<UISprite>().spriteName="Main_Start_Bt";
 		}
 		else
 		{
 			m_StarBtn.GetComponent<UISprite>().spriteName="Main_Start_Bt";
 		}
+		m_LockBtn.SetActive(Template.m_IsSelected==0);
 		
-		m_MotoDes.text=Template.m_nMotoTemplate.m_nIntroduce;
+		m_MotoDes.text=Template.m_Moto.m_nIntroduce;
 	
 	}
 
@@ -184,9 +185,9 @@ public class MainWin : MonoBehaviour {
 	/// </summary>
 	public void Main_StartBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
-		MotoItem Template=m_Client.m_nPlayerBase.m_MotoBagMangage[m_nCurrentMotoIndex];
-		if(Template.m_nStatus==0)
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
+		MotoItem Template=m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex];
+		if(Template.m_IsSelected==0)
 		{
 			if(m_nCurrentMotoIndex == 2)
 			{
@@ -202,11 +203,11 @@ public class MainWin : MonoBehaviour {
 		else
 		{	
 			
-			m_Client.m_nPlayerBase.m_nCurrentMotoIndex=m_nCurrentMotoIndex;
-			m_Client.SaveTongJiData();
-			m_Client.m_nPlayerBase.Save();
+			m_Client.m_nPlayerBase.m_CurrentMotoIndex=m_nCurrentMotoIndex;
+			m_Client.m_nPlayerBase.SaveMotoItem();
+			m_Client.ShowMapWindow();
 			
-			if(m_Client.m_RunSdk.isShowGift()==1)//isShowGift是否显示
+			if(m_Client.m_RunSdk.GetPopupOrder()==1)//isShowGift是否显示
 			{
 				int giftid=0;
 				// A date type of 1 draws from the 10 RMB gift list; any other type draws from the
@@ -232,17 +233,17 @@ public class MainWin : MonoBehaviour {
 	/// </summary>
 	public void Main_BuyBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
-		MotoItem Template=m_Client.m_nPlayerBase.m_MotoBagMangage[m_nCurrentMotoIndex];
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
+		MotoItem Template=m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex];
 		
-		if(m_Client.m_nPlayerBase.m_nCash>=Template.m_nMotoTemplate.m_nCash)
+		if(m_Client.m_nPlayerBase.m_Gold>=Template.m_Moto.m_nCash)
 		{
 			// The status change happens before the cash is deducted and saved, so the saved data
 			// holds both the new bike and the new balance.
 			BuyMotoUpdate();
-			m_Client.m_nPlayerBase.AddCash(-Template.m_nMotoTemplate.m_nCash);
-			m_Client.m_nPlayerBase.SaveCash();
-			m_Client.m_nPlayerBase.Save();
+			m_Client.m_nPlayerBase.UseGold(-Template.m_Moto.m_nCash);
+			m_Client.m_nPlayerBase.SaveCurrency();
+			m_Client.m_nPlayerBase.SaveMotoItem();
 			m_Client.m_PublicWin.ShowCurrency();
 		}
 		else
@@ -256,15 +257,16 @@ public class MainWin : MonoBehaviour {
 	public void BuyMotoUpdate()
 	{
 		m_StarBtn.GetComponent<UISprite>().spriteName="Main_Start_Bt";
-		m_Client.m_nPlayerBase.m_MotoBagMangage[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nStatus=1;
-		m_Client.m_nPlayerBase.m_nCurrentMotoIndex=m_nCurrentMotoIndex;
-		m_Client.m_nPlayerBase.m_MotoBagMangage[m_nCurrentMotoIndex].m_nStatus=2;
+		m_LockBtn.SetActive(false);
+		m_Client.m_nPlayerBase.m_MotoList[m_Client.m_nPlayerBase.m_CurrentMotoIndex].m_IsSelected=1;
+		m_Client.m_nPlayerBase.m_CurrentMotoIndex=m_nCurrentMotoIndex;
+		m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex].m_IsSelected=2;
 
 	}
 	
 	public void Main_SetBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 		m_SetWin.SetActive(true);
 		ShowSetPanel();
 	}
@@ -274,25 +276,25 @@ public class MainWin : MonoBehaviour {
 	}
 	private void Main_FrontBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 		// Steps back through the bike list and wraps from the first bike to the last.
 		m_nCurrentMotoIndex--;
 		if(m_nCurrentMotoIndex==-1)
 		{
-			m_nCurrentMotoIndex=m_Client.m_nPlayerBase.m_MotoBagMangage.Count-1;
+			m_nCurrentMotoIndex=m_Client.m_nPlayerBase.m_MotoList.Count-1;
 		}
-		ShowMoto(m_Client.m_nPlayerBase.m_MotoBagMangage[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex]);
 	}
 	private void Main_BackBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 		// Steps forward and wraps from the last bike to the first.
 		m_nCurrentMotoIndex++;
-		if(m_nCurrentMotoIndex==m_Client.m_nPlayerBase.m_MotoBagMangage.Count)
+		if(m_nCurrentMotoIndex==m_Client.m_nPlayerBase.m_MotoList.Count)
 		{
 			m_nCurrentMotoIndex=0;
 		}
-		ShowMoto(m_Client.m_nPlayerBase.m_MotoBagMangage[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex]);
 	}
 	public void ClearMotoModle()
 	{
@@ -326,21 +328,21 @@ public class MainWin : MonoBehaviour {
 		// The label's parent, the toggle knob, moves to x=37 when a setting is on and x=120 when
 		// it is off. The music row is at y=50 and the sound row at y=-38.
 		UILabel label=m_SetWin.transform.Find("set").Find("Music").GetComponentInChildren<UILabel>();
-		if(SoundManger.m_bIsMusic)
+		if(SoundManger._isOpenMusic)
 		{
 			label.text="开";
 			label.transform.parent.transform.localPosition=new Vector3(37,50,0);
-			SoundManger.PlayBjMusic();
+			SoundManger.resumeMusic();
 		}
 		else
 		{
 			label.text="关";
 			label.transform.parent.transform.localPosition=new Vector3(120,50,0);
-			SoundManger.OffBjMusic();
+			SoundManger.stopMusic();
 		}
 		
 		label=m_SetWin.transform.Find("set").Find("Sound").GetComponentInChildren<UILabel>();
-		if(SoundManger.m_bIsSound)
+		if(SoundManger._isOpenSound)
 		{
 			label.text="开";
 			label.transform.parent.transform.localPosition=new Vector3(37,-38,0);
@@ -350,12 +352,12 @@ public class MainWin : MonoBehaviour {
 			label.text="关";
 			label.transform.parent.transform.localPosition=new Vector3(120,-38,0);
 		}
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 	}
 	
 	public void SetPanel_CloseBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 		m_SetWin.SetActive(false);
 	}
 	
@@ -364,20 +366,20 @@ public class MainWin : MonoBehaviour {
 		// Index 0 is set on the Music button and index 1 on Sound; any other index toggles sound.
 		if(nIndex==0)
 		{
-			SoundManger.m_bIsMusic=!SoundManger.m_bIsMusic;
+			SoundManger._isOpenMusic=!SoundManger._isOpenMusic;
 		}
 		else
 		{
-			SoundManger.m_bIsSound=!SoundManger.m_bIsSound;
+			SoundManger._isOpenSound=!SoundManger._isOpenSound;
 		}
 		
-		SoundManger.SaveSoundData();
+		SoundManger.SaveEnble();
 		ShowSetPanel();
 	}
 
 	public void Main_ShowGiftBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 		m_Client.m_PublicWin.m_nGiftTemplate=m_nGiftTemplate;
 		m_Client.m_PublicWin.ShowGiftInfo();
 	}
@@ -389,43 +391,43 @@ public class MainWin : MonoBehaviour {
 		int giftid=m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0,m_Client.m_PublicWin.m_n20RMBGift.Length)];
 		m_nGiftTemplate=m_Client.m_GiftEemplateManger.GetTemplate(giftid);
 		UILabel label=m_GiftObj.GetComponentInChildren<UILabel>();
-		label.text=m_nGiftTemplate.m_szName;
+		label.text=m_nGiftTemplate.m_Name;
 		
 	}
 	
 	private void Main_AboutBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 		m_AboutWin.SetActive(true);
 	}
 	
 	private void About_CloseBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 		m_AboutWin.SetActive(false);
 	}
 	
 	private void ShowAboutInfo()
 	{
-		string str=m_Client.m_RunSdk.getAbout();//获取关于信息
+		string str=m_Client.m_RunSdk.ReadCompanyDesc();//获取关于信息
 		m_AboutWin.transform.Find("about").Find("info").GetComponent<UILabel>().text=str;
 	}
 	
 	private void Main_MoreBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
-		m_Client.m_RunSdk.MoreAppOnClick();//更多游戏接口
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
+		m_Client.m_RunSdk.OpenMoreGame();//更多游戏接口
 	}
 	
 	private void Main_HelpBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 		m_HelpWin.SetActive(true);
 	}
 	
 	private void Help_CloseBt_Event(GameObject obj,int nIndex)
 	{
-		SoundManger.PlayAudio(Comm.COIN,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_gold,1f);
 		m_HelpWin.SetActive(false);
 	}
 }

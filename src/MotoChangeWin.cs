@@ -16,7 +16,7 @@ public class MotoChangeWin : MonoBehaviour {
 	
 	void Awake()
 	{
-		m_Client=Client.ps();
+		m_Client=Client.Singleton();
 		m_Client.m_MotoChangeWin=this;
 	}
 	
@@ -47,10 +47,10 @@ public class MotoChangeWin : MonoBehaviour {
 	
 	private void ShowMoto()
 	{
-		MotoItem Template=m_Client.m_nPlayerBase.m_MotoBagMangage[m_nCurrentIndex];
+		MotoItem Template=m_Client.m_nPlayerBase.m_MotoList[m_nCurrentIndex];
 		m_Client.m_PublicWin.ShowMotoName(Template);
 		// A locked bike (status 0) shows only Buy; any other status shows only Start.
-		if(Template.m_nStatus==0)
+		if(Template.m_IsSelected==0)
 		{
 			m_StartGameBtn.SetActive(false);
 			m_BuyBtn.SetActive(true);
@@ -69,7 +69,7 @@ public class MotoChangeWin : MonoBehaviour {
 		// Wraps below the first bike to the last one.
 		if(m_nCurrentIndex==-1)
 		{
-			m_nCurrentIndex=m_Client.m_nPlayerBase.m_MotoBagMangage.Count-1;
+			m_nCurrentIndex=m_Client.m_nPlayerBase.m_MotoList.Count-1;
 		}
 		ShowMoto();
 	}
@@ -78,7 +78,7 @@ public class MotoChangeWin : MonoBehaviour {
 	{
 		m_nCurrentIndex++;
 		// Wraps past the last bike back to the first one.
-		if(m_nCurrentIndex==m_Client.m_nPlayerBase.m_MotoBagMangage.Count)
+		if(m_nCurrentIndex==m_Client.m_nPlayerBase.m_MotoList.Count)
 		{
 			m_nCurrentIndex=0;
 		}
@@ -87,7 +87,7 @@ public class MotoChangeWin : MonoBehaviour {
 	
 	private void MotoChange_StartGameBt_Event(GameObject obj,int nIndex)
 	{
-		m_Client.FanHuiZhuCheng();
+		m_Client.ShowMainWindow();
 		m_Client.m_PublicWin.ShowPublic(false);
 	}
 	

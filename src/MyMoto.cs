@@ -75,7 +75,11 @@ public class MyMoto
     public bool m_bMagnetizationOfVelvet;
     public float m_fTimeSpeedUp;
     public GameObject m_pWeapons;//武器挂接点;使用摩托车骨骼
+    public GameObject m_pWeaponsObject;//手上拿着的武器
     public float m_fHeart;//加速度
+    public float m_fTurnSpeedMax;//转弯角速度上限
+    public float m_fTurnSpeedMin;//转弯角速度下限
+    public float m_fTurnSpeedStep;//转弯角速度每步增量
     public float m_fSpeedArea;//行驶了的距离
     public MotoTemplate m_MotoTemplate;//摩托车模版
     public Transform m_ItemT;//上一次经过的路面
@@ -84,10 +88,11 @@ public class MyMoto
     public Vector3 m_PlayerEuleAngles;//车手的euleAngles
     public Vector3 m_PlayerLocationPosition;
     public int m_nRank;
+    public int m_nDeathCount;//死亡次数
     public string m_targetItem;
     public float m_fGroundHeight;
     public RaycastHit m_Hit;
-    private Vector3 m_TempVector;
+    public Vector3 m_TempVector;//死亡时的位置, Reset 回到这里
     private float m_fTimeDaej;
     private float m_fTimeReduceSpeed;
     public int m_nID = 8;
@@ -170,7 +175,7 @@ public class MyMoto
 
                 // When the target drops, for example after a boost ends, speed falls at the
                 // template's deceleration per second, again clamped at the target.
-                m_fSpeed -= m_MotoTemplate.deceleration * fDeltaTime;
+                m_fSpeed -= m_MotoTemplate.m_nSpeed * fDeltaTime;
                 if (m_fSpeed < m_fRunDistance)
                 {
                     m_fSpeed = m_fRunDistance;
@@ -194,10 +199,10 @@ public class MyMoto
 
     public bool CreateMoto()
     {
-        m_MotoTemplate = m_pClient.m_nPlayerBase.GetMotoTemplate();
+        m_MotoTemplate = m_pClient.m_nPlayerBase.GetCurrentTemplate();
         // The prefab comes from "Perfabs/" plus the template's model name. The object is named
         // after m_nID so the numeric name parsing elsewhere can read it.
-        UnityEngine.GameObject tpl = UnityEngine.Resources.Load("Perfabs/" + m_MotoTemplate.modelName) as UnityEngine.GameObject;
+        UnityEngine.GameObject tpl = UnityEngine.Resources.Load("Perfabs/" + m_MotoTemplate.m_szLogo) as UnityEngine.GameObject;
         m_pMyMotoGameObject = UnityEngine.Object.Instantiate(tpl) as UnityEngine.GameObject;
         m_pMyMotoGameObject.name = m_nID.ToString();
         m_pMyMotoGameObject.transform.parent = m_pClient.m_MapObj.transform;
@@ -237,12 +242,12 @@ public class MyMoto
             m_pWeapons.transform.localEulerAngles = UnityEngine.Vector3.zero;
         }
 
-        RoadTemplate roadInfo = m_pClient.m_SceneWin.m_Scene.pRoadTemplate;
+        RoadTemplate roadInfo = m_pClient.m_SceneWin.m_Scene.m_Road;
         // The start position uses startPos 0 and 1 as x and z and startPos 2 as the y rotation.
         // Height starts at 1 until the first ground probe.
-        m_pMyMotoGameObject.transform.position = new Vector3(roadInfo.startPos[0], 1, roadInfo.startPos[1]);
+        m_pMyMotoGameObject.transform.position = new Vector3(roadInfo.ࡡ[0], 1, roadInfo.ࡡ[1]);
         m_MotoBodyTransform.transform.position = new Vector3(m_pMyMotoGameObject.transform.position.x + m_PropPostion.x, 1 + m_PropPostion.y, m_pMyMotoGameObject.transform.position.z + m_PropPostion.z);
-        m_pMyMotoGameObject.transform.localEulerAngles = new Vector3(0.0f, roadInfo.startPos[2], 0.0f);
+        m_pMyMotoGameObject.transform.localEulerAngles = new Vector3(0.0f, roadInfo.ࡡ[2], 0.0f);
         m_pMyMotoGameObject.transform.Find("Shadow").localPosition = new Vector3(0, -0.45f, m_PropPostion.z);
 
         UnityEngine.GameObject tpl0 = UnityEngine.Resources.Load("effect/Sparks") as UnityEngine.GameObject;
@@ -335,38 +340,38 @@ public class MyMoto
 
     public void MyMotoUseItem()
     {
-        if (m_pClient.m_nPlayerBase.itemNum[(int)PlayerTemplate.ItemType.ItemType_Magnet] > 0)
+        if (m_pClient.m_nPlayerBase.m_ItemCount[(int)PlayerTemplate.ItemType.ItemType_Magnet] > 0)
         {
             // One Magnet item scales the nitrogen maximum by its ItemValue factor. ShowNitrogen
             // divides by this maximum, so it must be non-zero.
             m_fNitrogenValueMax *= Comm.ItemValue[(int)PlayerTemplate.ItemType.ItemType_Magnet];
-            --m_pClient.m_nPlayerBase.itemNum[(int)PlayerTemplate.ItemType.ItemType_Magnet];
+            --m_pClient.m_nPlayerBase.m_ItemCount[(int)PlayerTemplate.ItemType.ItemType_Magnet];
         }
 
-        if (m_pClient.m_nPlayerBase.itemNum[(int)PlayerTemplate.ItemType.ItemType_NTFI] > 0)
+        if (m_pClient.m_nPlayerBase.m_ItemCount[(int)PlayerTemplate.ItemType.ItemType_NTFI] > 0)
         {
             // The NTFI item raises the base speed and the FGLO item raises the acceleration. Each
             // one is consumed once per call.
             m_fSpeedinessOrg += Comm.ItemValue[(int)PlayerTemplate.ItemType.ItemType_NTFI];
-            --m_pClient.m_nPlayerBase.itemNum[(int)PlayerTemplate.ItemType.ItemType_NTFI];
+            --m_pClient.m_nPlayerBase.m_ItemCount[(int)PlayerTemplate.ItemType.ItemType_NTFI];
         }
 
-        if (m_pClient.m_nPlayerBase.itemNum[(int)PlayerTemplate.ItemType.ItemType_FGLO] > 0)
+        if (m_pClient.m_nPlayerBase.m_ItemCount[(int)PlayerTemplate.ItemType.ItemType_FGLO] > 0)
         {
             m_fHeart += Comm.ItemValue[(int)PlayerTemplate.ItemType.ItemType_FGLO];
-            --m_pClient.m_nPlayerBase.itemNum[(int)PlayerTemplate.ItemType.ItemType_FGLO];
+            --m_pClient.m_nPlayerBase.m_ItemCount[(int)PlayerTemplate.ItemType.ItemType_FGLO];
         }
 
-        if (m_pClient.m_nPlayerBase.itemNum[(int)PlayerTemplate.ItemType.ItemType_TNG] > 0)
+        if (m_pClient.m_nPlayerBase.m_ItemCount[(int)PlayerTemplate.ItemType.ItemType_TNG] > 0)
         {
             // The TNG item starts a timed boost whose length is the TNG ItemValue, in seconds (see
             // UpdateBeginAddSpeed).
             BeginAddSpeed();
-            --m_pClient.m_nPlayerBase.itemNum[(int)PlayerTemplate.ItemType.ItemType_TNG];
+            --m_pClient.m_nPlayerBase.m_ItemCount[(int)PlayerTemplate.ItemType.ItemType_TNG];
         }
 
         // Item counts are decremented locally and only then pushed through UpdateData.
-        m_pClient.m_nPlayerBase.UpdateData();//更新数据
+        m_pClient.m_nPlayerBase.SaveItemCount();//更新数据
     }
 
     public void Release()
@@ -391,7 +396,7 @@ public class MyMoto
 
     public void Brake()
     {
-        SoundManger.PlaySound(Comm.BrakeSound, 1.0f);
+        SoundManger.playOneShot(Comm.Game_Sound_Reduce_Speed, 1.0f);
         // The brake removes 10 speed with a floor of 3 and cancels both boosts. m_fRunDistance is
         // only recomputed on the next Speed call.
         m_fBrakeDistance = 1.3f;
@@ -431,11 +436,11 @@ public class MyMoto
             m_bOpenMagnet = true;
             m_fTimeMagnet = 0;
 
-            foreach (Item itemT in m_SceneWin.m_Scene.m_ItemLst)
+            foreach (Item itemT in m_SceneWin.m_Scene.m_Items)
             {
                 // Every item in the scene gets a pickup distance of 16 while the magnet is on.
                 // UpdateMagnet puts it back to 1.6 after 3 s.
-                itemT.BreakPropDistance(16, false);
+                itemT.SetCollider(16, false);
             }
 
             m_pMagnetEffect.SetActive(true);
@@ -452,9 +457,9 @@ public class MyMoto
                 m_bOpenMagnet = false;
                 m_pMagnetEffect.SetActive(false);
 
-                foreach (Item itemT in m_SceneWin.m_Scene.m_ItemLst)
+                foreach (Item itemT in m_SceneWin.m_Scene.m_Items)
                 {
-                    itemT.BreakPropDistance(1.6f, true);
+                    itemT.SetCollider(1.6f, true);
                 }
             }
         }
@@ -559,7 +564,7 @@ public class MyMoto
         // otherwise, including with an empty tank, it turns it off.
         if (m_fNitrogenValue > 0.0f && !m_bNumberActive)
         {
-            SoundManger.PlaySound(Comm.SpeedUpSound, 1.0f);
+            SoundManger.playOneShot(Comm.Game_Sound_Add_Speed, 1.0f);
             m_bNumberActive = true;
             m_fAddSpeed[1] = 2.0f;
             Speed(2);
@@ -579,7 +584,7 @@ public class MyMoto
     {
         if (!m_bSpeedArea)
         {
-            SoundManger.PlaySound(Comm.SpeedUpSound, 1.0f);
+            SoundManger.playOneShot(Comm.Game_Sound_Add_Speed, 1.0f);
             m_bSpeedArea = true;
             m_fTimeInSpeedArea = 0.0f;
             // The zone adds 2 just for this Speed call, then index 0 is cleared at once. The
@@ -590,7 +595,7 @@ public class MyMoto
             m_fAddSpeed[0] = 0.0f;
             // Each zone entry is counted once, because re-entry is blocked while m_bSpeedArea is
             // set.
-            m_SceneWin.m_Scene.m_nDestinationCount[nArea]++;
+            m_SceneWin.m_Scene.m_Counters[nArea]++;
         }
     }
 
@@ -645,7 +650,7 @@ public class MyMoto
             dir = hitMoto.transform.TransformDirection(new Vector3(5, 0, maxImpact));
         }
         hitMoto.transform.gameObject.rigidbody.AddForce(dir * 15);
-        m_SceneWin.m_Scene.m_nDestinationCount[nIndex]++;
+        m_SceneWin.m_Scene.m_Counters[nIndex]++;
 
         // Every index except 8 costs 1 speed, with the usual floor of 3.
         if (nIndex != 8)
@@ -664,7 +669,7 @@ public class MyMoto
         // nitrogen, which would otherwise recompute the target.
         ChangeToMyMotoCrash();
         m_fSpeed = 0.0f;
-        m_SceneWin.m_Scene.m_nDestinationCount[nIndex]++;
+        m_SceneWin.m_Scene.m_Counters[nIndex]++;
     }
 
     public void Weapons()
@@ -889,7 +894,7 @@ public class MyMoto
             int nIndex = int.Parse(m_Hit.transform.gameObject.name);
             if (nIndex < 8)
             {
-                return m_SceneWin.m_Scene.pAllAiMoto[nIndex];
+                return m_SceneWin.m_Scene.m_AiMotos[nIndex];
             }
             Debug.DrawRay(m_Hit.point, m_Hit.normal);
         }
@@ -905,7 +910,7 @@ public class MyMoto
             int nIndex = int.Parse(m_Hit.transform.gameObject.name);
             if (nIndex < 8)
             {
-                return m_SceneWin.m_Scene.pAllAiMoto[nIndex];
+                return m_SceneWin.m_Scene.m_AiMotos[nIndex];
             }
             Debug.DrawRay(m_Hit.point, m_Hit.normal);
         }
@@ -921,7 +926,7 @@ public class MyMoto
             int nIndex = int.Parse(m_Hit.transform.gameObject.name);
             if (nIndex < 8)
             {
-                return m_SceneWin.m_Scene.pAllAiMoto[nIndex];
+                return m_SceneWin.m_Scene.m_AiMotos[nIndex];
             }
             Debug.DrawRay(m_Hit.point, m_Hit.normal);
         }
@@ -951,7 +956,7 @@ public class MyMoto
                 // ahead of that range.
                 if (dis > 3)
                 {
-                    return m_SceneWin.m_Scene.pAllAiMoto[nIndex];
+                    return m_SceneWin.m_Scene.m_AiMotos[nIndex];
                 }
             }
         }
@@ -974,19 +979,19 @@ public class MyMoto
             // active.
             if (nIndex < 10000)
             {
-                Item pItem = m_SceneWin.m_Scene.pAllItem[nIndex - 100];
+                Item pItem = m_SceneWin.m_Scene.m_Items[nIndex - 100];
                 // During the item-move window, gold and jewels are skipped while other items are
                 // still taken. This method returns null in every case.
                 if (m_bMyMotoUseItemCanMove)
                 {
-                    if (pItem.data.m_nType == (byte)GameConst.SceneObject.SceneObject_Gold ||
-                         pItem.data.m_nType == (byte)GameConst.SceneObject.SceneObject_Jewel)
+                    if (pItem.m_Template.Type == (byte)GameConst.SceneObject.SceneObject_Gold ||
+                         pItem.m_Template.Type == (byte)GameConst.SceneObject.SceneObject_Jewel)
                     {
                         return null;
                     }
                 }
 
-                pItem.UpdateItemDes(m_nID);
+                pItem.Collect(m_nID);
 
             }
             else if (!m_bMyMotoUseItemCanMove)
@@ -1005,7 +1010,7 @@ public class MyMoto
         if (!m_bICollideWithTheProps)
         {
             m_bICollideWithTheProps = true;
-            m_SceneWin.m_Scene.m_nDestinationCount[nIndex]++;
+            m_SceneWin.m_Scene.m_Counters[nIndex]++;
         }
     }
 
@@ -1016,17 +1021,16 @@ public class MyMoto
             m_bICollideWithTheProps = false;
             // Leaving the destination of the last scene ends the race. Otherwise the scene index
             // advances before the next map is built.
-            if (m_nSceneIndex == m_SceneWin.m_Scene.pRoadTemplate.maxSceneIndex)
+            if (m_nSceneIndex == m_SceneWin.m_Scene.m_Road.acc)
             {
-                m_SceneWin.GameFaill();
-                m_SceneWin.m_Scene.UpdateFaill();
-                m_SceneWin.m_Scene.UpdateVictory();
+                m_SceneWin.m_Scene.GetPlayerRank();
+                m_SceneWin.m_Scene.SetEndState();
             }
             else
             {
                 m_nSceneIndex++;
-                m_pClient.m_SceneWin.CreateMap();
-                m_SceneWin.m_Scene.m_nDestinationCount[i]++;
+                m_pClient.m_SceneWin.ShowSceneCircle();
+                m_SceneWin.m_Scene.m_Counters[i]++;
             }
         }
     }
@@ -1123,7 +1127,7 @@ public class MyMoto
         if (m_eStatus != MyMotoState.STATUS.JUMP_LEFT && m_eStatus != MyMotoState.STATUS.DEATH)
         {
             mMyMotoStateMachine.ChangeState(mJumpLeft);
-            m_SceneWin.m_Scene.m_nDestinationCount[nIndex]++;
+            m_SceneWin.m_Scene.m_Counters[nIndex]++;
         }
     }
 
@@ -1132,7 +1136,7 @@ public class MyMoto
         if (m_eStatus != MyMotoState.STATUS.JUMP_RIGHT && m_eStatus != MyMotoState.STATUS.DEATH)
         {
             mMyMotoStateMachine.ChangeState(mJumpRight);
-            m_SceneWin.m_Scene.m_nDestinationCount[nIndex]++;
+            m_SceneWin.m_Scene.m_Counters[nIndex]++;
         }
     }
 
@@ -1141,7 +1145,7 @@ public class MyMoto
         if (m_eStatus != MyMotoState.STATUS.JUMP && m_eStatus != MyMotoState.STATUS.DEATH)
         {
             mMyMotoStateMachine.ChangeState(mJump);
-            m_SceneWin.m_Scene.m_nDestinationCount[nIndex]++;
+            m_SceneWin.m_Scene.m_Counters[nIndex]++;
         }
     }
 

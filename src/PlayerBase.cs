@@ -67,13 +67,13 @@ public class PlayerBase
             #region 初始化地图关卡
             // One LevelItem is created per road template, in template-list order. Level indexes
             // used elsewhere are therefore positions in that list.
-            RoadTemplateManager rtm = Client.Instance.m_RoadTemplateManager;
+            RoadTemplateManager rtm = Client.Singleton().m_RoadTemplateManager;
             //初始化所有关卡，第一关开放
             LevelItem li;
-            for (int i = 0; i < rtm.RoadTemplateList.Count; i++)
+            for (int i = 0; i < rtm.m_TemplateList.Count; i++)
             {
                 li = new LevelItem();
-                li.m_TemplateID = ((RoadTemplate)rtm.RoadTemplateList[i]).m_RoadTempID;
+                li.m_TemplateID = ((RoadTemplate)rtm.m_TemplateList[i]).abs;
                 li.m_Lock = (int)E_LockState.Lock;
                 li.m_BestTime = 0;
                 li.m_Star = 0;
@@ -304,10 +304,10 @@ public class PlayerBase
         System.DateTime jan1st1970 = new System.DateTime(1970, 01, 01, 8, 0, 0);
         jan1st1970 = jan1st1970.AddSeconds(this.m_LastPhysiclTime);
         System.TimeSpan ts = now - jan1st1970;
-        // Refill is counted in whole periods. For example, with configAddPhysicalTime = 300 and
+        // Refill is counted in whole periods. For example, with Comm.CostVigorResturn = 300 and
         // 1000 s elapsed, addcount = 3. The timestamp is then reset to now, so the leftover 100 s
         // is dropped.
-        int addcount = (int)(ts.TotalSeconds / Comm.configAddPhysicalTime);
+        int addcount = (int)(ts.TotalSeconds / Comm.CostVigorResturn);
         if (addcount > 0)
         {
             //加体力
@@ -392,7 +392,7 @@ public class MotoItem
     }
     public void InitTemplate()
     {
-        this.m_Moto = Client.Instance.m_MotoTemplateManager.GetTemplate(this.m_MotoID);
+        this.m_Moto = Client.Singleton().m_MotoTemplateManager.GetTemplate(this.m_MotoID);
     }
     public override string ToString()
     {
@@ -430,7 +430,7 @@ public class LevelItem
     }
     public void InitTemplate()
     {
-        this.m_Road = Client.Instance.m_RoadTemplateManager.GetTemplate(this.m_TemplateID);
+        this.m_Road = Client.Singleton().m_RoadTemplateManager.GetTemplate(this.m_TemplateID);
     }
     public override string ToString()
     {
@@ -459,7 +459,7 @@ public class LevelItem
             // The template is loaded lazily, in case InitTemplate was not called after Set.
             InitTemplate();
         }
-        return m_Road.m_RoadID;
+        return m_Road.abs;
     }
     public int GetPrice()
     {

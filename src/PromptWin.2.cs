@@ -10,7 +10,7 @@ public partial class PromptWin : MonoBehaviour {
 	/// Hides the window once the selected close clip has had time to finish.
 	/// </summary>
 	IEnumerator ShowWinCloseCountor() {
-		yield return new WaitForSeconds(m_WindAnimation[iIndex].length);
+		yield return new WaitForSeconds(m_WindAnimation[m_OpenWindAnimName].length);
 		m_WinObj.SetActive(false);
 	}
 }

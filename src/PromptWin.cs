@@ -5,7 +5,7 @@ using System.Collections;
 /// The single prompt dialog. Start registers it on Client, so ShowConfirm and ShowOkCancel work
 /// only after Start has run.
 /// </summary>
-public class PromptWin : MonoBehaviour {
+public partial class PromptWin : MonoBehaviour {
 	private Client m_Client;
 	
 	public GameObject m_WinObj;
@@ -24,7 +24,7 @@ public class PromptWin : MonoBehaviour {
 	private PromptWin(){}
 
 	void Start () {
-		m_Client = Client.ps();
+		m_Client = Client.Singleton();
 		m_Client.m_PromptWin = this;
 		
 		// All parts are looked up by scene path. Renaming or moving PromptWin or its children
@@ -79,7 +79,7 @@ public class PromptWin : MonoBehaviour {
 	
 	public void Hide()
 	{
-		SoundManger.abi(Comm.ady, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		m_WinObj.SetActive(false);
 	}	
 	

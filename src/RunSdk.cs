@@ -9,7 +9,7 @@ public class RunSdk : MonoBehaviour {
     /// 初始化JAVA类和实例对象
     /// </summary>
     private void InitJava() {
-        Client.ps().m_RunSdk = this;
+        Client.Singleton().m_RunSdk = this;
 
         //通过类名找到JAVA类
         m_JavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -96,11 +96,11 @@ public class RunSdk : MonoBehaviour {
         Debug.Log(result);
         Debug.Log(itemId);
         if (result == 0) {
-            Client.ps().m_PromptWin.ࡁ("", null);
+            Client.Singleton().m_PromptWin.ShowConfirm("", null);
         }
         else {
-            Client.ps().m_PromptWin.ࡁ("", null);
-            Client.ps().m_PublicWin.BuyItemBack(itemId);
+            Client.Singleton().m_PromptWin.ShowConfirm("", null);
+            Client.Singleton().m_PublicWin.BuyItemBack(itemId);
         }
     }
     /// <summary>

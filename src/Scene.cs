@@ -65,6 +65,9 @@ public class Scene {
 
 	public int m_MapTourCount; // 3D导航地图巡视次数
 
+	public int m_AiBoostCount; // AI bikes boosting at once (AiMoto.SetSpeedFlag admits at most 3)
+	public List<Car> m_FriendCars = new List<Car>(); // cars whose template flag is set (Car.Create)
+
 	public Scene() {
 		m_CameraVelocity = 0.1f; // 摄像机x轴的移动变化率
 		m_SmoothTime = 0.3f; // 摄像机视角平滑时使用的值
@@ -72,7 +75,7 @@ public class Scene {
 		m_Height = 2.5f; // 摸拟摄像机角度
 		m_Pitch = 23f; // 摸拟摄像机离的顶空角度
 
-		this.m_Client = Client.ps();
+		this.m_Client = Client.Singleton();
 
 		this.m_ActiveItems = new ArrayList();
 		this.m_ItemListB = new ArrayList();
@@ -89,16 +92,16 @@ public class Scene {
 		this.m_StopState = new SceneState.Stop(this);
 		this.m_EndState = new SceneState.End(this);
 
-		this.m_Counters = new int[this.m_Client.m_ItemManager.ࡵ.Count + 1];
+		this.m_Counters = new int[this.m_Client.m_ItemManager.m_vectorTemplate.Count + 1];
 		// 计数器
 		this.m_Ranks = new List<MotoRank>();
 		this.m_PlayerRank = 0;
 		this.m_RaceTime = 0;
 		this.m_SpeedRate = 1f;
-		if (this.m_Client.m_nPlayerBase.qd[1] > 0) {
-			this.m_SpeedRate = Comm.ado[1];
-			this.m_Client.m_nPlayerBase.qd[1]--;
-			this.m_Client.m_nPlayerBase.ࣃ();
+		if (this.m_Client.m_nPlayerBase.m_ItemCount[1] > 0) {
+			this.m_SpeedRate = Comm.ItemValue[1];
+			this.m_Client.m_nPlayerBase.m_ItemCount[1]--;
+			this.m_Client.m_nPlayerBase.SaveItemCount();
 		}
 	}
 	public virtual string Describe() {
@@ -122,7 +125,7 @@ public class Scene {
 			this.m_RankTimer += elapsed;
 			//实时显示名次
 			if (this.m_RankTimer >= 0.16f) {
-				this.m_Client.m_SceneWin.ࢊ();
+				this.m_Client.m_SceneWin.ShowSceneBaseInfo();
 				this.m_RankTimer = 0;
 			}
 			this.m_RaceTime += elapsed;
@@ -139,7 +142,7 @@ public class Scene {
 		var fieldOfView = this.m_Camera.fieldOfView;
 
 		float angleY = Mathf.SmoothDampAngle(this.m_Camera.transform.eulerAngles.y,
-		this.m_Player.ui.transform.eulerAngles.y,
+		this.m_Player.m_pMyMotoGameObject.transform.eulerAngles.y,
 		ref this.m_CameraVelocity,
 		this.m_SmoothTime);
 
@@ -148,9 +151,9 @@ public class Scene {
 		// 反向计算出角度
 		Vector3 back = this.m_Camera.transform.rotation * -Vector3.forward;
 
-		this.m_Camera.transform.position = this.m_Player.uj.transform.position + new Vector3(0, m_Height, 0) + back * m_Distance;
+		this.m_Camera.transform.position = this.m_Player.m_MotoBodyTransform.transform.position + new Vector3(0, m_Height, 0) + back * m_Distance;
 
-		if (this.m_Player.ࣄ == true || this.m_Player.uy == true || this.m_Player.ࢰ == true) {
+		if (this.m_Player.m_bNumberActive == true || this.m_Player.m_bSpeedArea == true || this.m_Player.m_bMagnetizationOfVelvet == true) {
 			fieldOfView += 1.5f;
 			if (fieldOfView > 90) {
 				fieldOfView = 90;
@@ -174,15 +177,15 @@ public class Scene {
 
 		// 根据已知区间来初始化分数
 		for (int i = 0; i < this.m_AiMotos.Length; i++) {
-			MotoRank aiRank = new MotoRank(i, this.m_AiMotos[i].nn);
+			MotoRank aiRank = new MotoRank(i, this.m_AiMotos[i].m_fLength);
 			this.m_Ranks.Add(aiRank);
 		}
-		MotoRank playerRank = new MotoRank(8, this.m_Player.vm);
+		MotoRank playerRank = new MotoRank(8, this.m_Player.m_fSpeedArea);
 		this.m_Ranks.Add(playerRank);
 
 		// 根据分数大小进行排名，排名为数组下标0开始，加1
 		m_Ranks.Sort(delegate(MotoRank a, MotoRank b) {
-			return b.aqu.CompareTo(a.aqu); // 从大到小排序
+			return b.useTimer.CompareTo(a.useTimer); // 从大到小排序
 		});
 	}
 
@@ -200,13 +203,13 @@ public class Scene {
 		MotoRank playerRank = null;
 
 		for (int i = 0; i < this.m_Ranks.Count; i++) {
-			if (this.m_Ranks[i].ࢷ == 8) {
+			if (this.m_Ranks[i].Score == 8) {
 				playerRank = this.m_Ranks[i];
 				this.m_PlayerRank = i + 1;
 			}
 			else {
-				AiMoto ai = this.m_AiMotos[this.m_Ranks[i].ࢷ];
-				ai.nt = i + 1;
+				AiMoto ai = this.m_AiMotos[this.m_Ranks[i].Score];
+				ai.m_nRank = i + 1;
 			}
 		}
 		//=========AI走位=================
@@ -216,27 +219,27 @@ public class Scene {
 			for (int i = 1; i <= count; i++) {
 				// 改变速度
 				MotoRank rank = this.m_Ranks[this.m_Ranks.Count - i];
-				AiMoto ai = this.m_AiMotos[rank.ࢷ];
+				AiMoto ai = this.m_AiMotos[rank.Score];
 
-				ai.nz(1);
+				ai.SetSpeedFlag(1);
 			}
 		}
 		else {
 			//AI的速度分配
 			for (int k = 0; k < this.m_Ranks.Count; k++) {
 				MotoRank rank = this.m_Ranks[k];
-				if (rank.ࢷ != 8) {
-					AiMoto ai = this.m_AiMotos[rank.ࢷ];
+				if (rank.Score != 8) {
+					AiMoto ai = this.m_AiMotos[rank.Score];
 					// 改变速度
-					if (rank.aqu - 200 > playerRank.aqu) {
-						ai.nz(-1);
+					if (rank.useTimer - 200 > playerRank.useTimer) {
+						ai.SetSpeedFlag(-1);
 					}
-					else if (rank.aqu + 160 < playerRank.aqu) {
-						ai.nz(1);
+					else if (rank.useTimer + 160 < playerRank.useTimer) {
+						ai.SetSpeedFlag(1);
 					}
 					else {
-						if (ai.nt > this.m_PlayerRank) {
-							ai.nz(2);
+						if (ai.m_nRank > this.m_PlayerRank) {
+							ai.SetSpeedFlag(2);
 						}
 					}
 				}
@@ -257,12 +260,12 @@ public class Scene {
 
 		for (int i = 0; i < this.m_Ranks.Count; i++) {
 			MotoRank rank = this.m_Ranks[i];
-			text += "[index = " + rank.ࢷ + ", distance = " + rank.aqu + ", ";
-			if (rank.ࢷ != 8) {
-				text += this.m_AiMotos[rank.ࢷ].ࢺ + ", count = " + this.m_AiMotos[rank.ࢷ].ny + "]";
+			text += "[index = " + rank.Score + ", distance = " + rank.useTimer + ", ";
+			if (rank.Score != 8) {
+				text += this.m_AiMotos[rank.Score].m_fCruiseSpeed + ", count = " + this.m_AiMotos[rank.Score].m_nMoveBackFrame + "]";
 			}
 			else {
-				text += this.m_Player.ul + ", count = " + this.m_Player.ࣇ + "]";
+				text += this.m_Player.m_fSpeedinessOrg + ", count = " + this.m_Player.m_RankIndex + "]";
 			}
 		}
 		Debug.LogWarning("排名: " + text);
@@ -272,11 +275,11 @@ public class Scene {
 	/// 围绕玩家车子，左右旋转摄像机
 	/// </summary>
 	public void RotateCamera(float direction) {
-		Vector3 target = this.m_Player.ui.transform.position + new Vector3(5.0f * direction, 5.0f, 2.0f);
+		Vector3 target = this.m_Player.m_pMyMotoGameObject.transform.position + new Vector3(5.0f * direction, 5.0f, 2.0f);
 
 		this.m_Camera.transform.position = Vector3.SmoothDamp(this.m_Camera.transform.position, target, ref this.m_RotateVelocity, 0.6f);
 
-		Vector3 lookDir = this.m_Player.ui.transform.position - this.m_Camera.transform.position;
+		Vector3 lookDir = this.m_Player.m_pMyMotoGameObject.transform.position - this.m_Camera.transform.position;
 
 		Quaternion rotation = Quaternion.LookRotation(lookDir);
 
@@ -301,7 +304,7 @@ public class Scene {
 		float ratio = height / 2.5f;
 		// 为了３差值进行跟随赋值
 		float angleY = Mathf.SmoothDampAngle(this.m_Camera.transform.eulerAngles.y,
-		this.m_Player.ui.transform.eulerAngles.y,
+		this.m_Player.m_pMyMotoGameObject.transform.eulerAngles.y,
 		ref this.m_CameraVelocity,
 		this.m_SmoothTime);
 
@@ -310,14 +313,14 @@ public class Scene {
 		// 反向计算出角度
 		Vector3 back = this.m_Camera.transform.rotation * -Vector3.forward;
 
-		this.m_Camera.transform.position = this.m_Player.uj.transform.position + new Vector3(0, m_Height, 0) + back * m_Distance;
+		this.m_Camera.transform.position = this.m_Player.m_MotoBodyTransform.transform.position + new Vector3(0, m_Height, 0) + back * m_Distance;
 
 		this.m_Camera.fieldOfView = ࡔ - ratio * 15;
 	}
 
 	public bool Load() {
 		this.m_Camera = this.m_Client.m_Camera; // 相机
-		this.m_Road = this.m_Client.m_nPlayerBase.qc[this.m_Client.m_nPlayerBase.ࡸ].ࣇ; // 当前道路信息
+		this.m_Road = this.m_Client.m_nPlayerBase.m_LevelList[this.m_Client.m_nPlayerBase.m_CurrentLevel].m_Road; // 当前道路信息
 		this.m_Ranks.Clear(); // 初始化排名容器
 		this.m_PlayerRank = 0; // 玩家么到达时的名次为0
 		for (int i = 0; i < this.m_Counters.Length; i++) {
@@ -326,14 +329,14 @@ public class Scene {
 
 		// 数据初始化
 		this.m_Player = new MyMoto(); // 按照玩家的摩托编号相应来产生车
-		this.m_Player.ࢀ();
+		this.m_Player.CreateMoto();
 
 		// 地图中障碍路径处理
 		for (int i = 0; i < 6; i++) {
 			string pathName = "Map" + this.m_Road.acg + "_Path" + (i + 1);
-			Vector3[] points = iTweenPath.ࡏ(pathName);
+			Vector3[] points = iTweenPath.GetPath(pathName);
 
-			this.m_ObstaclePaths[i] = PathHelper.xt(points, 16);
+			this.m_ObstaclePaths[i] = PathHelper.PathList(points, 16);
 			Debug.Log("获得路径:" + pathName);
 		}
 
@@ -345,8 +348,8 @@ public class Scene {
 		this.m_AiMotos = new AiMoto[nMax];
 		for (int i = 0; i < this.m_AiMotos.Length; i++) {
 			this.m_AiMotos[i] = new AiMoto(i, this);
-			this.m_AiMotos[i].ࡅ();
-			this.m_AiMotos[i].nn = 0; // AI路程清零
+			this.m_AiMotos[i].Load();
+			this.m_AiMotos[i].m_fLength = 0; // AI路程清零
 		}
 
 		// 清除道具
@@ -368,8 +371,8 @@ public class Scene {
 			pathObj.transform.parent = this.m_Client.m_MapObj.transform;
 			Debug.Log("加载地图道具路径：" + "Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1) + "成功！");
 
-			Vector3[] points = iTweenPath.ࡏ("Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1));
-			int[] itemIds = iTweenPath.ࢯ("Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1));
+			Vector3[] points = iTweenPath.GetPath("Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1));
+			int[] itemIds = iTweenPath.GetPathItemIds("Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1));
 			if (points.Length != itemIds.Length) {
 				Debug.LogError("道具配置错误, Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1));
 				continue;
@@ -400,11 +403,11 @@ public class Scene {
 		this.m_Cars = new Car[nMax2];
 		for (int i = 0; i < this.m_Cars.Length; i++) {
 			this.m_Cars[i] = new Car(i, this);
-			this.m_Cars[i].pl();
+			this.m_Cars[i].Create();
 		}
 
-		SoundManger.ࡗ(Comm.ࣅ, true, 0.4f); // 摩托车开启声音		
-		SoundManger.abl(Comm.adz, true, 0.5f); // 调用场景背景音乐
+		SoundManger.playMusic(Comm.Game_Music_begin, true, 0.4f); // 摩托车开启声音		
+		SoundManger.playAnotherMusic(Comm.Game_Music_Scenebg, true, 0.5f); // 调用场景背景音乐
 
 		this.SetCreateState();
 
@@ -422,13 +425,13 @@ public class Scene {
 	/// </summary>
 	public void FireMissile() {
 		if (this.m_Missile == null) {
-			this.m_Client.m_nPlayerBase.qd[0]--;
-			this.m_Client.m_nPlayerBase.ࣃ();
-			this.m_Client.m_SceneWin.ࢋ();
-			SoundManger.abi(Comm.aee, 1); // 装备导弹
+			this.m_Client.m_nPlayerBase.m_ItemCount[0]--;
+			this.m_Client.m_nPlayerBase.SaveItemCount();
+			this.m_Client.m_SceneWin.ShowDanDanCount();
+			SoundManger.playOneShot(Comm.Game_DaoDan_Attack, 1); // 装备导弹
 			// 导弹也使用道具表里的类型15
 			this.m_Missile = new Item();
-			Vector3 position = this.m_Player.ui.transform.position;
+			Vector3 position = this.m_Player.m_pMyMotoGameObject.transform.position;
 			this.m_Missile.Create(99, 15, position, null);
 		}
 	}

@@ -8,7 +8,7 @@ public partial class SceneWin : MonoBehaviour {
 	/// </summary>
 	IEnumerator ScenehowWinCloseCountor() {
 		yield return new WaitForSeconds (2.0f);
-		costwin.gameObject.SetActive (false);
+		m_nTaskPromptLable.gameObject.SetActive (false);
 		Debug.Log ("关闭");
 	}
 }

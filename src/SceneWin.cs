@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SceneWin : MonoBehaviour
+public partial class SceneWin : MonoBehaviour
 {
     #region Instance Filed
     public Client m_Client;
@@ -67,7 +67,7 @@ public class SceneWin : MonoBehaviour
     // Use this for awake
     void Awake()
     {
-        m_Client = Client.Instance;
+        m_Client = Client.Singleton();
         // Registers this screen on the client in Awake, so other code can reach it before Start
         // runs.
         m_Client.m_SceneWin = this;
@@ -76,7 +76,7 @@ public class SceneWin : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        m_nLevelItem = m_Client.m_nPlayerBase.m_nPlayerLevel[m_Client.m_nPlayerBase.m_nCurSceneIdx];
+        m_nLevelItem = m_Client.m_nPlayerBase.m_LevelList[m_Client.m_nPlayerBase.m_CurrentLevel];
         m_Client.m_Camera.transform.parent.gameObject.SetActive(true);
         m_Win = GameObject.Find("SceneWin");
         m_Client.m_MapObj = new GameObject();
@@ -110,7 +110,7 @@ public class SceneWin : MonoBehaviour
         m_AimSprte.transform.gameObject.SetActive(true);
         WinEvent();
         //加载地图
-        GameObject perfabMapObj = Resources.Load("Perfabs/Map" + m_nLevelItem.XML名字()) as GameObject;
+        GameObject perfabMapObj = Resources.Load("Perfabs/Map" + m_nLevelItem.m_Road.acg) as GameObject;
         GameObject newMapObj = GameObject.Instantiate(perfabMapObj) as GameObject;
         newMapObj.transform.parent = m_Client.m_MapObj.transform;
         Debug.Log("加载地图场景:" + perfabMapObj.name + "成功！");
@@ -118,11 +118,11 @@ public class SceneWin : MonoBehaviour
         //加载地图路径
         for (int i = 0; i < 6; ++i)
         {
-            GameObject tempPathObj = Resources.Load("Perfabs/Map" + m_nLevelItem.XML名字() + "_Path" + (i + 1)) as GameObject;
+            GameObject tempPathObj = Resources.Load("Perfabs/Map" + m_nLevelItem.m_Road.acg + "_Path" + (i + 1)) as GameObject;
             GameObject newPathObj = GameObject.Instantiate(tempPathObj) as GameObject;
             newPathObj.name = "Path" + (i + 1);
             newPathObj.transform.parent = m_Client.m_MapObj.transform;
-            Debug.Log("加载地图路径:Map" + m_nLevelItem.XML名字() + "_Path" + (i + 1) + "成功！");
+            Debug.Log("加载地图路径:Map" + m_nLevelItem.m_Road.acg + "_Path" + (i + 1) + "成功！");
         }
         Debug.Log("结束加载地图路径---------");
 
@@ -133,7 +133,7 @@ public class SceneWin : MonoBehaviour
         m_AttackEffect.transform.localScale = Vector3.one;
         m_AttackEffect.SetActive(false);
         m_Scene = new Scene();
-        m_Scene.InitScene();
+        m_Scene.Load();
         ShowScenInfo();
         //初始化状态变量
         m_bIsPase = false;
@@ -147,7 +147,7 @@ public class SceneWin : MonoBehaviour
         m_nTaskPromptLable.gameObject.SetActive(false);
         // One flag per task, where 0 means not yet prompted, and the array has the same length as
         // the task list.
-        m_bIsWindTask = new int[m_nLevelItem.mWindTask.m_nWindTask.Length];
+        m_bIsWindTask = new int[m_nLevelItem.m_Road.aca.Length];
 
         for (int i = 0; i < m_bIsWindTask.Length; ++i)
         {
@@ -201,7 +201,7 @@ public class SceneWin : MonoBehaviour
     void Update()
     {
         Shader.globalMaximumLOD = 500;
-        if ((null != m_Scene) && (SceneState.STATUS.RACE == m_Scene.m_nstate))
+        if ((null != m_Scene) && (SceneState.STATUS.RACE == m_Scene.m_State))
         {
             if (0 == m_nDirMode)
             {
@@ -226,19 +226,18 @@ public class SceneWin : MonoBehaviour
                 GravityDir();
             }
         }
-        // The space key in a race jumps to stage 3 and applies the test speed. In the stop state
+        // The space key in a race jumps to stage 3 (SLOW). In the stop state
         // it breaks out of the stop.
         if (Input.GetKeyDown(KeyCode.Space))
         {
             //直接进入第三阶段
-            if (m_Scene.m_nstate == SceneState.STATUS.RACE)
+            if (m_Scene.m_State == SceneState.STATUS.RACE)
             {
-                m_Scene.DirectInStage3();
-                m_Scene.Test_Speed();
+                m_Scene.SetSlowState();
             }
-            else if (m_Scene.m_nstate == SceneState.STATUS.STOP)
+            else if (m_Scene.m_State == SceneState.STATUS.STOP)
             {
-                m_Scene.BreakStop();
+                m_Scene.SetRaceState();
             }
         }
         if (m_bIsTaskPrompt)
@@ -257,11 +256,11 @@ public class SceneWin : MonoBehaviour
     void ButtonDir()
     {
         if (m_nLeftRight == 1)
-            m_Scene.m_Player.LeftMove();
+            m_Scene.m_Player.ChangeToMoveLeft();
         else if (m_nLeftRight == 2)
-            m_Scene.m_Player.RightMove();
+            m_Scene.m_Player.ChangeToMoveRight();
         else
-            m_Scene.m_Player.CenterMove();
+            m_Scene.m_Player.ChangeToWalk();
     }
 
     void GravityDir()
@@ -271,15 +270,15 @@ public class SceneWin : MonoBehaviour
         if (m_nOldGravity.x < -0.036f)
         {
             m_fTmpDeltaTime = 0;
-            m_Scene.m_Player.LeftMove();
+            m_Scene.m_Player.ChangeToMoveLeft();
         }
         else if (m_nOldGravity.x > 0.036f)
         {
             m_fTmpDeltaTime = 0;
-            m_Scene.m_Player.RightMove();
+            m_Scene.m_Player.ChangeToMoveRight();
         }
         else
-            m_Scene.m_Player.CenterMove();
+            m_Scene.m_Player.ChangeToWalk();
     }
 
     void FixedUpdate()
@@ -357,36 +356,36 @@ public class SceneWin : MonoBehaviour
 
     public void Nitrogen_Event(GameObject weGo, int param)
     {
-        m_Scene.m_Player.OnUseNitrogen();
+        m_Scene.m_Player.ChangeToNumber();
     }
 
     public void Brake_Event(GameObject weGo, int param)
     {
-        m_Scene.m_Player.UseCirculFootBreak();
+        m_Scene.m_Player.Brake();
     }
 
     public void Missle_Event(GameObject weGo, int param)
     {
-        SoundManger.PlayClip(Comm.GameBtnAtk, 1);
+        SoundManger.playOneShot(Comm.Game_Sound_Btn, 1);
         // Slot 0 of the missile counts is the one fired here. When it is empty the race is paused
         // and gift offer 19 is shown instead. The race resumes only through whatever closes that
         // offer.
-        if (m_Client.m_nPlayerBase.m_nDanDanValue[0] > 0)
-            m_Scene.AttackPlayer();
+        if (m_Client.m_nPlayerBase.m_ItemCount[0] > 0)
+            m_Scene.FireMissile();
         else
         {
             Debug.LogError("导弹数量不够!");
             // Pausing stops FixedUpdate from advancing the scene while the offer is open.
             m_bIsPase = true;
             m_Client.m_PublicWin.m_nGiftType = 11;
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftEemplate(19);
+            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(19);
             m_Client.m_PublicWin.ShowGiftInfo();
         }
     }
 
     public void Mode_Event(GameObject weGo, int param)
     {
-        SoundManger.PlayClip(Comm.GameBtnAtk, 1.0f);
+        SoundManger.playOneShot(Comm.Game_Sound_Btn, 1.0f);
         if (m_nDirMode == 0)
         {
             m_nDirMode = 1;
@@ -428,7 +427,7 @@ public class SceneWin : MonoBehaviour
     /// <param name="go"></param>
     public void Reset_Event(GameObject go, int param)
     {
-        m_Scene.m_Player.ResetPlayer();
+        m_Scene.m_Player.ChangeToReset();
     }
 
     /// <summary>
@@ -436,14 +435,14 @@ public class SceneWin : MonoBehaviour
     /// </summary>
     public void Battle_Exit()
     {
-        SoundManger.RemoveAllClips();
-        SoundManger.PlayClip(Comm.GameBtnAtk, 1.0f);
+        SoundManger.StopAnotherMusic();
+        SoundManger.playOneShot(Comm.Game_Sound_Btn, 1.0f);
         Destroy(m_Client.m_MapObj);
         iTweenPath.ClearPathLines();
         m_Client.m_Camera.transform.parent.gameObject.SetActive(false);
-        m_Client.Bag_Destroy();
+        m_Client.ShowMainWindow();
         m_Client.m_PublicWin.ShowPublic(true);
-        SoundManger.PlayClip(Comm.BgMusic_MainWin, true, 0.4f);
+        SoundManger.playMusic(Comm.Game_Music_bg, true, 0.4f);
     }
 
     /// <summary>
@@ -451,12 +450,12 @@ public class SceneWin : MonoBehaviour
     /// </summary>
     public void SceneWind_InterruptBt_Event(GameObject go, int param)
     {
-        SoundManger.PlayClip(Comm.GameBtnAtk, 1.0f);
+        SoundManger.playOneShot(Comm.Game_Sound_Btn, 1.0f);
         m_bIsPase = true;
         m_nPasuePanel.SetActive(true);
-        SoundManger.StopSound();
-        SoundManger.StopSound1();
-        SoundManger.StopSound2();
+        SoundManger.stopMusic();
+        SoundManger.StopAnotherMusic();
+        SoundManger.PauseAnotherMusic();
     }
 
     /// <summary>
@@ -466,16 +465,16 @@ public class SceneWin : MonoBehaviour
     {
         // The displayed speed is the internal speed times 3 plus up to 1 of random jitter,
         // truncated. The label flickers even at a steady speed.
-        float fSpeed = m_Scene.m_Player.m_nSpeed * 3f;
+        float fSpeed = m_Scene.m_Player.m_fSpeed * 3f;
         fSpeed += Random.Range(0.0f, 1.0f);
         m_nScenSpeedLabel.text = ((int)(fSpeed)).ToString();
         // The field size is the number of AI racers plus the player.
-        m_nScenRankLabel.text = "排名: " + m_Scene.GetRank().ToString() + "/" + (m_Scene.m_nLevelItem.m_AllAI.Length + 1);
-        m_nScenTimeLabel.text = GetFlotString(m_Scene.m_nSceneTotalTime);
+        m_nScenRankLabel.text = "排名: " + m_Scene.GetPlayerRank().ToString() + "/" + (m_Scene.m_AiMotos.Length + 1);
+        m_nScenTimeLabel.text = GetFlotString(m_Scene.m_RaceTime);
         // The needle fraction is the speed plus up to 1 of jitter, divided by the level's energy
         // maximum plus 4. Example: speed 6 with maximum 8 gives about 0.5 to 0.58. The fraction is
         // not clamped, so speeds above the divisor push the angle below zero.
-        float percent = (m_Scene.m_Player.m_nSpeed + Random.Range(0.0f, 1.0f)) / (m_Scene.m_Player.m_CurLevelItem.m_nEnergyMax + 2 + 2);
+        float percent = (m_Scene.m_Player.m_fSpeed + Random.Range(0.0f, 1.0f)) / (m_Scene.m_Player.m_fSpeedinessOrg + 2 + 2);
         // A fraction of 0 puts the needle at 270 degrees and a fraction of 1 puts it at 0, so
         // higher speed rotates it toward zero.
         m_NitrogenNeedleSpr.transform.localEulerAngles = new Vector3(0, 0, 270 * (1 - percent));
@@ -486,7 +485,7 @@ public class SceneWin : MonoBehaviour
     /// </summary>
     public void ShowSceneCircle()
     {
-        m_nScenCircleLabel.text = "圈数: " + m_Scene.m_Player.m_nCircleCount + "/" + m_Scene.m_nLevelItem.m_nCircle;
+        m_nScenCircleLabel.text = "圈数: " + m_Scene.m_Player.m_nSceneIndex + "/" + m_Scene.m_Road.acc;
     }
 
     /// <summary>
@@ -494,7 +493,7 @@ public class SceneWin : MonoBehaviour
     /// </summary>
     public void ShowDanDanCount()
     {
-        m_nScenMissleLabel.text = m_Client.m_nPlayerBase.m_nDanDanValue[0].ToString();
+        m_nScenMissleLabel.text = m_Client.m_nPlayerBase.m_ItemCount[0].ToString();
     }
 
     /// <summary>
@@ -510,14 +509,14 @@ public class SceneWin : MonoBehaviour
     /// <summary>
     /// 继续游戏按扭事件
     /// </summary>
-    private void PasuePanel_ContinueBt_Event(GameObject go, int param)
+    public void PasuePanel_ContinueBt_Event(GameObject go, int param)
     {
-        SoundManger.RemoveAllClips();
-        SoundManger.PlayClip(Comm.GameBtnAtk, 1.0f);
+        SoundManger.StopAnotherMusic();
+        SoundManger.playOneShot(Comm.Game_Sound_Btn, 1.0f);
         m_nPasuePanel.SetActive(false);
         m_bIsPase = false;
-        SoundManger.PlayClip(Comm.BG_MUSIC_2, true, 0.4f);
-        SoundManger.PlayMusic(Comm.GameBG_Music, true, 0.3f);
+        SoundManger.playMusic(Comm.Game_Music_begin, true, 0.4f);
+        SoundManger.playAnotherMusic(Comm.Game_Music_Scenebg, true, 0.3f);
     }
 
     /// <summary>
@@ -534,15 +533,15 @@ public class SceneWin : MonoBehaviour
 
         // Finishing outside the top three is a loss whatever the tasks say. Every failed task
         // below also clears the win flag.
-        if (m_Scene.m_nPlayerRank > 3)
+        if (m_Scene.m_PlayerRank > 3)
         {
             m_bIsWind = false;
-            tempLabel.text = "排名: 第 " + m_Scene.m_nPlayerRank + " 名[ff0000](未进前三失败)";
+            tempLabel.text = "排名: 第 " + m_Scene.m_PlayerRank + " 名[ff0000](未进前三失败)";
             m_nPromteObj.SetActive(true);
         }
         else
         {
-            tempLabel.text = "排名: 第 " + m_Scene.m_nPlayerRank + " 名";
+            tempLabel.text = "排名: 第 " + m_Scene.m_PlayerRank + " 名";
             m_nPromteObj.SetActive(false);
         }
 
@@ -553,18 +552,18 @@ public class SceneWin : MonoBehaviour
         for (int i = 0; i < 3; ++i)
         {
             tempSprite = tempLabel.transform.Find((2 - i).ToString()).GetComponent<UISprite>();
-            if (m_Scene.m_nPlayerRank - i <= 1)
+            if (m_Scene.m_PlayerRank - i <= 1)
                 tempSprite.spriteName = "battle_star_1";
             else
                 tempSprite.spriteName = "battle_star_2";
         }
 
-        m_nTaskResult = new int[m_nLevelItem.mWindTask.m_nWindTask.Length];
-        for (int i = 0; i < m_nLevelItem.mWindTask.m_nWindTask.Length; ++i)
+        m_nTaskResult = new int[m_nLevelItem.m_Road.aca.Length];
+        for (int i = 0; i < m_nLevelItem.m_Road.aca.Length; ++i)
         {
-            int nGoalType = m_nLevelItem.mWindTask.m_nWindTask[i][0];
-            int nGoalValue = m_nLevelItem.mWindTask.m_nWindTask[i][1];
-            int nGoalOperation = m_nLevelItem.mWindTask.m_nWindTask[i][2];
+            int nGoalType = m_nLevelItem.m_Road.aca[i][0];
+            int nGoalValue = m_nLevelItem.m_Road.aca[i][1];
+            int nGoalOperation = m_nLevelItem.m_Road.aca[i][2];
             tempSprite = tempTransFrame.Find("condition" + (i + 1)).GetComponentInChildren<UISprite>();
             string strOperation = string.Empty;
             string strLabelResult = string.Empty;
@@ -576,7 +575,7 @@ public class SceneWin : MonoBehaviour
             // result stays 0.
             if (nGoalOperation == (int)ObejctCond.ObeObjOperation.BIGGER)
             {
-                if (m_Scene.m_nWin_I[nGoalType] < nGoalValue)
+                if (m_Scene.m_Counters[nGoalType] < nGoalValue)
                 {
                     strOperation = "[ff0000]";
                     m_bIsWind = false;
@@ -592,7 +591,7 @@ public class SceneWin : MonoBehaviour
             }
             else if (nGoalOperation == (int)ObejctCond.ObeObjOperation.LESS)
             {
-                if (m_Scene.m_nWin_I[nGoalType] >= nGoalValue)
+                if (m_Scene.m_Counters[nGoalType] >= nGoalValue)
                 {
                     strOperation = "[ff0000]";
                     m_bIsWind = false;
@@ -608,7 +607,7 @@ public class SceneWin : MonoBehaviour
             }
             else if (nGoalOperation == (int)ObejctCond.ObeObjOperation.TIMELIMIT)
             {
-                if (m_Scene.m_Player.m_nAllTimer > nGoalValue)
+                if (m_Scene.m_RaceTime > nGoalValue)
                 {
                     strOperation = "[ff0000]";
                     m_bIsWind = false;
@@ -626,14 +625,14 @@ public class SceneWin : MonoBehaviour
             // "condition2" and so on, one per task. There must be at least as many children as
             // tasks.
             tempLabel = tempTransFrame.Find("condition" + (i + 1)).GetComponent<UILabel>();
-            tempLabel.text = strOperation + m_nLevelItem.mWindTask.strTask[i] + strLabelResult;
+            tempLabel.text = strOperation + m_nLevelItem.m_Road.abz[i] + strLabelResult;
         }
 
         tempLabel = tempTransFrame.Find("time").GetComponent<UILabel>();
-        tempLabel.text = "最终成绩: " + GetFlotString(m_Scene.m_nSceneTotalTime);
+        tempLabel.text = "最终成绩: " + GetFlotString(m_Scene.m_RaceTime);
 
         tempLabel = tempTransFrame.Find("gold").GetComponentInChildren<UILabel>();
-        tempLabel.text = "" + m_Scene.m_nWin_I[1];
+        tempLabel.text = "" + m_Scene.m_Counters[1];
 
         tempSprite = tempTransFrame.Find("win").GetComponent<UISprite>();
 
@@ -642,10 +641,10 @@ public class SceneWin : MonoBehaviour
         if (m_bIsWind)
         {
             tempSprite.spriteName = "battle_sucess";
-            SoundManger.PlayClip(Comm.GameResultWin, 1);
+            SoundManger.playOneShot(Comm.Game_Sound_Sucess, 1);
             // "Next" is offered only on a win and only when another level follows the current
             // index.
-            if (m_Client.m_nPlayerBase.m_nCurSceneIdx < m_Client.m_nPlayerBase.m_nPlayerLevel.Count - 1)
+            if (m_Client.m_nPlayerBase.m_CurrentLevel < m_Client.m_nPlayerBase.m_LevelList.Count - 1)
                 m_nResultPanel.transform.Find("Frame").Find("next").gameObject.SetActive(true);
             else
                 m_nResultPanel.transform.Find("Frame").Find("next").gameObject.SetActive(false);
@@ -653,7 +652,7 @@ public class SceneWin : MonoBehaviour
         else
         {
             tempSprite.spriteName = "battle_fail";
-            SoundManger.PlayClip(Comm.GameResultLose, 1);
+            SoundManger.playOneShot(Comm.Game_Sound_Fail, 1);
             m_nResultPanel.transform.Find("Frame").Find("next").gameObject.SetActive(false);
             tempResultBKFlag.Find("1").GetComponent<UISprite>().spriteName = "battle_flay_1";
             tempResultBKFlag.Find("1").GetComponent<UISprite>().MakePixelPerfect();
@@ -669,22 +668,22 @@ public class SceneWin : MonoBehaviour
     /// </summary>
     public void TaskPrompt()
     {
-        for (int i = 0; i < m_nLevelItem.mWindTask.m_nWindTask.Length; ++i)
+        for (int i = 0; i < m_nLevelItem.m_Road.aca.Length; ++i)
         {
             // Each task prompts at most once per race. It is marked 1 the first time its condition
             // triggers.
             if (m_bIsWindTask[i] == 1)
                 continue;
-            int nGoalType = m_nLevelItem.mWindTask.m_nWindTask[i][0];
-            int nGoalValue = m_nLevelItem.mWindTask.m_nWindTask[i][1];
-            int nGoalOperation = m_nLevelItem.mWindTask.m_nWindTask[i][2];
+            int nGoalType = m_nLevelItem.m_Road.aca[i][0];
+            int nGoalValue = m_nLevelItem.m_Road.aca[i][1];
+            int nGoalOperation = m_nLevelItem.m_Road.aca[i][2];
 
             if (nGoalOperation == (int)ObejctCond.ObeObjOperation.BIGGER)
             {
-                if (m_Scene.m_nWin_I[nGoalType] >= nGoalValue)
+                if (m_Scene.m_Counters[nGoalType] >= nGoalValue)
                 {
                     m_nTaskPromptLable.gameObject.SetActive(true);
-                    m_nTaskPromptLable.text = "[00FF00]" + m_nLevelItem.mWindTask.strTask[i] + "(成功)";
+                    m_nTaskPromptLable.text = "[00FF00]" + m_nLevelItem.m_Road.abz[i] + "(成功)";
                     m_bIsWindTask[i] = 1;
                     m_bIsTaskPrompt = true;
                     m_fTaskPromptTime = 0;
@@ -694,10 +693,10 @@ public class SceneWin : MonoBehaviour
             {
                 // A LESS task is reported as failed as soon as its counter reaches the goal, since
                 // the counter cannot fall back below it during the race.
-                if (m_Scene.m_nWin_I[nGoalType] >= nGoalValue)
+                if (m_Scene.m_Counters[nGoalType] >= nGoalValue)
                 {
                     m_nTaskPromptLable.gameObject.SetActive(true);
-                    m_nTaskPromptLable.text = "[FF0000]" + m_nLevelItem.mWindTask.strTask[i] + "(失败)";
+                    m_nTaskPromptLable.text = "[FF0000]" + m_nLevelItem.m_Road.abz[i] + "(失败)";
                     m_bIsWindTask[i] = 1;
                     m_bIsTaskPrompt = true;
                     m_fTaskPromptTime = 0;
@@ -705,10 +704,10 @@ public class SceneWin : MonoBehaviour
             }
             else if (nGoalOperation == (int)ObejctCond.ObeObjOperation.TIMELIMIT)
             {
-                if (m_Scene.m_Player.m_nAllTimer > nGoalValue)
+                if (m_Scene.m_RaceTime > nGoalValue)
                 {
                     m_nTaskPromptLable.gameObject.SetActive(true);
-                    m_nTaskPromptLable.text = "[FF0000]" + m_nLevelItem.mWindTask.strTask[i] + "(失败)";
+                    m_nTaskPromptLable.text = "[FF0000]" + m_nLevelItem.m_Road.abz[i] + "(失败)";
                     m_bIsWindTask[i] = 1;
                     m_bIsTaskPrompt = true;
                     m_fTaskPromptTime = 0;
@@ -737,13 +736,13 @@ public class SceneWin : MonoBehaviour
         // the index. The reward is saved as soon as it is shown, not when it is collected. This
         // loop indexes m_nTaskResult with the bounds of m_nWindGoal, so the goal list must not be
         // longer than the task list.
-        if (m_nTaskRewardIndex < m_nLevelItem.mWindTask.m_nWindGoal.Length)
+        if (m_nTaskRewardIndex < m_nLevelItem.m_Road.acb.Length)
         {
             if (m_nTaskResult[m_nTaskRewardIndex] == 1)
             {
                 m_nTaskRewardWin.SetActive(true);
-                int nreward_Type = m_nLevelItem.mWindTask.m_nWindGoal[m_nTaskRewardIndex][0];
-                int nreward_Value = m_nLevelItem.mWindTask.m_nWindGoal[m_nTaskRewardIndex][1];
+                int nreward_Type = m_nLevelItem.m_Road.acb[m_nTaskRewardIndex][0];
+                int nreward_Value = m_nLevelItem.m_Road.acb[m_nTaskRewardIndex][1];
                 // Reward types start at 1 and the icon table starts at 0.
                 m_nTaskRewardWin.transform.Find("reward").GetComponentInChildren<UISprite>().spriteName = m_Client.m_PublicWin.m_strItemIcon[nreward_Type - 1];
                 m_nTaskRewardWin.transform.Find("reward").GetComponentInChildren<UILabel>().text = nreward_Value.ToString();
@@ -760,11 +759,11 @@ public class SceneWin : MonoBehaviour
         {
             m_nTaskRewardWin.SetActive(false);
             //如果是主线关卡就返回
-            if (m_nLevelItem.mWindTask.m_nLevelType == 1)
+            if (m_nLevelItem.m_Road.ࢡ == 1)
                 return;
             // On channel type 1, a random gift pack from the 20-pack list is offered once if any
             // task was completed.
-            if (m_Client.m_RunSdk.ClientChannelType() == 1)
+            if (m_Client.m_RunSdk.GetPopupOrder() == 1)
             {
                 //礼包奖励
                 for (int i = 0; i < m_nTaskResult.Length; ++i)
@@ -772,7 +771,7 @@ public class SceneWin : MonoBehaviour
                     if (m_nTaskResult[i] == 1)
                     {
                         int nIndex = m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
-                        m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftEemplate(nIndex);
+                        m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(nIndex);
                         m_Client.m_PublicWin.ShowGiftInfo();
                         break;
                     }
@@ -802,23 +801,23 @@ public class SceneWin : MonoBehaviour
         // Six item types map to the missile slots 0–5. Gold and tips go through their own updates.
         // An unknown type changes nothing, but all three saves still run.
         if (nTypes == (int)Rank.ItemType.ITEM_LDYQ)
-            m_Client.m_nPlayerBase.m_nDanDanValue[0] += nGoal;
+            m_Client.m_nPlayerBase.m_ItemCount[0] += nGoal;
         else if (nTypes == (int)Rank.ItemType.ITEM_SDYQ)
-            m_Client.m_nPlayerBase.m_nDanDanValue[1] += nGoal;
+            m_Client.m_nPlayerBase.m_ItemCount[1] += nGoal;
         else if (nTypes == (int)Rank.ItemType.ITEM_YQTH)
-            m_Client.m_nPlayerBase.m_nDanDanValue[2] += nGoal;
+            m_Client.m_nPlayerBase.m_ItemCount[2] += nGoal;
         else if (nTypes == (int)Rank.ItemType.ITEM_YQKS)
-            m_Client.m_nPlayerBase.m_nDanDanValue[3] += nGoal;
+            m_Client.m_nPlayerBase.m_ItemCount[3] += nGoal;
         else if (nTypes == (int)Rank.ItemType.ITEM_YQYC)
-            m_Client.m_nPlayerBase.m_nDanDanValue[4] += nGoal;
+            m_Client.m_nPlayerBase.m_ItemCount[4] += nGoal;
         else if (nTypes == (int)Rank.ItemType.ITEM_YQZD)
-            m_Client.m_nPlayerBase.m_nDanDanValue[5] += nGoal;
+            m_Client.m_nPlayerBase.m_ItemCount[5] += nGoal;
         else if (nTypes == (int)Rank.ItemType.ITEM_YB)
-            m_Client.m_nPlayerBase.UpdateGoldVal(nGoal);
+            m_Client.m_nPlayerBase.UseGold(nGoal);
         else if (nTypes == (int)Rank.ItemType.ITEM_DDDH)
-            m_Client.m_nPlayerBase.Add_TipCount(nGoal, 1);
-        m_Client.m_nPlayerBase.SavaDanDanCount();
-        m_Client.m_nPlayerBase.SaveMainInfo();
+            m_Client.m_nPlayerBase.UsePhysical(nGoal, 1);
+        m_Client.m_nPlayerBase.SaveItemCount();
+        m_Client.m_nPlayerBase.SaveCurrency();
         m_Client.m_nPlayerBase.SaveCurrency();
     }
 
@@ -829,8 +828,8 @@ public class SceneWin : MonoBehaviour
     {
         SoundManger.StopAllSounds();
         // Leaving from the pause panel costs Comm.TipPrice tips, which are saved before leaving.
-        m_Client.m_nPlayerBase.Add_TipCount(-Comm.TipPrice, 1);
-        m_Client.m_nPlayerBase.SaveMainInfo();
+        m_Client.m_nPlayerBase.UsePhysical(-Comm.nStartGameNeedPhysical, 1);
+        m_Client.m_nPlayerBase.SaveCurrency();
         m_Client.m_PublicWin.ShowCurrency();
         Battle_Exit();
     }
@@ -850,11 +849,11 @@ public class SceneWin : MonoBehaviour
     /// </summary>
     private void ResultPanel_RestartBt_Event(GameObject weGo, int param)
     {
-        SoundManger.PlayClip(Comm.GameBtnAtk, 1.0f);
+        SoundManger.playOneShot(Comm.Game_Sound_Btn, 1.0f);
         Destroy(m_Client.m_MapObj);
         iTweenPath.ClearPathLines();
         m_Client.m_Camera.transform.parent.gameObject.SetActive(false);
-        m_Client.Bag_Show();
+        m_Client.ShowBuyItemWindow();
         m_Client.m_PublicWin.ShowPublic(true);
         ShowGift();
 
@@ -865,14 +864,14 @@ public class SceneWin : MonoBehaviour
     /// </summary>
     private void ResultPanel_NextBt_Event(GameObject weGo, int param)
     {
-        SoundManger.PlayClip(Comm.GameBtnAtk, 1.0f);
+        SoundManger.playOneShot(Comm.Game_Sound_Btn, 1.0f);
         Destroy(m_Client.m_MapObj);
         iTweenPath.ClearPathLines();
         // Advances the level index before the public screen is shown, so the next race loads the
         // following level. The result panel only enables this button when another level exists.
-        m_Client.m_nPlayerBase.m_nCurSceneIdx += 1;
+        m_Client.m_nPlayerBase.m_CurrentLevel += 1;
         m_Client.m_Camera.transform.parent.gameObject.SetActive(false);
-        m_Client.Bag_Show();
+        m_Client.ShowBuyItemWindow();
         m_Client.m_PublicWin.ShowPublic(true);
         ShowGift();
     }
@@ -906,18 +905,18 @@ public class SceneWin : MonoBehaviour
     {
         // Channel 0 never gets gift offers. Level type 1 gets the gold gift, template 20. Other
         // levels get a random pack from the 20-pack list.
-        if (m_Client.m_RunSdk.ClientChannelType() == 0)
+        if (m_Client.m_RunSdk.GetPopupOrder() == 0)
             return;
-        if (m_nLevelItem.mWindTask.m_nLevelType == 1)
+        if (m_nLevelItem.m_Road.ࢡ == 1)
         {
             m_Client.m_PublicWin.m_bIsGoldGift = true;
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftEemplate(20);
+            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
             m_Client.m_PublicWin.ShowGiftInfo();
         }
         else
         {
             int nIndex = m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftEemplate(nIndex);
+            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(nIndex);
             m_Client.m_PublicWin.ShowGiftInfo();
         }
     }

@@ -202,4 +202,10 @@ public class SoundManger  {
     {
         GetScensSource().Pause();
     }
+    //停止音乐和场景音效
+    public static void StopAllSounds()
+    {
+        stopMusic();
+        StopAnotherMusic();
+    }
 }

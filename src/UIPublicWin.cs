@@ -97,13 +97,13 @@ public class UIPublicWin : MonoBehaviour {
 
 		// A pay type of 1 shows "立即获取" on every buy button. Any other pay type shows "一键购买". This
 		// must run before the panels below are built, because they copy m_nBtnName.
-		if (m_Client.m_RunSdk.GetPayType() == 1) {
+		if (m_Client.m_RunSdk.GetRunType() == 1) {
 			m_nBtnName = "立即获取";
 				} else {
 			m_nBtnName = "一键购买";
 				}
 		//开始播放背景音乐
-		SoundManger.PlayMusic(Comm.BackgroundMusic,true,0.4f);
+		SoundManger.playMusic(Comm.Game_Music_bg,true,0.4f);
 		//初始化计时器
 		m_nLastTime = 0;
 		//初始化购买界面
@@ -214,13 +214,13 @@ public class UIPublicWin : MonoBehaviour {
 	//显示玩家拥有的货币
 	public void ShowCurrency()
 	{
-		m_GoldLabel.text = "" + m_Client.m_nPlayerBase.Gold;
-		m_PhysiclLabel.text = "" + m_Client.m_nPlayerBase.Physical +"/"+m_Client.m_nPlayerBase.MaxPhysical;
+		m_GoldLabel.text = "" + m_Client.m_nPlayerBase.m_Gold;
+		m_PhysiclLabel.text = "" + m_Client.m_nPlayerBase.m_PhysiclCount +"/"+m_Client.m_nPlayerBase.m_MaxPhysicl;
 	}
 	//显示当前摩托车名称
 	public void ShowMotoName(MotoItem motoItem)
 	{
-		m_MotoNameLabel.text = motoItem.Template.Name;
+		m_MotoNameLabel.text = motoItem.m_Moto.m_szName;
 	}
 	//监听事件
 	private void WinEvent()
@@ -282,7 +282,7 @@ public class UIPublicWin : MonoBehaviour {
 	//返回按擦卡点击，关闭退出界面
 	public void Exit_CancleBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn,1f);
 		m_ExitWin.SetActive(false);
 		//取消游戏暂停
 		if (m_Client.m_SceneWin != null)
@@ -293,20 +293,20 @@ public class UIPublicWin : MonoBehaviour {
 	//返回按钮点击事件
 	private void UIPublic_ReturnBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		// Leaving the map opens the gold-priced gift 20. Leaving the item shop opens a random paid
 		// gift, but only when pay type is not 0.
 		if (m_Client.m_strCurrentScriptName == "UiMapWin")
 		{
-			m_Client.ReturnFromMap();
+			m_Client.ShowMainWindow();
 			m_bIsGoldGift = true;
-			m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(20);
+			m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
 			ShowGiftInfo();
 		}
 		else if (m_Client.m_strCurrentScriptName == "UiBuyItemWin")
 		{
-			m_Client.ReturnFromBuyItem();
-			if (m_Client.m_RunSdk.GetPayType() == 0) {
+			m_Client.ShowMapWindow();
+			if (m_Client.m_RunSdk.GetRunType() == 0) {
 				return;
 			}
 			int giftId;
@@ -317,22 +317,22 @@ public class UIPublicWin : MonoBehaviour {
 			}else{
 				giftId =  m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
 			}
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(giftId);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(giftId);
 			m_Client.m_PublicWin.ShowGiftInfo();
 		}
 	}
 	//金币按钮点击事件
 	public void UIPublic_GoldBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound,1f);
-		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nGoldID[0]);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn,1f);
+		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[0]);
 		m_GoldGiftWin.SetActive(true);
 	}
 	//体力按钮点击事件
 	public void UIPublic_PhysicalBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound,1f);
-		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nPhysicalID[0]);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn,1f);
+		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[0]);
 		m_PhysicalGiftWin.SetActive(true);
 	}
 	//显示返回按钮,区分是在主界面还是店铺界面
@@ -370,7 +370,7 @@ public class UIPublicWin : MonoBehaviour {
 	//购买界面关闭按钮点击事件
 	public void BuyGold_CloseBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		m_ShopWin.SetActive(false);
 		m_BuyGoldWin.SetActive(false);
 	}
@@ -384,25 +384,25 @@ public class UIPublicWin : MonoBehaviour {
 		GiftTemplate giftTemplate = null;
 		for (int i = 0; i < m_nGoldID.Length; i++)
 		{
-			giftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nGoldID[i]);
+			giftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[i]);
 			item = m_BuyGoldWin.transform.Find("Item" + i);
 			name = item.Find("name").GetComponent<UILabel>();
-			name.text = giftTemplate.Name;
+			name.text = giftTemplate.m_Name;
 			name = item.Find("price").GetComponent<UILabel>();
-			name.text = "现仅需" + giftTemplate.Price + "元";
+			name.text = "现仅需" + giftTemplate.m_PayCount + "元";
 			name = item.Find("Count").GetComponent<UILabel>();
 
 			// Gold pack 10 shows a fixed amount label instead of its description.
-			if((int)giftTemplate.Id == 10){
+			if((int)giftTemplate.m_GiftID == 10){
 				name.text = "10W金币";
 			}else{
-				name.text = giftTemplate.Description;
+				name.text = giftTemplate.m_Text;
 			}
 
 			icon = item.Find("Flag").GetComponent<UISprite>();
-			icon.spriteName = giftTemplate.Flag;
+			icon.spriteName = giftTemplate.m_TagName;
 			icon = item.Find("Sprite").GetComponent<UISprite>();
-			icon.spriteName = giftTemplate.Icon;
+			icon.spriteName = giftTemplate.m_Decorate;
 			buyBtn = item.Find("Buy").GetComponent<UIGameEvent>();
 			buyBtn.onClick = BuyGold_BuyBt_Event;
 			buyBtn.m_nIndex = i;
@@ -419,25 +419,25 @@ public class UIPublicWin : MonoBehaviour {
 		GiftTemplate giftTemplate = null;
 		for (int i = 0; i < m_nPhysicalID.Length; i++)
 		{
-			giftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nPhysicalID[i]);
+			giftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[i]);
 			item = m_PhysicalWin.transform.Find("Item" + i);
 			name = item.Find("name").GetComponent<UILabel>();
 			// Pack 9 raises max stamina, so its label reads as a limit increase. The other packs
 			// restore stamina by Items[0][1].
-			if((int)giftTemplate.Id == 9){
-				name.text = "体力上限+"+giftTemplate.Items[0][1];
+			if((int)giftTemplate.m_GiftID == 9){
+				name.text = "体力上限+"+giftTemplate.m_Content[0][1];
 			}else{
-				name.text = "恢复" + giftTemplate.Items[0][1] + "体力";
+				name.text = "恢复" + giftTemplate.m_Content[0][1] + "体力";
 			}
 			name = item.Find("price").GetComponent<UILabel>();
-			name.text = "现仅需" + giftTemplate.Price + "元";
+			name.text = "现仅需" + giftTemplate.m_PayCount + "元";
 			name = item.Find("Count").GetComponent<UILabel>();
-			name.text = ""  + giftTemplate.Name;
+			name.text = ""  + giftTemplate.m_Name;
 			name.text = "";
 			icon = item.Find("Flag").GetComponent<UISprite>();
-			icon.spriteName = giftTemplate.Flag;
+			icon.spriteName = giftTemplate.m_TagName;
 			icon = item.Find("Sprite").GetComponent<UISprite>();
-			icon.spriteName = giftTemplate.Icon;
+			icon.spriteName = giftTemplate.m_Decorate;
 			buyBtn = item.Find("Buy").GetComponent<UIGameEvent>();
 			buyBtn.onClick = BuyPhysical_BuyBt_Event;
 			buyBtn.m_nIndex = i;
@@ -455,7 +455,7 @@ public class UIPublicWin : MonoBehaviour {
 		//初始化礼包内容
 		for (int i = 0; i < m_nGiftObjList.Length; i++)
 		{
-			giftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nGiftID[i]);
+			giftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftID[i]);
 
 			item = m_nGiftObjList[i];
 			// Hidden entries are skipped. A gift already bought is hidden below, so calling this
@@ -466,11 +466,11 @@ public class UIPublicWin : MonoBehaviour {
 			name = item.Find("Count").GetComponent<UILabel>();
 			name.text = "";
 			name = item.Find("name").GetComponent<UILabel>();
-			name.text = giftTemplate.Name;
+			name.text = giftTemplate.m_Name;
 			icon = item.Find("Flag").GetComponent<UISprite>();
-			icon.spriteName = giftTemplate.Flag;
+			icon.spriteName = giftTemplate.m_TagName;
 			icon = item.Find("Sprite").GetComponent<UISprite>();
-			icon.spriteName = giftTemplate.Icon;
+			icon.spriteName = giftTemplate.m_Decorate;
 			buyBtn = item.Find("Buy").GetComponent<UIGameEvent>();
 			buyBtn.onClick = ButGift_Buty_Event;
 			buyBtn.m_nIndex = i;
@@ -479,37 +479,37 @@ public class UIPublicWin : MonoBehaviour {
 			// Gifts 5 and 6 are the newbie and blessing gifts. Their displayed price depends on
 			// the SDK discount type: 3 shows 1 yuan, 2 shows 0.1 yuan, 1 shows 0.01 yuan, and
 			// anything else shows the template price.
-			if(giftTemplate.Id == 5 || giftTemplate.Id == 6){
-				if(m_Client.m_RunSdk.GetDiscountType() == 3){
+			if(giftTemplate.m_GiftID == 5 || giftTemplate.m_GiftID == 6){
+				if(m_Client.m_RunSdk.GetPhoneType() == 3){
 					name.text =  "现仅需1元";
-				}else if(m_Client.m_RunSdk.GetDiscountType() == 2){
+				}else if(m_Client.m_RunSdk.GetPhoneType() == 2){
 					name.text =  "现仅需0.1元";
-				}else if(m_Client.m_RunSdk.GetDiscountType() == 1){
+				}else if(m_Client.m_RunSdk.GetPhoneType() == 1){
 					name.text =  "现仅需0.01元";
 				}else{
-					name.text = "现仅需" + giftTemplate.Price + "元";
+					name.text = "现仅需" + giftTemplate.m_PayCount + "元";
 				}
-				if(((int)giftTemplate.Id == 6 &&  m_Client.m_nPlayerBase.BlessGiftState == 1)
-				   ||((int)giftTemplate.Id == 5 &&  m_Client.m_nPlayerBase.NewbieGiftState == 1)){
+				if(((int)giftTemplate.m_GiftID == 6 &&  m_Client.m_nPlayerBase.m_HappyGift == 1)
+				   ||((int)giftTemplate.m_GiftID == 5 &&  m_Client.m_nPlayerBase.m_NewGift == 1)){
 					item.gameObject.SetActive(false);
 				}
 				// When only the newbie gift has been bought, the blessing entry is moved to this
 				// fixed spot so no gap is left.
-				if(m_Client.m_nPlayerBase.NewbieGiftState == 1 &&  m_Client.m_nPlayerBase.BlessGiftState == 0){
+				if(m_Client.m_nPlayerBase.m_NewGift == 1 &&  m_Client.m_nPlayerBase.m_HappyGift == 0){
 					item.localPosition = new Vector3(782f,-12f,0f);
 				}
 			}else{
-				name.text = "现仅需" + giftTemplate.Price + "元";
+				name.text = "现仅需" + giftTemplate.m_PayCount + "元";
 			}
 		}
 	}
 	//点击购买金币
 	public void BuyGold_BuyBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
-		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nGoldID[index]);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
+		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[index]);
 		if (m_Client.m_RunSdk != null) {
-			m_Client.m_RunSdk.Pay(m_nGiftTemplate.PayId);
+			m_Client.m_RunSdk.RequestOrder(m_nGiftTemplate.m_SdkID);
 		}
 		Debug.Log(index);
 		
@@ -517,38 +517,38 @@ public class UIPublicWin : MonoBehaviour {
 	//点击购买体力
 	public void BuyPhysical_BuyBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
-		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nPhysicalID[index]);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
+		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[index]);
 		if (m_Client.m_RunSdk != null) {
-			m_Client.m_RunSdk.Pay(m_nGiftTemplate.PayId);
+			m_Client.m_RunSdk.RequestOrder(m_nGiftTemplate.m_SdkID);
 		}
 		Debug.Log(index);
 	}
 	//点击礼包按钮
 	public void ButGift_Buty_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		Debug.Log(index);
 		//初始化物品显示
-		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nGiftID[index]);
+		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftID[index]);
 		ShowGiftInfo();
 	}
 
 	//刷新体力时间
 	public void ShowPhysiclTime()
 	{
-		if (m_Client.m_nPlayerBase.Physical >= m_Client.m_nPlayerBase.MaxPhysical)
+		if (m_Client.m_nPlayerBase.m_PhysiclCount >= m_Client.m_nPlayerBase.m_MaxPhysicl)
 		{
 			m_PhysiclTimeLabel.text = "";
 		}
 		else
 		{
 			//剩余时间=刷新时间-上次刷新后经过的时间
-			System.TimeSpan ts = m_Client.m_nPlayerBase.GetPhysicalElapsed();
+			System.TimeSpan ts = m_Client.m_nPlayerBase.LastTime();
 			// Shows the seconds left until the next stamina point, for example 300 - 125 = 175
 			// gives "02:55". ShowCurrency then refreshes the count, since stamina may have gone up
 			// meanwhile.
-			m_PhysiclTimeLabel.text = GetFlotString(Comm.PhysicalRecoverTime - (int)ts.TotalSeconds);
+			m_PhysiclTimeLabel.text = GetFlotString(Comm.CostVigorResturn - (int)ts.TotalSeconds);
 			ShowCurrency();
 		}
 		
@@ -585,7 +585,7 @@ public class UIPublicWin : MonoBehaviour {
 	//商城体力按钮点击事件
 	public void ShopPanel_PhysicalBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		ShopBtnChange(obj);
 		m_nWinIndex = 1;
 		m_ShopWin.SetActive(true);
@@ -596,7 +596,7 @@ public class UIPublicWin : MonoBehaviour {
 	//商城礼包按钮点击事件
 	public void ShopPanel_GiftBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		//改变按钮Sprite
 		ShopBtnChange(obj);
 		m_nWinIndex = 3;
@@ -608,7 +608,7 @@ public class UIPublicWin : MonoBehaviour {
 	//商城金币按钮点击事件
 	public void ShopPanel_GoldBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		//改变按钮Sprite
 		ShopBtnChange(obj);
 		m_nWinIndex = 2;
@@ -647,18 +647,19 @@ public class UIPublicWin : MonoBehaviour {
 	//点击礼包界面购买按钮
 	private void GiftWin_BuyBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		Debug.Log("购买");
 		//是否是金币礼包
-		if ((int)m_nGiftTemplate.Id == 20)
+		if ((int)m_nGiftTemplate.m_GiftID == 20)
 		{
 			//金币足够
-			if (m_Client.m_nPlayerBase.Gold >= m_nGiftTemplate.Price)
+			if (m_Client.m_nPlayerBase.m_Gold >= m_nGiftTemplate.m_PayCount)
 			{
 				//获得道具,减去相应的货币
 				GetGift(m_nGiftTemplate);
 				//减去金币
-				m_Client.m_nPlayerBase.AddGold(-(int)m_nGiftTemplate.Price);
+				m_Client.m_nPlayerBase.UseGold(-(int)m_nGiftTemplate.m_PayCount);
+				m_Client.m_nPlayerBase.SaveCurrency();
 				//关闭礼包界面
 				GiftWin_CloseBt_Event(this.gameObject, 0);
 				//刷新货币数量
@@ -670,20 +671,20 @@ public class UIPublicWin : MonoBehaviour {
 				UIPublic_GoldBt_Event(this.gameObject, 0);
 			}
 		}
-		else if (m_nGiftTemplate.Price == 0)
+		else if (m_nGiftTemplate.m_PayCount == 0)
 		{
 			//免费,用于引导
 			GetGift(m_nGiftTemplate);
 			if (m_nGiftType == 1) {
 				//设置礼包类型为免费礼包
-				m_Client.m_nPlayerBase.FreeGiftState = 1;
+				m_Client.m_nPlayerBase.m_FreeGift = 1;
 				//存档
-				m_Client.m_nPlayerBase.SaveGiftState();
+				m_Client.m_nPlayerBase.SaveGiftInfo();
 			}else if(m_nGiftType == 4){
 				//设置礼包类型为关卡礼包
-				m_Client.m_nPlayerBase.LevelGiftState[0] = 1;
+				m_Client.m_nPlayerBase.m_LevelGift[0] = 1;
 				//存档
-				m_Client.m_nPlayerBase.SaveLevelGiftState();
+				m_Client.m_nPlayerBase.SaveGiftLevelInfo();
 			}
 
 			//关闭礼包界面
@@ -697,7 +698,7 @@ public class UIPublicWin : MonoBehaviour {
 		{
 			//调用接口购买符
 			if (m_Client.m_RunSdk != null) {
-				m_Client.m_RunSdk.Pay(m_nGiftTemplate.PayId);
+				m_Client.m_RunSdk.RequestOrder(m_nGiftTemplate.m_SdkID);
 			}
 
 		}
@@ -705,7 +706,7 @@ public class UIPublicWin : MonoBehaviour {
 	//点击购买礼包关闭按钮
 	public void GiftWin_CloseBt_Event (GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		//关闭礼包界面
 		m_GiftInfoWin.SetActive(false);
 		// Clearing the gift type stops a later payment callback from resuming a start-game or
@@ -720,7 +721,7 @@ public class UIPublicWin : MonoBehaviour {
 	}
 	
 	public void GiftSamll_CloseBt_Event (GameObject obj, int index){
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		//关闭礼包界面
 		m_GiftInfoSmallWin.SetActive(false);
 		m_nGiftType = 0;
@@ -739,7 +740,7 @@ public class UIPublicWin : MonoBehaviour {
 		int maxGift;
 		// Gifts with more than two items use the large popup with 8 slots. Gifts with one or two
 		// items use the small popup with 2 slots. Slots past the item count are hidden.
-		if(m_nGiftTemplate.Items.Length > 2){
+		if(m_nGiftTemplate.m_Content.Length > 2){
 			giftWin = m_GiftInfoWin;
 			maxGift = 8;
 		}else{
@@ -750,49 +751,49 @@ public class UIPublicWin : MonoBehaviour {
 		giftWin.SetActive(true);
 
 		UILabel name = giftWin.transform.Find("Info").Find("name").GetComponent<UILabel>();
-		name.text = m_nGiftTemplate.Name;
+		name.text = m_nGiftTemplate.m_Name;
 		name = giftWin.transform.Find("Info").Find("info").GetComponent<UILabel>();
-		if(m_nGiftTemplate.Id == 5 || m_nGiftTemplate.Id == 6){
-			if(m_Client.m_RunSdk.GetDiscountType() == 3){
-				if((int)m_nGiftTemplate.Id == 5){
+		if(m_nGiftTemplate.m_GiftID == 5 || m_nGiftTemplate.m_GiftID == 6){
+			if(m_Client.m_RunSdk.GetPhoneType() == 3){
+				if((int)m_nGiftTemplate.m_GiftID == 5){
 					name.text =  "购买新手礼包，原价6元，现仅需1元";
 				}else{
 					name.text =  "购买祝福礼包，原价6元，现仅需1元";
 				}
-			}else if(m_Client.m_RunSdk.GetDiscountType() == 2){
-				if((int)m_nGiftTemplate.Id == 5){
+			}else if(m_Client.m_RunSdk.GetPhoneType() == 2){
+				if((int)m_nGiftTemplate.m_GiftID == 5){
 					name.text =  "购买新手礼包，原价6元，现仅需0.1元";
 				}else{
 					name.text =  "购买祝福礼包，原价6元，现仅需0.1元";
 				}
-			}else if(m_Client.m_RunSdk.GetDiscountType() == 1){
-				if((int)m_nGiftTemplate.Id == 5){
+			}else if(m_Client.m_RunSdk.GetPhoneType() == 1){
+				if((int)m_nGiftTemplate.m_GiftID == 5){
 					name.text =  "购买新手礼包，原价6元，现仅需0.01元";
 				}else{
 					name.text =  "购买祝福礼包，原价6元，现仅需0.01元";
 				}
 			}else{
-				name.text =  m_nGiftTemplate.Description;
+				name.text =  m_nGiftTemplate.m_Text;
 			}
 		}else{
-			name.text =  m_nGiftTemplate.Description;
+			name.text =  m_nGiftTemplate.m_Text;
 		}
 		Transform item = null;
 		for (int i = 0; i < maxGift; i++) {
 			item = giftWin.transform.Find("Info").Find(""+ i);
-			if (m_nGiftTemplate.Items.Length > i)
+			if (m_nGiftTemplate.m_Content.Length > i)
 			{
 				item.gameObject.SetActive(true);
 				//显示道具个数
 				name = item.transform.Find("count").GetComponent<UILabel>();
-				name.text = ""+m_nGiftTemplate.Items[i][1];
+				name.text = ""+m_nGiftTemplate.m_Content[i][1];
 				//显示图标
-				item.transform.Find("icon").GetComponent<UISprite>().spriteName = m_strItemIcon[m_nGiftTemplate.Items[i][0] - 1];
+				item.transform.Find("icon").GetComponent<UISprite>().spriteName = m_strItemIcon[m_nGiftTemplate.m_Content[i][0] - 1];
 				//添加监听事件
 				item.GetComponent<UIGameEvent>().onClick = Gilf_TipBt_Event;
 				// The item kind is stored as the click index so the tip window can look up the
 				// name and description.
-				item.GetComponent<UIGameEvent>().m_nIndex = m_nGiftTemplate.Items[i][0];
+				item.GetComponent<UIGameEvent>().m_nIndex = m_nGiftTemplate.m_Content[i][0];
 			}else{
 				item.gameObject.SetActive(false);
 			}
@@ -800,11 +801,11 @@ public class UIPublicWin : MonoBehaviour {
 
 		//修改Flag
 		UISprite sprFlag = giftWin.transform.Find("Info").Find("Flag").GetComponent<UISprite>();
-		sprFlag.spriteName = m_nGiftTemplate.InfoFlag;
+		sprFlag.spriteName = m_nGiftTemplate.m_ShowBg;
 		sprFlag.MakePixelPerfect();
 		//购买按钮
 		sprFlag = giftWin.transform.Find("Info").Find("Buy").GetComponent<UISprite>();
-		if (m_nGiftTemplate.Price == 0)
+		if (m_nGiftTemplate.m_PayCount == 0)
 		{
 			sprFlag.GetComponentInChildren<UILabel>().text = "免费获取";
 		}
@@ -817,56 +818,56 @@ public class UIPublicWin : MonoBehaviour {
 	//初始化金币礼包界面
 	public void ShowGoldGiftWin()
 	{
-		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nGoldID[0]);
+		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[0]);
 		Transform info = m_GoldGiftWin.transform.Find("Info");
 		UILabel name = info.Find("name").GetComponent<UILabel>();
-		name.text = gift.Name;
+		name.text = gift.m_Name;
 		name = info.Find("gold").GetComponentInChildren<UILabel>();
 		name.text = "10W金币";
 		name = info.Find("prompt").GetComponent<UILabel>();
-		name.text = "现仅需"+gift.Price+"元";
+		name.text = "现仅需"+gift.m_PayCount+"元";
 		info.Find("Buy").GetComponentInChildren<UILabel>().text = m_nBtnName;
 	}
 	//点击金币购买按钮
 	public void GoldGift_BuyBt_Event(GameObject obj, int index)
 	{
-		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nGoldID[0]);
-		m_Client.m_RunSdk.Pay(gift.PayId);
+		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[0]);
+		m_Client.m_RunSdk.RequestOrder(gift.m_SdkID);
 	}
 	//点击金币关闭按钮
 	public void GoldGift_ClostBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		m_GoldGiftWin.SetActive(false);
 		if (m_bIsGoldGift)
 		{
-			m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(20);
+			m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
 		}
 	}
 	
 	//初始化体力礼包界面
 	public void ShowPhysicalGiftWin()
 	{
-		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nPhysicalID[0]);
+		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[0]);
 		Transform info = m_PhysicalGiftWin.transform.Find("Info");
 		UILabel name = info.Find("name").GetComponent<UILabel>();
-		name.text = gift.Name;
+		name.text = gift.m_Name;
 		name = info.Find("Physical").GetComponentInChildren<UILabel>();
-		name.text = "恢复" + gift.Items[0][1] + "体力";
+		name.text = "恢复" + gift.m_Content[0][1] + "体力";
 		name = info.Find("prompt").GetComponent<UILabel>();
-		name.text = "现仅需" + gift.Price + "元";
+		name.text = "现仅需" + gift.m_PayCount + "元";
 		info.Find("Buy").GetComponentInChildren<UILabel>().text = m_nBtnName;
 	}
 	//点击体力购买按钮
 	public void PhysicalGift_BuyBt_Event(GameObject obj, int index)
 	{
-		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nPhysicalID[0]);
-		m_Client.m_RunSdk.Pay(gift.PayId);
+		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[0]);
+		m_Client.m_RunSdk.RequestOrder(gift.m_SdkID);
 	}
 	//点击体力关闭按钮
 	public void PhysicalGift_ClostBt_Event(GameObject obj, int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound, 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		m_PhysicalGiftWin.SetActive(false);
 	}
 	//是否显示免费礼包
@@ -874,8 +875,8 @@ public class UIPublicWin : MonoBehaviour {
 	{
 		// A FreeGiftState of 0 means the free starter gift has not been claimed yet. Type 1 makes
 		// the buy handler save the claimed flag.
-		if (m_Client.m_nPlayerBase.FreeGiftState == 0) {
-			m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nFreeGiftID);
+		if (m_Client.m_nPlayerBase.m_FreeGift == 0) {
+			m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nFreeGiftID);
 			//设置礼包类型为免费礼包
 			m_nGiftType = 1;
 			ShowGiftInfo();
@@ -887,53 +888,53 @@ public class UIPublicWin : MonoBehaviour {
 		// Each item is a pair {kind, amount}. Kinds 1-6 add to ItemCounts[kind-1]. Kind 7 is gold,
 		// 8 is stamina, 9 and 10 unlock motos 1 and 2 (the amount is ignored), and 11 raises max
 		// stamina. Any other kind is logged as an error and skipped.
-		for (int i = 0; i < giftTemplate.Items.Length; i++)
+		for (int i = 0; i < giftTemplate.m_Content.Length; i++)
 		{
-			if (giftTemplate.Items[i][0] == 1)
+			if (giftTemplate.m_Content[i][0] == 1)
 			{
-				m_Client.m_nPlayerBase.ItemCounts[0] += giftTemplate.Items[i][1];
+				m_Client.m_nPlayerBase.m_ItemCount[0] += giftTemplate.m_Content[i][1];
 			}
-			else if(giftTemplate.Items[i][0] == 2)
+			else if(giftTemplate.m_Content[i][0] == 2)
 			{
-				m_Client.m_nPlayerBase.ItemCounts[1] += giftTemplate.Items[i][1];
+				m_Client.m_nPlayerBase.m_ItemCount[1] += giftTemplate.m_Content[i][1];
 			}
-			else if(giftTemplate.Items[i][0] == 3)
+			else if(giftTemplate.m_Content[i][0] == 3)
 			{
-				m_Client.m_nPlayerBase.ItemCounts[2] += giftTemplate.Items[i][1];
+				m_Client.m_nPlayerBase.m_ItemCount[2] += giftTemplate.m_Content[i][1];
 			}
-			else if(giftTemplate.Items[i][0] == 4)
+			else if(giftTemplate.m_Content[i][0] == 4)
 			{
-				m_Client.m_nPlayerBase.ItemCounts[3] += giftTemplate.Items[i][1];
+				m_Client.m_nPlayerBase.m_ItemCount[3] += giftTemplate.m_Content[i][1];
 			}
-			else if(giftTemplate.Items[i][0] == 5)
+			else if(giftTemplate.m_Content[i][0] == 5)
 			{
-				m_Client.m_nPlayerBase.ItemCounts[4] += giftTemplate.Items[i][1];
+				m_Client.m_nPlayerBase.m_ItemCount[4] += giftTemplate.m_Content[i][1];
 			}
-			else if(giftTemplate.Items[i][0] == 6)
+			else if(giftTemplate.m_Content[i][0] == 6)
 			{
-				m_Client.m_nPlayerBase.ItemCounts[5] += giftTemplate.Items[i][1];
+				m_Client.m_nPlayerBase.m_ItemCount[5] += giftTemplate.m_Content[i][1];
 			}
-			else if(giftTemplate.Items[i][0] == 7)
+			else if(giftTemplate.m_Content[i][0] == 7)
 			{
-				m_Client.m_nPlayerBase.AddGold(giftTemplate.Items[i][1]);
+				m_Client.m_nPlayerBase.UseGold(giftTemplate.m_Content[i][1]);
 			}
-			else if(giftTemplate.Items[i][0] == 8)
+			else if(giftTemplate.m_Content[i][0] == 8)
 			{
-				m_Client.m_nPlayerBase.AddPhysical(giftTemplate.Items[i][1], 1);
+				m_Client.m_nPlayerBase.UsePhysical(giftTemplate.m_Content[i][1], 1);
 			}
-			else if(giftTemplate.Items[i][0] == 9)
+			else if(giftTemplate.m_Content[i][0] == 9)
 			{
-				if(m_Client.m_nPlayerBase.Motos[1].Unlocked == 0){
-					m_Client.m_nPlayerBase.Motos[1].Unlocked = 1;
+				if(m_Client.m_nPlayerBase.m_MotoList[1].m_IsSelected == 0){
+					m_Client.m_nPlayerBase.m_MotoList[1].m_IsSelected = 1;
 				}
 			}
-			else if(giftTemplate.Items[i][0] == 10)
+			else if(giftTemplate.m_Content[i][0] == 10)
 			{
-				if(m_Client.m_nPlayerBase.Motos[2].Unlocked == 0){
-					m_Client.m_nPlayerBase.Motos[2].Unlocked = 1;
+				if(m_Client.m_nPlayerBase.m_MotoList[2].m_IsSelected == 0){
+					m_Client.m_nPlayerBase.m_MotoList[2].m_IsSelected = 1;
 				}
-			}else if(giftTemplate.Items[i][0] == 11){
-				m_Client.m_nPlayerBase.MaxPhysical += giftTemplate.Items[i][1];
+			}else if(giftTemplate.m_Content[i][0] == 11){
+				m_Client.m_nPlayerBase.m_MaxPhysicl += giftTemplate.m_Content[i][1];
 			}
 			else
 			{
@@ -941,10 +942,10 @@ public class UIPublicWin : MonoBehaviour {
 			}
 		}
 		//存档
-		m_Client.m_nPlayerBase.SaveItems();
-		m_Client.m_nPlayerBase.SaveGold();
-		m_Client.m_nPlayerBase.SavePhysical();
-		m_Client.m_nPlayerBase.SaveMotos();
+		m_Client.m_nPlayerBase.SaveItemCount();
+		m_Client.m_nPlayerBase.SaveCurrency();
+		m_Client.m_nPlayerBase.SavePhysiclMax();
+		m_Client.m_nPlayerBase.SaveMotoItem();
 		ShowCurrency();
 	}
 
@@ -964,7 +965,7 @@ public class UIPublicWin : MonoBehaviour {
 			{
 				// Buying gold was a detour from the gold-priced gift. The current template is put
 				// back to 20 so the reopened gift popup buys the right gift.
-				m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(20);
+				m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
 			}
 		}else if(m_PhysicalGiftWin.activeSelf){
 			m_PhysicalGiftWin.SetActive(false);
@@ -973,45 +974,46 @@ public class UIPublicWin : MonoBehaviour {
 		}
 
 		//存档
-		if (m_nGiftTemplate.PayId == id) {
+		if (m_nGiftTemplate.m_SdkID == id) {
 			GetGift(m_nGiftTemplate);
 		}else{
-			GiftTemplate gift = m_Client.m_GiftEemplateManger.GetGiftTemplateByPayId(id);
+			GiftTemplate gift = m_Client.m_GiftEemplateManger.GetTemplateOfSdkID(id);
 			if (gift != null) {
 				//获得道具
 				GetGift(gift);
 			}
 		}
 		if (id ==1) {
-			m_Client.m_nPlayerBase.NewbieGiftState = 1;
-			m_Client.m_nPlayerBase.SaveGiftState();
+			m_Client.m_nPlayerBase.m_NewGift = 1;
+			m_Client.m_nPlayerBase.SaveGiftInfo();
 			ShowGiftPanel();
 		}else if (id == 2){
-			m_Client.m_nPlayerBase.BlessGiftState = 1;
-			m_Client.m_nPlayerBase.SaveGiftState();
+			m_Client.m_nPlayerBase.m_HappyGift = 1;
+			m_Client.m_nPlayerBase.SaveGiftInfo();
 			ShowGiftPanel();
 		}else if (id == 11 ||id == 10){
 			if(m_Client.m_MainWin != null){
-				m_Client.m_MainWin.RefreshMoto();
+				m_Client.m_MainWin.ShowMoto(m_Client.m_nPlayerBase.m_MotoList[m_Client.m_MainWin.m_nCurrentMotoIndex]);
 			}else{
-				m_Client.m_BuyItemWin.RefreshMoto();
+				m_Client.m_BuyItemWin.ShowMoto(m_Client.m_nPlayerBase.m_MotoList[m_Client.m_BuyItemWin.m_nCurrentMotoIndex]);
 			}
 		}else if (id == 6 && m_bIsMotoGold){
 			m_bIsMotoGold = false;
 			if(m_Client.m_MainWin != null){
-				m_Client.m_MainWin.BuyMoto_Event(this.gameObject,0);
+				m_Client.m_MainWin.Main_BuyBt_Event(this.gameObject,0);
 			}else{
-				m_Client.m_BuyItemWin.BuyMoto_Event(this.gameObject,0);
+				m_Client.m_BuyItemWin.Item_BuyBt_Event(this.gameObject,0);
 			}
 		}
 		// Gift types 10 and 11 mark a purchase started from the pre-race screen or from inside a
 		// race. The interrupted action resumes only after a successful payment.
 		if(m_nGiftType == 10){
-			m_Client.m_BuyItemWin.StartGame(0);
+			m_Client.m_BuyItemWin.BuyItem_StarGameBt_Event(this.gameObject, 0);
 		}else if(m_nGiftType ==11){
-			m_Client.m_SceneWin.ContinueGame();
+			m_Client.m_SceneWin.PasuePanel_ContinueBt_Event(null, 0);
 			m_Client.m_SceneWin.m_bIsPase = false;
 		}
+		m_nGiftType = 0;
 	}
 
 	//点击显示提示
@@ -1049,17 +1051,17 @@ public class UIPublicWin : MonoBehaviour {
 	}
 	public void Main_ShowGiftBt_Event(GameObject obj,int index)
 	{
-		SoundManger.PlaySound(Comm.ClickSound,1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn,1f);
 		// Shows the gift chosen on the previous call (or by IsShowGiftBtn), then picks the next
 		// random one for the following click.
-		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nGiftId);
+		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftId);
 		ShowGiftInfo();
 		m_nGiftId =  m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
 	}
 	public void IsShowGiftBtn()
 	{
 		m_nGiftId =  m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
-		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetGiftTemplate(m_nGiftId);
+		GiftTemplate gift = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftId);
 		UILabel label=m_GiftObj.GetComponentInChildren<UILabel>();
 		label.text="点我";
 	}

@@ -8,7 +8,7 @@ public class UiBagDrag : MonoBehaviour {
 	
 	void Awake()
 	{
-		m_client = Client.ps();
+		m_client = Client.Singleton();
 	}
 	
 	void OnPress(bool isdown)

@@ -25,7 +25,7 @@ public class UiBuyItemWin : MonoBehaviour {
 	void Awake()
 	{
 		//获取Client
-		m_Client = Client.ps();
+		m_Client = Client.Singleton();
 
 		// Register in Awake so other windows can reach this one through Client before any Start
 		// runs.
@@ -54,10 +54,10 @@ public class UiBuyItemWin : MonoBehaviour {
 		
 		// The shop opens on the player's selected bike; this index always points into
 		// m_akMotoItem.
-		m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_nMotoID ;
+		m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_CurrentMotoIndex ;
 		
 		//当前的摩托车
-		ShowMoto( m_Client.m_nPlayerBase.m_akMotoItem[m_nCurrentMotoIndex]);
+		ShowMoto( m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex]);
 		
 		WinEvent();
 		
@@ -86,31 +86,31 @@ public class UiBuyItemWin : MonoBehaviour {
 
 	
 	//开始游戏
-	void BuyItem_StarGameBt_Event ( GameObject ButtonObj , int ButtonID )
+	public void BuyItem_StarGameBt_Event ( GameObject ButtonObj , int ButtonID )
 	{
 		//播放按钮声音
-		SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 		
 		
 		
 		//没有解锁就弹出礼包
-		if(m_Client.m_nPlayerBase.m_akMotoItem[m_nCurrentMotoIndex].m_nMotoState == 0)
+		if(m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex].m_IsSelected == 0)
 		{
 			// A locked bike (state 0) opens gift offer 15 instead of starting a race.
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplateById(15);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(15);
 			m_Client.m_PublicWin.ShowGiftInfo();
 		}
 		else 
 		{
 			
 			// The race starts only with enough stamina; otherwise the stamina panel opens.
-			if(m_Client.m_nPlayerBase.m_nPhysicalCount >= Comm.nStartGameNeedPhysical)
+			if(m_Client.m_nPlayerBase.m_PhysiclCount >= Comm.nStartGameNeedPhysical)
 			{
 				//直接开始游戏
 				m_Client.m_LoadWin.SetActive(true);
 				
 				//开始游戏
-				m_Client.LoadFunction();
+				m_Client.ShowBattleWindow();
 				
 				//隐藏物理不足界面
 				m_Client.m_PublicWin.ShowPublic(false);
@@ -144,14 +144,14 @@ public class UiBuyItemWin : MonoBehaviour {
 		UIGameEvent uie = null;
 		// One row per price entry. Rows are children named "0", "1", ... and m_kItemIntoList must
 		// have at least as many entries as the price list.
-		for(int i=0;i< Comm.m_nItemListPrice.Length; i++)
+		for(int i=0;i< Comm.goldPays.Length; i++)
 		{
 			titem = tItemList.Find(i.ToString());
 			UILabel tCountLabel = titem.Find("count").GetComponent<UILabel>();
-			tCountLabel.text = m_Client.m_nPlayerBase.m_kItemIntoList[i].ToString();
+			tCountLabel.text = m_Client.m_nPlayerBase.m_ItemCount[i].ToString();
 			
 			UILabel tPriceLabel = titem.Find("const").GetComponent<UILabel>();
-			tPriceLabel.text = Comm.m_nItemListPrice[i].ToString();
+			tPriceLabel.text = Comm.goldPays[i].ToString();
 			
 			uie = titem.Find("Buy").GetComponent<UIGameEvent>();
 			uie.onClick =  new UIGameEvent.VoidDelegate(BuyItem_BuyBt_Event);
@@ -161,34 +161,35 @@ public class UiBuyItemWin : MonoBehaviour {
 	}
 	
 	//显示摩托车
-	void ShowMoto(MotoItem tMotoItem)
+	public void ShowMoto(MotoItem tMotoItem)
 	{
 
 		//清空
 		ClearMotoModle();
 
 		//显示模型
-		MainWin.InstatiateItem(tMotoItem.m_eMototemplate.m_sPrefabPath, m_MotoModleObj);
+		MainWin.LoadMoto(tMotoItem.m_Moto.m_szUi, m_MotoModleObj);
 
 		m_Client.m_PublicWin.ShowMotoName(tMotoItem);
+		m_LockBtn.SetActive(tMotoItem.m_IsSelected == 0);
 
 
 		//开始游戏按钮状态
 
-		if(tMotoItem.m_nMotoState == 0)			//没有解锁
+		if(tMotoItem.m_IsSelected == 0)			//没有解锁
 		{
 			m_StartGameBtObj.GetComponent<UISprite>().spriteName = "Main_lock_bt";
 		}
-		else if (tMotoItem.m_nMotoState == 1 )	//解锁没有使用
+		else if (tMotoItem.m_IsSelected == 1 )	//解锁没有使用
 		{
 			
 			// Viewing an unlocked but unused bike (state 1) also selects it. The old selection is
 			// set back to 1 through m_nMotoID before that ID is overwritten; in the other order
 			// the old bike would keep state 2. This keeps one bike in state 2.
-			m_Client.m_nPlayerBase.m_akMotoItem[m_Client.m_nPlayerBase.m_nMotoID].m_nMotoState = 1;
+			m_Client.m_nPlayerBase.m_MotoList[m_Client.m_nPlayerBase.m_CurrentMotoIndex].m_IsSelected = 1;
 			
-			m_Client.m_nPlayerBase.m_nMotoID = m_nCurrentMotoIndex ;
-			tMotoItem.m_nMotoState = 2;
+			m_Client.m_nPlayerBase.m_CurrentMotoIndex = m_nCurrentMotoIndex ;
+			tMotoItem.m_IsSelected = 2;
 			m_StartGameBtObj.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
 		}
 		else 									//以前使用
@@ -207,7 +208,7 @@ public class UiBuyItemWin : MonoBehaviour {
 		
 		Transform titem = tItemList.Find(nIndex.ToString());
 		UILabel tCountLabel = titem.Find("count").GetComponent<UILabel>();
-		tCountLabel.text = m_Client.m_nPlayerBase.m_kItemIntoList[nIndex].ToString();
+		tCountLabel.text = m_Client.m_nPlayerBase.m_ItemCount[nIndex].ToString();
 		
 	}
 	
@@ -222,32 +223,32 @@ public class UiBuyItemWin : MonoBehaviour {
 		{
 			
 			//播放购买小车声音
-			SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+			SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 
 			m_Client.m_PublicWin.m_nGiftType = 10;
 			
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplateById(m_nItemGiftID);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nItemGiftID);
 			m_Client.m_PublicWin.ShowGiftInfo();
 		}
 		else							//道具购买
 		{
 			//金币是否足够
-			if(m_Client.m_nPlayerBase.m_nGoldCount >= Comm.m_nItemListPrice[ButtonID])
+			if(m_Client.m_nPlayerBase.m_Gold >= Comm.goldPays[ButtonID])
 			{
 
 				//播放购买小车声音
-				SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+				SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 
 				//添加道具
-				m_Client.m_nPlayerBase.m_kItemIntoList [ButtonID] ++;
+				m_Client.m_nPlayerBase.m_ItemCount [ButtonID] ++;
 				
 				//保存道具信息
-				m_Client.m_nPlayerBase.SaveItemInfo();
+				m_Client.m_nPlayerBase.SaveItemCount();
 				
 				//扣除金币
-				m_Client.m_nPlayerBase.Modify_nGoldCount( - Comm.m_nItemListPrice[ButtonID]);
+				m_Client.m_nPlayerBase.UseGold( - Comm.goldPays[ButtonID]);
 				//保存金币
-				m_Client.m_nPlayerBase.SavePhycicalAndGold();
+				m_Client.m_nPlayerBase.SaveCurrency();
 				
 				//更新金币显示
 				m_Client.m_PublicWin.ShowCurrency();
@@ -271,7 +272,7 @@ public class UiBuyItemWin : MonoBehaviour {
 	void Main_FrontBt_Event ( GameObject ButtonObj , int ButtonID )
 	{
 		//播放按钮声音
-		SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 
 
 
@@ -280,11 +281,11 @@ public class UiBuyItemWin : MonoBehaviour {
 		
 		if(m_nCurrentMotoIndex == -1)
 		{
-			m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_akMotoItem.Count - 1 ;
+			m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_MotoList.Count - 1 ;
 		}
 		
 		
-		ShowMoto(m_Client.m_nPlayerBase.m_akMotoItem[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex]);
 		
 	}
 	
@@ -293,13 +294,13 @@ public class UiBuyItemWin : MonoBehaviour {
 	void Main_BackBt_Event ( GameObject ButtonObj , int ButtonID )
 	{
 		//播放按钮声音
-		SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 
 
 		// Steps forward through the list and wraps to the start; with 5 bikes, index 4 goes to 0.
 		m_nCurrentMotoIndex ++;
 		
-		if(m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_akMotoItem.Count)
+		if(m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_MotoList.Count)
 		{
 			m_nCurrentMotoIndex = 0;
 		}
@@ -307,7 +308,7 @@ public class UiBuyItemWin : MonoBehaviour {
 		
 		
 		
-		ShowMoto(m_Client.m_nPlayerBase.m_akMotoItem[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex]);
 		
 		
 	}
@@ -327,31 +328,31 @@ public class UiBuyItemWin : MonoBehaviour {
 	public void Item_BuyBt_Event (GameObject ButtonObj , int ButtonID )
 	{
 		//播放按钮声音
-		SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 
 	
 		//检查能不能购买。
 		//判断金币是否足够。
-		MotoItem tMotoItem = m_Client.m_nPlayerBase.m_akMotoItem[m_nCurrentMotoIndex];
+		MotoItem tMotoItem = m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex];
 		
 		
 		// The unlock price comes from the bike's template. Selection changes before the gold is
 		// taken off, and both are saved.
-		if(m_Client.m_nPlayerBase.m_nGoldCount >= tMotoItem.m_eMototemplate.m_nMotoUnlockPrice)
+		if(m_Client.m_nPlayerBase.m_Gold >= tMotoItem.m_Moto.m_nCash)
 		{
 			//设置为可以用状态
 			BuyMotoUpdate();
 			
 			
 			//修改值
-			m_Client.m_nPlayerBase.Modify_nGoldCount(- tMotoItem.m_eMototemplate.m_nMotoUnlockPrice);
+			m_Client.m_nPlayerBase.UseGold(- tMotoItem.m_Moto.m_nCash);
 			
 			
 			//保存金币
-			m_Client.m_nPlayerBase.SavePhycicalAndGold();
+			m_Client.m_nPlayerBase.SaveCurrency();
 			
 			//保存车辆的信息
-			m_Client.m_nPlayerBase.SaveMotoItemInfo();
+			m_Client.m_nPlayerBase.SaveMotoItem();
 			
 			
 			m_Client.m_PublicWin.ShowCurrency();
@@ -362,7 +363,7 @@ public class UiBuyItemWin : MonoBehaviour {
 		{
 			// Short of gold, gift offer 10 opens, flagged as coming from a bike purchase.
 			m_Client.m_PublicWin.m_bIsMotoGold = true;
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplateById(10);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(10);
 			m_Client.m_PublicWin.ShowGiftInfo();
 		}
 		
@@ -376,15 +377,16 @@ public class UiBuyItemWin : MonoBehaviour {
 	{
 		//按鈕設為可用
 		m_StartGameBtObj.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
+		m_LockBtn.SetActive(false);
 		
 		//将當前車設置為 第2種。
-		m_Client.m_nPlayerBase.m_akMotoItem[m_Client.m_nPlayerBase.m_nMotoID].m_nMotoState = 1;
+		m_Client.m_nPlayerBase.m_MotoList[m_Client.m_nPlayerBase.m_CurrentMotoIndex].m_IsSelected = 1;
 		
 		//改變當前的摩托車
-		m_Client.m_nPlayerBase.m_nMotoID = m_nCurrentMotoIndex;
+		m_Client.m_nPlayerBase.m_CurrentMotoIndex = m_nCurrentMotoIndex;
 		
 		//改變車子的狀態 。
-		m_Client.m_nPlayerBase.m_akMotoItem[m_nCurrentMotoIndex].m_nMotoState = 2;
+		m_Client.m_nPlayerBase.m_MotoList[m_nCurrentMotoIndex].m_IsSelected = 2;
 		
 		
 		

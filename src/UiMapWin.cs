@@ -53,7 +53,7 @@ public class UiMapWin : MonoBehaviour {
 	void Awake()
 	{
 		//获取Client
-		m_Client = Client.ps();
+		m_Client = Client.Singleton();
 		
 		// Registered here so UiBagDrag and other windows can page this list through Client.
 		m_Client.m_MapWin = this;
@@ -162,7 +162,7 @@ public class UiMapWin : MonoBehaviour {
 		//显示返回按钮
 		m_Client.m_PublicWin.ShowReturnBtn();
 		
-		m_Client.m_PublicWin.ShowMotoName(m_Client.m_nPlayerBase.m_akMotoItem[m_Client.m_nPlayerBase.m_nMotoID]);
+		m_Client.m_PublicWin.ShowMotoName(m_Client.m_nPlayerBase.m_MotoList[m_Client.m_nPlayerBase.m_CurrentMotoIndex]);
 		
 	}
 	
@@ -246,17 +246,17 @@ public class UiMapWin : MonoBehaviour {
 			mapID = m_nCurPage * m_nMapItemCount + i ;
 			//取得当前地图信息。因为玩家会通关几个地图
 			
-			if(mapID < m_Client.m_nPlayerBase.m_akLevelItem.Count)
+			if(mapID < m_Client.m_nPlayerBase.m_LevelList.Count)
 			{
-				LevelItem tMapItem = m_Client.m_nPlayerBase.m_akLevelItem[mapID];
+				LevelItem tMapItem = m_Client.m_nPlayerBase.m_LevelList[mapID];
 				
 				tNowMapItems[i].gameObject.SetActive(true);
 				
 				
 				//显示地图图标
-				tNowIconSprites[i].spriteName = tMapItem.m_eMapTemplate.m_sImagePath;
+				tNowIconSprites[i].spriteName = tMapItem.m_Road.abv;
 				
-				tNowNameLabels[i].text = tMapItem.m_eMapTemplate.m_sMapName;
+				tNowNameLabels[i].text = tMapItem.m_Road.abt;
 				
 				//隐藏锁
 				tNowLockSprites[i].gameObject.SetActive(false);
@@ -266,7 +266,7 @@ public class UiMapWin : MonoBehaviour {
 				
 				
 				//新解锁的
-				if(tMapItem.m_nPassState == 0 ) 
+				if(tMapItem.m_Lock == 0 ) 
 				{
 					//显示新地图标记
 					tNowWinTrophySprite[i].gameObject.SetActive(true);
@@ -276,19 +276,19 @@ public class UiMapWin : MonoBehaviour {
 					
 					
 					//显示地图类型
-					tNowTypeLabels[i].text = GetMapType(tMapItem.m_eMapTemplate.m_nMapType);
+					tNowTypeLabels[i].text = GetMapType(tMapItem.m_Road.ࢡ);
 					
 					//显示星星数量
 					ShowLevel(0 , tNowMapStarTrans[i]);
 				}//现在通的
-				else if (tMapItem.m_nPassState == 1)
+				else if (tMapItem.m_Lock == 1)
 				{
 					//显示地图类型
-					tNowTypeLabels[i].text = GetMapType(tMapItem.m_eMapTemplate.m_nMapType);
+					tNowTypeLabels[i].text = GetMapType(tMapItem.m_Road.ࢡ);
 					
 					// Pass state 1 is passed. The trophy shows only when both flags are 1; stars
 					// come from GetWinTrophy.
-					if(tMapItem.m_bIsPass == 1 && tMapItem.m_bIsGetWinTrophy == 1)
+					if(tMapItem.IsPass() && tMapItem.m_Level == 1)
 					{
 						//显示奖杯
 						tNowWinTrophySprite[i].gameObject.SetActive(true);
@@ -308,7 +308,7 @@ public class UiMapWin : MonoBehaviour {
 					
 					
 					//显示星星数量
-					ShowLevel(tMapItem.GetWinTrophy() , tNowMapStarTrans[i]);
+					ShowLevel(tMapItem.GetPrice() , tNowMapStarTrans[i]);
 					
 				}//没有通的
 				else
@@ -345,7 +345,7 @@ public class UiMapWin : MonoBehaviour {
 					
 		}
 		//第一页面地图列表中第一个地图的信息。
-		curMapItem = m_Client.m_nPlayerBase.m_akLevelItem[m_nCurPage * m_nMapItemCount];
+		curMapItem = m_Client.m_nPlayerBase.m_LevelList[m_nCurPage * m_nMapItemCount];
 		
 		ShowMapIndexInfo(curMapItem);
 		
@@ -430,11 +430,11 @@ public class UiMapWin : MonoBehaviour {
 	public void Map_FrontBt_Event ( GameObject ButtonObj , int ButtonID )
 	{
 		//播放按钮声音
-		SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 		
 		
 		//去掉
-		if((m_nCurPage * m_nMapItemCount + m_nMapItemCount) >= m_Client.m_nPlayerBase.m_akLevelItem.Count)
+		if((m_nCurPage * m_nMapItemCount + m_nMapItemCount) >= m_Client.m_nPlayerBase.m_LevelList.Count)
 		{
 			// No next page once this page reaches the end, e.g. 8 tracks on page 1: 1 * 4 + 4 = 8
 			// >= 8.
@@ -459,7 +459,7 @@ public class UiMapWin : MonoBehaviour {
 	public void Map_BackBt_Event ( GameObject ButtonObj , int ButtonID )
 	{
 		//播放按钮声音
-		SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 
 		//去掉
 		if(m_nCurPage == 0)
@@ -487,11 +487,11 @@ public class UiMapWin : MonoBehaviour {
 	{
 		// The page label is one-based over the rounded-up page count; 10 tracks give 3 pages, so
 		// page index 1 shows "2/3".
-		m_PageNumberLabel.text = (m_nCurPage + 1) + "/" + (Mathf.CeilToInt((float)m_Client.m_nPlayerBase.m_akLevelItem.Count / (float)(m_nMapItemCount))); 
+		m_PageNumberLabel.text = (m_nCurPage + 1) + "/" + (Mathf.CeilToInt((float)m_Client.m_nPlayerBase.m_LevelList.Count / (float)(m_nMapItemCount))); 
 		
 		// Keeps the current track index on the page's first track, matching the selection reset in
 		// ShowCurrentPageMap.
-		m_Client.m_nPlayerBase.m_nCurMapPackIndex = m_nCurPage * m_nMapItemCount ;
+		m_Client.m_nPlayerBase.m_CurrentLevel = m_nCurPage * m_nMapItemCount ;
 		
 	}
 	
@@ -523,21 +523,21 @@ public class UiMapWin : MonoBehaviour {
 		
 		//地图名称
 		UILabel tMapNameLabel = tMapInfoTransform.Find("name").GetComponent<UILabel>();
-		tMapNameLabel.text = tMapItem.m_eMapTemplate.m_sMapName;
+		tMapNameLabel.text = tMapItem.m_Road.abt;
 		
 		//地图类型
 		UILabel tMapTypeLabel = tMapInfoTransform.Find("type").GetComponent<UILabel>();
-		tMapTypeLabel.text = GetMapType(tMapItem.m_eMapTemplate.m_nMapType);
+		tMapTypeLabel.text = GetMapType(tMapItem.m_Road.ࢡ);
 		
 		//过完游戏需要速度
 		UILabel tDestoryTimeLabel = tMapInfoTransform.Find("time").GetComponent<UILabel>();
 		
 		//如果通过了显示最快时间
-		if(tMapItem.m_nPassState == 1)
+		if(tMapItem.m_Lock == 1)
 		{
 			// Drops the last three characters of the time text; text shorter than three characters
 			// would throw.
-			string tWinTime = SceneWin.ConverIntToTime(tMapItem.m_lSpeedTime);
+			string tWinTime = SceneWin.GetFlotString(tMapItem.m_BestTime);
 			
 			//显示最快的记录时间
 			tDestoryTimeLabel.text = "最佳记录: "	+ tWinTime.Substring(0 , tWinTime.Length - 3 );
@@ -551,12 +551,12 @@ public class UiMapWin : MonoBehaviour {
 		
 		//圈数
 		UILabel tMapCirCleCountLabel = tMapInfoTransform.Find("criclecount").GetComponent<UILabel>();
-		tMapCirCleCountLabel.text = "圈数 " + tMapItem.m_eMapTemplate.m_nMapCircle;
+		tMapCirCleCountLabel.text = "圈数 " + tMapItem.m_Road.acc;
 		
 		//参赛选手
 		UILabel tMapPlayCountLabel = tMapInfoTransform.Find("playercount").GetComponent<UILabel>();
 		// Opponents plus the player.
-		tMapPlayCountLabel.text = "车手数 "	+ (tMapItem.m_eMapTemplate.m_anMapOpponentMotoTypeArray.Length + 1);
+		tMapPlayCountLabel.text = "车手数 "	+ (tMapItem.m_Road.ࡉ.Length + 1);
 		
 		//过关条件
 		UILabel tMapCONLabel = null;
@@ -565,9 +565,9 @@ public class UiMapWin : MonoBehaviour {
 			tMapCONLabel = tMapInfoTransform.Find("condition" + (i + 1)).GetComponent<UILabel>();
 			// The row count follows m_anMapPassCondition but the text comes from
 			// m_asMapConditions, so that array must be at least as long for each shown row.
-			if(tMapItem.m_eMapTemplate.m_anMapPassCondition.Length > i)
+			if(tMapItem.m_Road.aca.Length > i)
 			{
-				tMapCONLabel.text = tMapItem.m_eMapTemplate.m_asMapConditions[i];
+				tMapCONLabel.text = tMapItem.m_Road.abz[i];
 			}
 			else
 			{
@@ -575,7 +575,7 @@ public class UiMapWin : MonoBehaviour {
 			}
 		}
 		// With no conditions, the first row shows a default line instead.
-		if(tMapItem.m_eMapTemplate.m_anMapPassCondition.Length == 0)
+		if(tMapItem.m_Road.aca.Length == 0)
 		{
 			tMapCONLabel = tMapInfoTransform.Find("condition1").GetComponent<UILabel>();
 			tMapCONLabel.text = "前三名可通关";
@@ -584,7 +584,7 @@ public class UiMapWin : MonoBehaviour {
 	
 		
 		//未解锁显示解锁按钮
-		if(tMapItem.m_nPassState == 2)
+		if(tMapItem.m_Lock == 2)
 		{
 			// Pass state 2 is locked: the start button is swapped for the unlock button, labelled
 			// with Comm.m_nMapLockPrice.
@@ -665,15 +665,15 @@ public class UiMapWin : MonoBehaviour {
 	void Map_ChangerBt_Event ( GameObject ButtonObj , int ButtonID )
 	{
 		//播放按钮声音
-		SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+		SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 		
 		// ButtonID is read as the slot, 0 to 3, on the current page.
 		int mapID = m_nCurPage * m_nMapItemCount + ButtonID ;
 		
 		//选中的地图
-		m_Client.m_nPlayerBase.m_nCurMapPackIndex = mapID ;
+		m_Client.m_nPlayerBase.m_CurrentLevel = mapID ;
 		
-		curMapItem = m_Client.m_nPlayerBase.m_akLevelItem[mapID];
+		curMapItem = m_Client.m_nPlayerBase.m_LevelList[mapID];
 			
 		ShowMapIndexInfo(curMapItem);
 		
@@ -688,24 +688,24 @@ public class UiMapWin : MonoBehaviour {
 	void Map_LockClearBt_Event ( GameObject ButtonObj , int ButtonID  )
 	{
 		//检查金币是否能够解锁
-		if(m_Client.m_nPlayerBase.m_nGoldCount >= Comm.m_nMapLockPrice)
+		if(m_Client.m_nPlayerBase.m_Gold >= Comm.m_nMapLockPrice)
 		{
 			//播放购买小车声音
-			SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+			SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 
 			//设置地图状态
-			curMapItem.m_nPassState = 0 ;
+			curMapItem.m_Lock = 0 ;
 			
 			//保存地图信息
-			m_Client.m_nPlayerBase.SaveLevelInfo();
+			m_Client.m_nPlayerBase.SaveMapLevel();
 			
 			//扣钱						
-			m_Client.m_nPlayerBase.Modify_nGoldCount( - Comm.m_nMapLockPrice);
+			m_Client.m_nPlayerBase.UseGold( - Comm.m_nMapLockPrice);
 			//保存金币。
-			m_Client.m_nPlayerBase.SavePhycicalAndGold();
+			m_Client.m_nPlayerBase.SaveCurrency();
 		
 			//开始游戏
-			m_Client.StartGame();
+			m_Client.ShowBuyItemWindow();
 			
 			
 			//更新金币显示
@@ -724,13 +724,13 @@ public class UiMapWin : MonoBehaviour {
 	void Map_ItemChangeBt_Event ( GameObject ButtonObj , int ButtonID )
 	{
 		//检查体力是否足够支持游戏
-		if(m_Client.m_nPlayerBase.m_nPhysicalCount >= Comm.nStartGameNeedPhysical)
+		if(m_Client.m_nPlayerBase.m_PhysiclCount >= Comm.nStartGameNeedPhysical)
 		{
 			//播放按钮声音
-			SoundManger.playSoundEffect(Comm.clickNoraml , 1f);
+			SoundManger.playOneShot(Comm.Game_Sound_Btn , 1f);
 
 			//开始游戏
-			m_Client.StartGame();
+			m_Client.ShowBuyItemWindow();
 		 } 
 		 else
 		{

@@ -255,7 +255,7 @@ namespace AiMotoState
             if (m_pOwner.m_nSpeedFlag == 1)
             {
                 m_pOwner.m_nSpeedFlag = 0;
-                m_pOwner.m_Scene.zg--;
+                m_pOwner.m_Scene.m_AiBoostCount--;
             }
             m_pOwner.m_ResetPosition.Set(m_pOwner.m_SkatingboardObj.transform.position.x, m_pOwner.m_SkatingboardObj.transform.position.y,
                 m_pOwner.m_SkatingboardObj.transform.position.z);
@@ -339,8 +339,8 @@ namespace AiMotoState
             m_nTime = 0;
             m_nTimeMax = 0.03f;
 
-            // Stop calls iTween's ࡾ on the bike object; the state's tick does nothing afterwards.
-            iTween.ࡾ(m_pOwner.m_SkatingboardObj);
+            // Stop calls iTween's Stop on the bike object; the state's tick does nothing afterwards.
+            iTween.Stop(m_pOwner.m_SkatingboardObj);
         }
 
         public virtual void ExecuteState(float delta)

@@ -4,7 +4,7 @@ namespace AiMotoState
 {
     /// <summary>
     /// Rival rider's jump: climbs to a height of 2.5, spins one full turn while high enough, then
-    /// falls back and hands over to idle.
+    /// falls back and rides on (walk), as JumpLeft and JumpRight do.
     /// </summary>
     public class Jump : State<AiMoto> 
     {
@@ -21,7 +21,7 @@ namespace AiMotoState
 
         public virtual void __init()
         {
-            m_pOwner.m_nStatus = STATUS.JUMP;
+            m_pOwner.m_CurStatus = STATUS.JUMP;
             m_nTick      = 1;
             m_nTime      = 0;
             // The jump only advances once this much time has built up, so each step uses the time
@@ -29,11 +29,11 @@ namespace AiMotoState
             m_nTimeMax   = 0.006f;
             m_fDegreeAngle = -15;
             m_fJumpHeight = 0f;
-            m_fCameraFOV = m_pOwner.m_nClient.m_Camera.fieldOfView;
+            m_fCameraFOV = m_pOwner.m_SceneWin.m_Client.m_Camera.fieldOfView;
             m_fAngelStep = 0f;
-            m_pOwner.m_nMainNode.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-            if (m_pOwner.m_nMotoAnimation != null)
-                m_pOwner.m_nMotoAnimation.CrossFade("Player1_Jump1");
+            m_pOwner.m_ModelObj.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+            if (m_pOwner.m_Animation != null)
+                m_pOwner.m_Animation.CrossFade("Player1_Jump1");
         }
 
         public virtual void __stepTick(float dt)
@@ -61,7 +61,7 @@ namespace AiMotoState
                     {
                         // Returns before Forward so the rider is never moved with a height at or
                         // below zero.
-                        m_pOwner.ChangeState(m_pOwner.m_nIdle);
+                        m_pOwner.m_StateMachine.ChangeState(m_pOwner.m_StateWalk);
                         m_nTick = -1;
                         return;
                     }
@@ -71,7 +71,7 @@ namespace AiMotoState
                 // -360, so at most one turn is made.
                 if (m_fJumpHeight >= 1.25f && m_fDegreeAngle > -360)
                 {
-                    m_pOwner.m_nRotationNode.transform.localEulerAngles = new Vector3(0f, m_fDegreeAngle, 0f);
+                    m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0f, m_fDegreeAngle, 0f);
                     // The step grows by 2 on each tick, so the spin speeds up: 0, 2, 4, 6 …
                     // degrees.
                     m_fDegreeAngle -= m_fAngelStep;
@@ -79,7 +79,7 @@ namespace AiMotoState
                     {
                         // Snaps back to zero so a turn that overshoots -360 does not leave the
                         // rider tilted.
-                        m_pOwner.m_nRotationNode.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+                        m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
                     }
                     m_fAngelStep += 2f;       
                 }

@@ -18,14 +18,14 @@ namespace AiMotoState
         
         public virtual void __Init()
         {
-            m_pOwner.m_nStatus = STATUS.READY;
+            m_pOwner.m_CurStatus = STATUS.READY;
             m_nTick       = 1;
             m_nTime       = 0;
             m_nTimeMax    = 0.15f;
             m_nFrame      = 0;
             m_fOffsetX    = 0.01f;
             // Copies the start position so each loop can snap back to it.
-            m_vPos.Set(m_pOwner.m_nBaseNode.transform.position.x, m_pOwner.m_nBaseNode.transform.position.y, m_pOwner.m_nBaseNode.transform.position.z);
+            m_vPos.Set(m_pOwner.m_SkatingboardObj.transform.position.x, m_pOwner.m_SkatingboardObj.transform.position.y, m_pOwner.m_SkatingboardObj.transform.position.z);
         }
 
         public virtual void __stepTick(float dt)
@@ -41,12 +41,12 @@ namespace AiMotoState
                     if(m_nFrame < 4)
                     {
                         m_fOffsetX += 0.001f;                             
-                        m_pOwner.m_nBaseNode.transform.position += m_pOwner.m_nBaseNode.transform.forward * m_fOffsetX;
+                        m_pOwner.m_SkatingboardObj.transform.position += m_pOwner.m_SkatingboardObj.transform.forward * m_fOffsetX;
                         m_nFrame++;
                     }
                     else
                     {
-                        m_pOwner.m_nBaseNode.transform.position = m_vPos;
+                        m_pOwner.m_SkatingboardObj.transform.position = m_vPos;
                         m_nFrame = 0;
                         m_fOffsetX = 0.01f;
                     }

@@ -36,7 +36,7 @@ public class Item
 	public Vector3 m_vDown = new Vector3();
 	public Item() 
 	{
-		m_pScene = Client.Instance().m_SceneWin.m_Scene;
+		m_pScene = Client.Singleton().m_SceneWin.m_Scene;
 	}
 
 	//dump 调试
@@ -44,7 +44,7 @@ public class Item
 	{
 		// 物品 type + id + name + state + index
 		return string.Format(" 物品 type = {0}, id = {1}, name = {2}, state = {3}, index = {4}", 
-			m_Template.m_nType, m_Template.m_nID, m_Template.m_Name, m_Status, m_Index);
+			m_Template.Type, m_Template.ID, m_Template.Name, m_Status, m_Index);
 	}
 	//update 生命期
 	public void Update(float fCost)
@@ -59,9 +59,9 @@ public class Item
 		m_Index = nItemIndex;
 		
 		m_p = p;
-		m_Template = Client.Instance().m_ItemManager.GetItemTemplate(nTemplate);
+		m_Template = Client.Singleton().m_ItemManager.GetTemplateAt(nTemplate);
 		
-		if(m_Template.m_nID == 15)
+		if(m_Template.ID == 15)
 		{
 			m_n3DHigh = 0;
 		}
@@ -69,18 +69,18 @@ public class Item
 
 		// Surface height under the spawn point, never lower than the given y, so an item is never
 		// sunk below its requested height.
-		float fY = m_pScene.m_MyMoto.GetHeight(vPos.x, vPos.y, vPos.z);
+		float fY = m_pScene.m_Player.GetGroundHeight(vPos.x, vPos.y, vPos.z);
 		if(fY < vPos.y)
 		{
 			fY = vPos.y;
 		}
 		// Coins (ID 1) and ID 15 float 0.5 above the surface; e.g. surface 3.0 gives a spawn y of
 		// 3.5.
-		if(m_Template.m_nID == 1)//金币的悬空高度
+		if(m_Template.ID == 1)//金币的悬空高度
 		{	
 			fY += 0.5f;
 		}
-		else if(m_Template.m_nID == 15)
+		else if(m_Template.ID == 15)
 		{
 			fY += 0.5f;
 		}
@@ -90,31 +90,31 @@ public class Item
 		m_vPos.Set(vPos.x, fY, vPos.z);
 
 		//模型与特效的关系
-		if (m_Template.m_Model != string.Empty)//道具模型名
+		if (m_Template.Model != string.Empty)//道具模型名
 		{			
 			// Prefab path is "Perfabs/" plus the template model name; a missing resource is only
 			// logged, and the next line then dereferences m_Perfab anyway.
-			GameObject objEntry = Resources.Load("Perfabs/" + m_Template.m_Model) as GameObject;
+			GameObject objEntry = Resources.Load("Perfabs/" + m_Template.Model) as GameObject;
 			m_Perfab = GameObject.Instantiate(objEntry) as GameObject;
 			if (null == m_Perfab)
 			{
-				Debug.LogError("模型名: " + m_Template.m_Model);
+				Debug.LogError("模型名: " + m_Template.Model);
 			}
-			m_Perfab.transform.parent = Client.Instance().m_MapObj.transform;
+			m_Perfab.transform.parent = Client.Singleton().m_MapObj.transform;
 			m_Perfab.transform.position = m_vPos;
 		}
-		if(m_Template.m_Effect != string.Empty)
+		if(m_Template.Effect != string.Empty)
 		{			
 			//显示特效，调整位置
 			m_vPos.y += 0.9f;
 			
-			GameObject objEntry = Resources.Load("effect/" + m_Template.m_Effect) as GameObject;	
+			GameObject objEntry = Resources.Load("effect/" + m_Template.Effect) as GameObject;	
 			m_PerfabEff = GameObject.Instantiate(objEntry) as GameObject;
 			if (null == m_PerfabEff)
 			{
-				Debug.LogError("显示特效名: " + m_Template.m_Effect);
+				Debug.LogError("显示特效名: " + m_Template.Effect);
 			}
-			m_PerfabEff.transform.parent = Client.Instance().m_MapObj.transform;
+			m_PerfabEff.transform.parent = Client.Singleton().m_MapObj.transform;
 			m_PerfabEff.transform.position = m_vPos;
 			m_PerfabEff.name = (m_Index + 100).ToString();
 
@@ -125,31 +125,31 @@ public class Item
 				m_Perfab.SetActive(false);
 			}
 		}
-		if(m_Template.m_nMedal == 1)//是金币，则记录于镜头
+		if(m_Template.Type == 1)//是金币，则记录于镜头
 		{
-			m_pScene.m_MedalItems.Add(this);
+			m_pScene.m_ItemListB.Add(this);
 		}
 
 		if(m_Perfab != null)
 		{
 			//道具的方向与方向吻合
-			if(m_pScene.m_MyMoto.m_Hit.transform != null)
+			if(m_pScene.m_Player.m_Hit.transform != null)
 			{
 				// Matches the item's pitch, yaw and roll to the road piece under the player's
 				// bike; with the track running in direction -1 the yaw turns by 180 so the item
 				// faces the other way.
-				m_Perfab.transform.eulerAngles = new Vector3(m_pScene.m_MyMoto.m_Hit.transform.eulerAngles.x, 
-					m_pScene.m_MyMoto.m_Hit.transform.eulerAngles.y + (m_pScene.m_Style.m_nDir == -1 ? 1 : 0) * 180, 
-					m_pScene.m_MyMoto.m_Hit.transform.eulerAngles.z);
+				m_Perfab.transform.eulerAngles = new Vector3(m_pScene.m_Player.m_Hit.transform.eulerAngles.x, 
+					m_pScene.m_Player.m_Hit.transform.eulerAngles.y + (m_pScene.m_Road.abu == -1 ? 1 : 0) * 180, 
+					m_pScene.m_Player.m_Hit.transform.eulerAngles.z);
 
 
 				// IDs 16 and 17 widen with the road: a road scaled 1.5 on x adds 0.5 to the item's
 				// x scale.
-				if(m_Template.m_nID == 16 ||
-					m_Template.m_nID == 17)
+				if(m_Template.ID == 16 ||
+					m_Template.ID == 17)
 				{
 					Vector3 tempScale = m_Perfab.transform.localScale;	
-					tempScale.x += m_pScene.m_MyMoto.m_Hit.transform.localScale.x - 1;
+					tempScale.x += m_pScene.m_Player.m_Hit.transform.localScale.x - 1;
 					m_Perfab.transform.localScale = tempScale;
 				}
 			}
@@ -164,7 +164,7 @@ public class Item
 		}
 		
 		//道具的碰撞盒大小
-		if(m_Template.m_fCollider[0] != 0 || m_Template.m_fCollider[1] != 0 || m_Template.m_fCollider[2] != 0)
+		if(m_Template.Score[0] != 0 || m_Template.Score[1] != 0 || m_Template.Score[2] != 0)
 		{
 			
 			if(m_PerfabEff != null)
@@ -172,12 +172,12 @@ public class Item
 				BoxCollider bc = m_PerfabEff.GetComponent<BoxCollider>();
 				// Effect colliders are scaled by the small-map scale; model-only colliders keep
 				// the template size.
-				bc.size = new Vector3(m_Template.m_fCollider[0], m_Template.m_fCollider[1], m_Template.m_fCollider[2]) * m_pScene.m_SmallMapScale;
+				bc.size = new Vector3(m_Template.Score[0], m_Template.Score[1], m_Template.Score[2]);
 			}
 			else	//奖励道具(20块,20圆,狗头)没有特效模型
 			{
 				BoxCollider bc = m_Perfab.GetComponent<BoxCollider>();
-				bc.size = new Vector3(m_Template.m_fCollider[0], m_Template.m_fCollider[1], m_Template.m_fCollider[2]);
+				bc.size = new Vector3(m_Template.Score[0], m_Template.Score[1], m_Template.Score[2]);
 			}						
 		}
 
@@ -205,11 +205,11 @@ public class Item
 		
 		
 		//Add item
-		m_pScene.m_Items.Add(this);
+		m_pScene.m_ActiveItems.Add(this);
 		
-		if(m_Template.m_nID == 1)
+		if(m_Template.ID == 1)
 		{
-			m_pScene.m_GoldItems.Add(this);
+			m_pScene.m_ItemListC.Add(this);
 		}
 		
 		return true;
@@ -229,7 +229,7 @@ public class Item
 	//SetCollider 设置碰撞盒
 	public void SetCollider(float fCollider, bool bAllChange = true)
 	{
-		BoxCollider bc = m_Perfab.GetComponent<BoxCollider>();
+		BoxCollider bc = (m_PerfabEff != null ? m_PerfabEff : m_Perfab).GetComponent<BoxCollider>();
 		float fHigh = bc.size.y * 2;//对应与原本道具collider的高度比例
 		if (bAllChange) {
 			fHigh = fCollider;
@@ -241,7 +241,7 @@ public class Item
 	//Collect 道具收集
 	public void Collect(int nPlayer)
 	{
-		int nType = m_Template.m_nID;
+		int nType = m_Template.ID;
 		bool bBroadcast = false;
 		switch(nType)
 		{
@@ -269,40 +269,40 @@ public class Item
 		case 4:
 			if(nPlayer == 8)
 			{
-				m_pScene.m_MyMoto.OpenShield(nType);
+				m_pScene.m_Player.ChangeToJumpLeft(nType);
 				bBroadcast = true;
 			}
 			else
 			{
-				m_pScene.m_Player[nPlayer].OpenShield();
+				m_pScene.m_AiMotos[nPlayer].SetStateJumpLeft();
 			}
 			break;
 		case 5:
 			if(nPlayer == 8)
 			{
-				m_pScene.m_MyMoto.Fly(nType);
+				m_pScene.m_Player.ChangeToJumpRight(nType);
 				bBroadcast = true;
 			}
 			else
 			{
-				m_pScene.m_Player[nPlayer].Fly();
+				m_pScene.m_AiMotos[nPlayer].SetStateJumpRight();
 			}
 			break;
 		case 6:
 			if(nPlayer == 8)
 			{
-				m_pScene.m_MyMoto.OpenBox(nType);
+				m_pScene.m_Player.ChangeToJump(nType);
 				bBroadcast = true;
 			}
 			else
 			{
-				m_pScene.m_Player[nPlayer].OpenBox();
+				m_pScene.m_AiMotos[nPlayer].SetStateJump();
 			}
 			break;
 		case 7:
 			if(nPlayer == 8)
 			{
-				m_pScene.m_MyMoto.LaunchMissile(nType);
+				m_pScene.m_Player.AddSpeedArea(nType);
 				bBroadcast = true;
 			}
 			break;
@@ -313,7 +313,7 @@ public class Item
 		case 12:
 			if(nPlayer == 8)
 			{
-				m_pScene.m_MyMoto.PickWeapon(m_Perfab, nType);
+				m_pScene.m_Player.Impact(m_Perfab, nType);
 				bBroadcast = true;
 			}
 			break;
@@ -321,21 +321,21 @@ public class Item
 		case 14:
 			if(nPlayer == 8)
 			{
-				m_pScene.m_MyMoto.Breach(nType);
+				m_pScene.m_Player.Bump(nType);
 				bBroadcast = true;
 			}
 			break;
 		case 16:
 			if(nPlayer == 8)
 			{
-				m_pScene.m_MyMoto.OnBridge1(nType);
+				m_pScene.m_Player.DestinationBegin(nType);
 				bBroadcast = true;
 			}
 			break;
 		case 17:
 			if(nPlayer == 8)
 			{
-				m_pScene.m_MyMoto.OnBridge2(nType);
+				m_pScene.m_Player.DestinationEnd(nType);
 				bBroadcast = true;
 			}
 			break;
@@ -368,7 +368,7 @@ public class Item
 		// skipped because the item was already in that state.
 		if(bBroadcast)
 		{
-			Client.Instance().m_SceneWin.SendCollect();
+			Client.Singleton().m_SceneWin.TaskPrompt();
 		}
 	}		
 	
@@ -383,7 +383,7 @@ public class Item
 		if (Physics.Raycast(m_vDown, Vector3.down, out m_Hit, 100, (1 << 8))) 
 		{	
 			//计算转速
-			if(m_Template.m_nID == 15)
+			if(m_Template.ID == 15)
 			{
 				// For ID 15, m_n3DHigh accumulates the distance travelled.
 				m_n3DHigh += fVelocity;
@@ -403,7 +403,7 @@ public class Item
 				{
 					m_Perfab.transform.Rotate(0.0f, oppo, 0.0f);
 					//计算转速
-					if(m_Template.m_nID == 15)
+					if(m_Template.ID == 15)
 					{
 						m_n3DHigh += fVelocity;
 					}
@@ -418,7 +418,7 @@ public class Item
 				{
 					m_Perfab.transform.Rotate(0.0f, -1.0f * oppo, 0.0f);
 					//计算转速
-					if(m_Template.m_nID == 15)
+					if(m_Template.ID == 15)
 					{
 						m_n3DHigh += fVelocity;
 					}
@@ -477,8 +477,8 @@ public class Item
 		{
 			m_sm.ChangeState(m_GoldAttrace);
 			// iGameLevelCoin is indexed by template ID, so each ID needs a slot in that array.
-			m_pScene.iGameLevelCoin[nType]++;
-			SoundManger.PlaySound(Comm.SOUND_GOLD, 1f);
+			m_pScene.m_Counters[nType]++;
+			SoundManger.playOneShot(Comm.Game_Sound_gold, 1f);
 		}
 	}
 	
@@ -488,7 +488,7 @@ public class Item
 		if(m_Status != ItemState.STATUS.NITROGEN_ATTRACE)
 		{
 			m_sm.ChangeState(m_NitrogenAttrace);
-			m_pScene.iGameLevelCoin[nType]++;
+			m_pScene.m_Counters[nType]++;
 		}
 	}
 	
@@ -498,7 +498,7 @@ public class Item
 		if(m_Status != ItemState.STATUS.MAGNET_ATTRACE)
 		{
 			m_sm.ChangeState(m_MagnetAttrace);
-			m_pScene.iGameLevelCoin[nType]++;
+			m_pScene.m_Counters[nType]++;
 		}
 	}
 	
@@ -527,7 +527,7 @@ public class Item
 		{
 			// Weapons are only picked up while the bike is idle; otherwise the call does nothing,
 			// though Collect still broadcasts.
-			if(m_pScene.m_MyMoto.m_Status == MyMotoSecondState.STATUS.IDLE)
+			if(m_pScene.m_Player.m_eAttackStatus == MyMotoSecondState.STATUS.IDLE)
 			{
 				m_sm.ChangeState(m_PickWeapons);	
 			}		
@@ -565,14 +565,14 @@ public class Item
 		// Picks a random gift ID; the int overload of Random.Range excludes the upper bound, so
 		// every entry of m_n20RMBGift can be picked and the index stays in range. An empty array
 		// throws.
-		gid = Client.Instance().m_PublicWin.m_n20RMBGift[(int)UnityEngine.Random.Range(0, Client.Instance().m_PublicWin.m_n20RMBGift.Length)];
+		gid = Client.Singleton().m_PublicWin.m_n20RMBGift[(int)UnityEngine.Random.Range(0, Client.Singleton().m_PublicWin.m_n20RMBGift.Length)];
 		
 		// Pauses the scene while the gift panel shows, and hides the effect, so the item needs an
 		// effect object.
-		Client.Instance().m_SceneWin.m_bIsPase = true;
-		Client.Instance().m_PublicWin.m_nGiftType = 11;
-		Client.Instance().m_PublicWin.m_nGiftTemplate = Client.Instance().m_GiftEemplateManger.GetGiftTempate(gid);
-		Client.Instance().m_PublicWin.ShowGiftInfo();
+		Client.Singleton().m_SceneWin.m_bIsPase = true;
+		Client.Singleton().m_PublicWin.m_nGiftType = 11;
+		Client.Singleton().m_PublicWin.m_nGiftTemplate = Client.Singleton().m_GiftEemplateManger.GetTemplate(gid);
+		Client.Singleton().m_PublicWin.ShowGiftInfo();
 		m_PerfabEff.SetActive(false);
 	}
 
@@ -638,7 +638,7 @@ namespace ItemState
 			m_nTime = 0;
 			m_nTimeMax = 0.01f;
 			
-			if(m_pOwner.m_Template.m_Effect != string.Empty)
+			if(m_pOwner.m_Template.Effect != string.Empty)
 			{				
 				//特效层打开，模型关闭
 				if(m_pOwner.m_Perfab != null)
@@ -660,19 +660,19 @@ namespace ItemState
 			{
 				m_pOwner.m_Perfab.transform.position = m_pOwner.m_vPos;			
 			}
-			if(m_pOwner.m_Template.m_nType == 1)
+			if(m_pOwner.m_Template.Type == 1)
 			{
 				m_pOwner.ChangeToRotation();
 			}
-			else if(m_pOwner.m_Template.m_nType == 2)
+			else if(m_pOwner.m_Template.Type == 2)
 			{
 				m_pOwner.ChangeToPatrol();
 			}
-			else if(m_pOwner.m_Template.m_nType == 3)
+			else if(m_pOwner.m_Template.Type == 3)
 			{
 				m_pOwner.ChangeToZoom();
 			}
-			else if(m_pOwner.m_Template.m_nType == 4)
+			else if(m_pOwner.m_Template.Type == 4)
 			{
 				m_pOwner.ChangeToMissle();
 			}
@@ -936,14 +936,14 @@ namespace ItemState
 			m_nTimeMax = 0.03f;
 			m_nFrame = 0;
 			
-			m_pOwner.m_pScene.m_MyMoto.Gold();
+			m_pOwner.m_pScene.m_Player.Gold();
 			
 			m_vStart = m_pOwner.m_Perfab.transform.localPosition;
 			
 			m_nTimeCount = 0;
 			//添加特效
-			m_pOwner.m_pScene.m_MyMoto.medalCollectSpecial08.SetActive(false);
-			m_pOwner.m_pScene.m_MyMoto.medalCollectSpecial08.SetActive(true);
+			m_pOwner.m_pScene.m_Player.m_pGoldEffect.SetActive(false);
+			m_pOwner.m_pScene.m_Player.m_pGoldEffect.SetActive(true);
 		}
 		
 		
@@ -958,14 +958,14 @@ namespace ItemState
 					m_nTime = 0;
 					// Target is the local position of the bike's medal holder; both positions are
 					// local, so they only line up if the parents match.
-					Vector3 vDest = m_pOwner.m_pScene.m_MyMoto.sprMedalCollectContorller.transform.localPosition;//金币停留的位置
+					Vector3 vDest = m_pOwner.m_pScene.m_Player.m_pMyMotoGameObject.transform.localPosition;//金币停留的位置
 					float fDis = Vector3.Distance(m_pOwner.m_Perfab.transform.localPosition, vDest);
 					
 					// The coin flies for up to 3 ticks (9 with bMadalSpeed), or until it is within
 					// 1 unit, then snaps to the target; it always moves from m_vStart by the total
 					// time × 35, not step by step.
 					int nMaxFrame = 2;
-					if(m_pOwner.m_pScene.m_MyMoto.bMadalSpeed)
+					if(m_pOwner.m_pScene.m_Player.m_bOpenMagnet)
 					{
 						nMaxFrame = 8;
 					}
@@ -985,7 +985,7 @@ namespace ItemState
 					}
 					else
 					{
-						m_pOwner.m_Perfab.transform.localPosition = m_pOwner.m_pScene.m_MyMoto.sprMedalCollectContorller.transform.localPosition;
+						m_pOwner.m_Perfab.transform.localPosition = m_pOwner.m_pScene.m_Player.m_pMyMotoGameObject.transform.localPosition;
 						m_nTick = 2;
 						m_pOwner.m_Perfab.transform.localScale = new Vector3(1,1,1);
 					}
@@ -1034,11 +1034,11 @@ namespace ItemState
 			m_nTimeMax = 0.03f;
 			m_nFrame = 0;
 			
-			m_pOwner.m_pScene.m_MyMoto.Nitrogen();
+			m_pOwner.m_pScene.m_Player.Nitrogen();
 			
 			//添加特效
-			m_pOwner.m_pScene.m_MyMoto.medalCollectSpecial13.SetActive(false);
-			m_pOwner.m_pScene.m_MyMoto.medalCollectSpecial13.SetActive(true);
+			m_pOwner.m_pScene.m_Player.m_pGetN2OEffect.SetActive(false);
+			m_pOwner.m_pScene.m_Player.m_pGetN2OEffect.SetActive(true);
 		}
 		
 		
@@ -1111,7 +1111,7 @@ namespace ItemState
 			m_nTimeMax = 0.03f;
 			m_nFrame = 0;
 			
-			m_pOwner.m_pScene.m_MyMoto.Magnet();
+			m_pOwner.m_pScene.m_Player.Magnet();
 		}
 		
 		

@@ -342,22 +342,22 @@ namespace ItemState
 		/// unchanged.
 		/// </summary>
 		public virtual void DoMissleStart(){
-			m_pOwner.m_eStatus = STATUS.MISSILE;
+			m_pOwner.m_Status = STATUS.MISSILE;
 			m_nTick = 1;
 			m_nTime = 0;
 			m_nTimeMax = 0.3f;
 			
-			Vector3 pos = m_pOwner.m_GameObject.transform.position;
-			m_pOwner.TargetPos.Set(pos.x, pos.y + 1.6f, pos.z);
+			Vector3 pos = m_pOwner.m_Perfab.transform.position;
+			m_pOwner.m_vDown.Set(pos.x, pos.y + 1.6f, pos.z);
 			
-			bool flag = Physics.Raycast(pos, Vector3.down, out m_pOwner.m_RoomHit, 100, 1 << 8);
+			bool flag = Physics.Raycast(pos, Vector3.down, out m_pOwner.m_Hit, 100, 1 << 8);
 			if(flag){
 				// Copies the pitch, yaw and roll of the surface that was hit. Yaw is turned 180
 				// degrees when the touch line is -1, so for example a ground yaw of 10 becomes 190
 				// on that side.
-				m_pOwner.m_GameObject.transform.eulerAngles = new Vector3(m_pOwner.m_RoomHit.transform.eulerAngles.x, m_pOwner.m_RoomHit.transform.eulerAngles.y + System.Convert.ToInt32(m_pOwner.m_pIScene.m_TouchLine.m_nCurrLine == -1 ? true : false) * 180, m_pOwner.m_RoomHit.transform.eulerAngles.z);
-				m_pOwner.m_GameObject.transform.position = new Vector3(m_pOwner.m_GameObject.transform.position.x, m_pOwner.m_RoomHit.point.y + 0.5f, m_pOwner.m_GameObject.transform.position.z);
-				m_pOwner.Speed = m_pOwner.m_pIScene.m_CPlay1.Speed;
+				m_pOwner.m_Perfab.transform.eulerAngles = new Vector3(m_pOwner.m_Hit.transform.eulerAngles.x, m_pOwner.m_Hit.transform.eulerAngles.y + System.Convert.ToInt32(m_pOwner.m_pScene.m_Road.abu == -1 ? true : false) * 180, m_pOwner.m_Hit.transform.eulerAngles.z);
+				m_pOwner.m_Perfab.transform.position = new Vector3(m_pOwner.m_Perfab.transform.position.x, m_pOwner.m_Hit.point.y + 0.5f, m_pOwner.m_Perfab.transform.position.z);
+				m_pOwner.m_Angle = m_pOwner.m_pScene.m_Player.m_fSpeed;
 
 			}
 			
@@ -379,13 +379,13 @@ namespace ItemState
 					m_nTime = 0;
 					m_nTimeMax = 0.06f;
 								
-					m_pOwner.Speed = m_pOwner.Speed + 0.8f;
+					m_pOwner.m_Angle = m_pOwner.m_Angle + 0.8f;
 									
-					m_pOwner.DistanceToPlayer(m_nTimeCount);
+					m_pOwner.Forward(m_nTimeCount);
 							
-					for(int i = 0; i < m_pOwner.m_pIScene.m_vectorCar.Count; i++){
-						Car pCar = (Car)m_pOwner.m_pIScene.m_vectorCar[i];
-						if(pCar.m_eStatus != CarState.STATUS.DEATH && Vector3.Distance(pCar.m_pOther.transform.position, m_pOwner.m_GameObject.transform.position) < 13){
+					for(int i = 0; i < m_pOwner.m_pScene.m_Cars.Length; i++){
+						Car pCar = m_pOwner.m_pScene.m_Cars[i];
+						if(pCar.m_nStatus != CarState.STATUS.DEATH && Vector3.Distance(pCar.m_nPrefab.transform.position, m_pOwner.m_Perfab.transform.position) < 13){
 							
 							tempCar = pCar;
 							tempValue = 1;
@@ -398,10 +398,10 @@ namespace ItemState
 					// the item replaces the car: tempValue ends as 2 and tick 2 homes on the item.
 					// The owner missile is alive too, so it can pick itself if no other item is
 					// closer earlier in the list.
-					for(int i = 0; i < m_pOwner.m_pIScene.m_vectorItem.Count; i++){
-						Item pItem = (Item)m_pOwner.m_pIScene.m_vectorItem[i];
-						if(pItem.m_eStatus != STATUS.DEATH){
-							if(Vector3.Distance(pItem.m_GameObject.transform.position, m_pOwner.m_GameObject.transform.position) < 13){
+					for(int i = 0; i < m_pOwner.m_pScene.m_ActiveItems.Count; i++){
+						Item pItem = (Item)m_pOwner.m_pScene.m_ActiveItems[i];
+						if(pItem.m_Status != STATUS.DEATH && pItem.m_Perfab != null){
+							if(Vector3.Distance(pItem.m_Perfab.transform.position, m_pOwner.m_Perfab.transform.position) < 13){
 								tempItem = pItem;
 								tempValue = 2;
 								m_nTick = 2;
@@ -413,8 +413,8 @@ namespace ItemState
 					// Once the distance limit is passed, the burst plays and tick 4 destroys the
 					// missile 1 s later. This check runs after the target search, so a target
 					// found on the same update is dropped.
-					if(m_pOwner.m_nDistance > Comm.MISSILE_MAX_DISTANCE){
-						ParticleSystem pParticle = (ParticleSystem)m_pOwner.m_GameObject.transform.Find("burst").GetComponent<ParticleSystem>();
+					if(m_pOwner.m_n3DHigh > Comm.MISSILE_MAX_DISTANCE){
+						ParticleSystem pParticle = (ParticleSystem)m_pOwner.m_Perfab.transform.Find("burst").GetComponent<ParticleSystem>();
 						pParticle.Play();
 						m_nTime = 0;
 						m_nTimeMax = 1;
@@ -430,9 +430,9 @@ namespace ItemState
 					Vector3 posTarget = Vector3.zero;
 
 					if(tempValue == 1){
-						posTarget = tempCar.m_pOther.transform.position;
+						posTarget = tempCar.m_nPrefab.transform.position;
 					}else if(tempValue == 2){
-						posTarget = tempItem.m_GameObject.transform.position;
+						posTarget = tempItem.m_Perfab.transform.position;
 					}else{
 						m_nTime = 0;
 						m_nTimeMax = 1;
@@ -441,27 +441,27 @@ namespace ItemState
 
 					// A hit means being within 1 unit of the target. Only a car is killed at the
 					// moment of impact. An item target is removed one second later, in tick 3.
-					if(Vector3.Distance(posTarget, m_pOwner.m_GameObject.transform.position) < 1.0){
-						ParticleSystem pParticle = (ParticleSystem)m_pOwner.m_GameObject.transform.Find("burst").GetComponent<ParticleSystem>();
+					if(Vector3.Distance(posTarget, m_pOwner.m_Perfab.transform.position) < 1.0){
+						ParticleSystem pParticle = (ParticleSystem)m_pOwner.m_Perfab.transform.Find("burst").GetComponent<ParticleSystem>();
 						pParticle.Play();
-						SoundManger.PlaySound(Comm.SOUND_COLLIDE, 1f);
+						SoundManger.playOneShot(Comm.Game_DaoDan_BaoZha, 1f);
 						if(tempValue == 1){
-							tempCar.PlayDeath();
+							tempCar.ChangeToDeath();
 						}
 						
 						m_nTime = 0;
 						m_nTimeMax = 1.0f;
 						m_nTick = 3;
 					}else{
-						Vector3 pos = m_pOwner.m_GameObject.transform.position;
+						Vector3 pos = m_pOwner.m_Perfab.transform.position;
 						Vector3 direction = posTarget - pos;
 						Quaternion lookRotation = Quaternion.LookRotation(direction);
 						
 						// The turn rate scales with elapsed time. At 0.06 s per update the lerp
 						// factor is 0.216, so the missile turns gradually instead of snapping to
 						// face the target.
-						m_pOwner.m_GameObject.transform.rotation = Quaternion.Lerp(m_pOwner.m_GameObject.transform.rotation, lookRotation, m_nTimeCount * 3.6f);
-						m_pOwner.m_GameObject.transform.position = Vector3.MoveTowards(pos, posTarget, m_pOwner.Speed * m_nTimeCount);
+						m_pOwner.m_Perfab.transform.rotation = Quaternion.Lerp(m_pOwner.m_Perfab.transform.rotation, lookRotation, m_nTimeCount * 3.6f);
+						m_pOwner.m_Perfab.transform.position = Vector3.MoveTowards(pos, posTarget, m_pOwner.m_Angle * m_nTimeCount);
 					}
 				}
 			}else if(m_nTick == 3){
@@ -470,9 +470,9 @@ namespace ItemState
 					// The car is reset here instead of in tick 2, which gives its death animation
 					// the one-second delay to play.
 					if(tempValue == 1){
-						tempCar.ResetNext();
+						tempCar.Create();
 					}else if(tempValue == 2){
-						tempItem.PlayDeath();
+						tempItem.ChangeToDeath();
 					}
 					
 					m_nTime = 0;
@@ -482,7 +482,7 @@ namespace ItemState
 			}else if(m_nTick == 4){
 				m_nTime += Delta;
 				if(m_nTime > m_nTimeMax){
-					m_pOwner.DestroyMyself();
+					m_pOwner.ChangeToDeath();
 					m_nTick = -1;
 				}
 			}
@@ -511,8 +511,8 @@ namespace ItemState
 		}
 		
 		public virtual void DoBreakStart(){
-			m_pOwner.m_eStatus = STATUS.BREACH;
-			m_pOwner.m_GameObject.SetActive(false);
+			m_pOwner.m_Status = STATUS.BREACH;
+			m_pOwner.m_Perfab.SetActive(false);
 			m_nTick = 1;
 			m_nTime = 0;
 			m_nTimeMax = 3.6f;
@@ -526,20 +526,20 @@ namespace ItemState
 					m_nTime = 0;
 					
 					if(m_nFrame % 2 == 0){
-						m_pOwner.m_GameObject.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+						m_pOwner.m_Perfab.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
 					}else{
-						m_pOwner.m_GameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+						m_pOwner.m_Perfab.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 					}
 					
 					m_nFrame++;
 					
 					if(m_nFrame >= 6){
-						m_pOwner.m_GameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+						m_pOwner.m_Perfab.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 						m_nTick = 2;
 					}
 				}
 			}else if(m_nTick == 2){
-				m_pOwner.DestroyMyself();
+				m_pOwner.ChangeToDeath();
 				m_nTick = -1;
 			}
 		}
@@ -567,54 +567,54 @@ namespace ItemState
 		/// the player are destroyed before this item takes their place.
 		/// </summary>
 		public virtual void DoPickWeaponsStart(){
-			m_pOwner.m_eStatus = STATUS.PICK_WEAPONS;
+			m_pOwner.m_Status = STATUS.PICK_WEAPONS;
 			m_nTick = 1;
 			m_nTime = 0;
 			m_nTimeMax = 0;
 			
-			if(m_pOwner.m_pIScene.m_pPickItem != null){
-				m_pOwner.m_pIScene.m_pPickItem.DestroyMyself();
-				m_pOwner.m_pIScene.m_pPickItem = null;
+			if(m_pOwner.m_pScene.m_Horn != null){
+				m_pOwner.m_pScene.m_Horn.ChangeToDeath();
+				m_pOwner.m_pScene.m_Horn = null;
 			}
 			
-			if(m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsObject != null){
-				GameObject.Destroy(m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsObject);
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsObject = null;
+			if(m_pOwner.m_pScene.m_Player.m_pWeaponsObject != null){
+				GameObject.Destroy(m_pOwner.m_pScene.m_Player.m_pWeaponsObject);
+				m_pOwner.m_pScene.m_Player.m_pWeaponsObject = null;
 			}
 			
-			m_pOwner.m_pIScene.m_pPickItem = m_pOwner;
-			m_pOwner.m_GameObject.SetActive(false);
-			if(m_pOwner.m_pShadow != null){
-				m_pOwner.m_pShadow.SetActive(false);
+			m_pOwner.m_pScene.m_Horn = m_pOwner;
+			m_pOwner.m_Perfab.SetActive(false);
+			if(m_pOwner.m_PerfabEff != null){
+				m_pOwner.m_PerfabEff.SetActive(false);
 			}
 			
 //# 武器指向
-			if(m_pOwner.m_pTemplate.ID == 18){//bottle
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localPosition = new Vector3(-0.07622245f, 0.02797932f, -0.0254367f);
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localEulerAngles = new Vector3(67.00854f, 13.76204f, 53.5565f);
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localScale = new Vector3(1, 1, 1);
-			}else if(m_pOwner.m_pTemplate.ID == 19){ //bat
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localPosition = new Vector3(-0.08190006f, 0.03847578f, -0.07780607f);
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localEulerAngles = new Vector3(-46.89423f, 3.936878f, 80.57964f);
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localScale = new Vector3(1, 1.5f, 1);
-			}else if(m_pOwner.m_pTemplate.ID == 20){// knife
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localPosition = new Vector3(-0.01816343f, 0.01147461f, -0.094363f);
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localEulerAngles = new Vector3(-0.08865356f, -35.14279f, 81.79695f);
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localScale = new Vector3(1, 2, 1);
+			if(m_pOwner.m_Template.ID == 18){//bottle
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localPosition = new Vector3(-0.07622245f, 0.02797932f, -0.0254367f);
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localEulerAngles = new Vector3(67.00854f, 13.76204f, 53.5565f);
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localScale = new Vector3(1, 1, 1);
+			}else if(m_pOwner.m_Template.ID == 19){ //bat
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localPosition = new Vector3(-0.08190006f, 0.03847578f, -0.07780607f);
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localEulerAngles = new Vector3(-46.89423f, 3.936878f, 80.57964f);
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localScale = new Vector3(1, 1.5f, 1);
+			}else if(m_pOwner.m_Template.ID == 20){// knife
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localPosition = new Vector3(-0.01816343f, 0.01147461f, -0.094363f);
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localEulerAngles = new Vector3(-0.08865356f, -35.14279f, 81.79695f);
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localScale = new Vector3(1, 2, 1);
 			}else{
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localPosition = Vector3.zero;
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localEulerAngles = Vector3.zero;
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform.localScale = new Vector3(1, 1, 1);
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localPosition = Vector3.zero;
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localEulerAngles = Vector3.zero;
+				m_pOwner.m_pScene.m_Player.m_pWeapons.transform.localScale = new Vector3(1, 1, 1);
 			}
 			
 			// Clones the item, which is already inactive, to make the weapon shown in the hand.
 			// The clone stays hidden, with its collider off, until tick 2. The collider is off so
 			// the held weapon does not set off item collisions. Reading BoxCollider assumes the
 			// model has one.
-			m_pGameObject = (GameObject)GameObject.Instantiate(m_pOwner.m_GameObject);
+			m_pGameObject = (GameObject)GameObject.Instantiate(m_pOwner.m_Perfab);
 			
-			if( m_pGameObject != null && m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind != null){
-				m_pGameObject.transform.parent = m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsBind.transform;
+			if( m_pGameObject != null && m_pOwner.m_pScene.m_Player.m_pWeapons != null){
+				m_pGameObject.transform.parent = m_pOwner.m_pScene.m_Player.m_pWeapons.transform;
 				
 				// Instantiate adds a "(Clone)" suffix. Splitting on '(' keeps the base name so
 				// later name-based lookups still match.
@@ -629,15 +629,15 @@ namespace ItemState
 				m_pGameObject.SetActive(false);
 				
 				// # 装载武器
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsObject = m_pGameObject;
+				m_pOwner.m_pScene.m_Player.m_pWeaponsObject = m_pGameObject;
 			}
 		}
 		
 		public virtual void UpdatePickWeapons(float Delta){
 			// Tick 1 waits until a weapon object exists. It then plays the ready pose and shows
 			// the weapon 0.2 s later. Tick 3 is never set in this class.
-			if(m_nTick == 1 && m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsObject != null){
-				m_pOwner.m_pIScene.m_CPlay1.m_pAnimation.CrossFade("Player1_ReadyAttack");
+			if(m_nTick == 1 && m_pOwner.m_pScene.m_Player.m_pWeaponsObject != null){
+				m_pOwner.m_pScene.m_Player.m_AnimationCom.CrossFade("Player1_ReadyAttack");
 				m_nTick = 2;
 				m_nTime = 0;
 				m_nTimeMax = 0.2f;
@@ -654,7 +654,7 @@ namespace ItemState
 					m_nTick = -1;
 				}
 			}else if(m_nTick == 3){
-				m_pOwner.DestroyMyself();
+				m_pOwner.ChangeToDeath();
 				m_nTick = -1;
 			}
 		}
@@ -680,37 +680,37 @@ namespace ItemState
 		}
 		
 		public virtual void DoThrowWeaponsStart(){
-			m_pOwner.m_eStatus = STATUS.THROW_WEAPONS;
+			m_pOwner.m_Status = STATUS.THROW_WEAPONS;
 			m_nTick = 1;
 			m_nTime = 0;
 			m_nTimeMax = 0.01f;
 			
 			// The throw cannot run without a target, so the item is removed right away. The other
 			// fields are not set up in that case.
-			if(m_pOwner.m_pIScene.m_CPlay1.m_WeaponsTarget == null){
+			if(m_pOwner.m_pScene.m_Player.m_AiEnemy == null){
 				Debug.LogError("扔武器出现空对象");
-				m_pOwner.DestroyMyself();
+				m_pOwner.ChangeToDeath();
 				return ;
 			}
 			
-			m_pOwner.m_pIScene.m_CPlay1.m_pAnimation.CrossFade("Player1_Attack");
-			m_pOwner.m_GameObject.SetActive(false);
-			if(m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsObject != null){
-				GameObject.Destroy(m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsObject);
-				m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsObject = null;
+			m_pOwner.m_pScene.m_Player.m_AnimationCom.CrossFade("Player1_Attack");
+			m_pOwner.m_Perfab.SetActive(false);
+			if(m_pOwner.m_pScene.m_Player.m_pWeaponsObject != null){
+				GameObject.Destroy(m_pOwner.m_pScene.m_Player.m_pWeaponsObject);
+				m_pOwner.m_pScene.m_Player.m_pWeaponsObject = null;
 			}
 			
-			Vector3 posAttack = m_pOwner.m_pIScene.m_CPlay1.m_CWeaponsAttacker.transform.position;
+			Vector3 posAttack = m_pOwner.m_pScene.m_Player.m_pWeapons.transform.position;
 			pEffect = Client.GetInstance().m_SceneWin.m_AttackEffect.transform;
 			pEffect.gameObject.SetActive(true);
 			pEffect.transform.position = new Vector3(posAttack.x, posAttack.y, posAttack.z);
 			
 			// The thrown effect starts at 1.2 times the target's speed, so it can catch a rival
 			// moving forward.
-			m_pOwner.Speed = m_pOwner.m_pIScene.m_CPlay1.m_WeaponsTarget.Speed * 1.2f;
+			m_pOwner.m_Angle = m_pOwner.m_pScene.m_Player.m_AiEnemy.m_fMoveTargetSpeed * 1.2f;
 			// Counts throws for each template ID, so the array must be larger than the highest
 			// weapon ID, which is 20.
-			m_pOwner.m_pIScene.m_PickConunt[m_pOwner.m_pTemplate.ID]++;
+			m_pOwner.m_pScene.m_Counters[m_pOwner.m_Template.ID]++;
 			
 		}
 		
@@ -723,21 +723,21 @@ namespace ItemState
 					
 					try{
 						Vector3 pAttackPos = pEffect.position;
-						Vector3 pPosTarget = m_pOwner.m_pIScene.m_CPlay1.m_WeaponsTarget.m_CWeaponsTarget.transform.position;
+						Vector3 pPosTarget = m_pOwner.m_pScene.m_Player.m_AiEnemy.m_GameObj.transform.position;
 						Vector3 direction = pPosTarget - pAttackPos;
 						pEffect.rotation = Quaternion.LookRotation(direction);
 						
 						float nLen = direction.magnitude;
 						
-						float nSpan = m_nTimeCount * m_pOwner.Speed;
+						float nSpan = m_nTimeCount * m_pOwner.m_Angle;
 						// Gains 30 speed per second while in flight. Each step moves nSpan = dt ×
 						// speed units toward the target.
-						m_pOwner.Speed = m_pOwner.Speed + m_nTimeCount * 1 * 30;
+						m_pOwner.m_Angle = m_pOwner.m_Angle + m_nTimeCount * 1 * 30;
 						// Counts as a hit when the next step would overshoot, or when the target
 						// is within 3 units. This stops the effect from orbiting a fast target.
 						if(nLen < nSpan || nLen < 3){
-							if(m_pOwner.m_pIScene.m_CPlay1.m_pAnimation != null && m_pOwner.m_pIScene.m_CPlay1.m_pWeaponsObject == null){
-								m_pOwner.m_pIScene.m_CPlay1.m_pAnimation.CrossFade("Player1_Ride");
+							if(m_pOwner.m_pScene.m_Player.m_AnimationCom != null && m_pOwner.m_pScene.m_Player.m_pWeaponsObject == null){
+								m_pOwner.m_pScene.m_Player.m_AnimationCom.CrossFade("Player1_Ride");
 							}
 							
 							m_nTick = 2;
@@ -753,14 +753,14 @@ namespace ItemState
 				}
 			}else if(m_nTick == 2){
 				pEffect.gameObject.SetActive(false);
-				m_pOwner.m_GameObject.SetActive(false);
+				m_pOwner.m_Perfab.SetActive(false);
 				// The target is cleared after TryHit so the next throw needs a new target.
-				m_pOwner.m_pIScene.m_CPlay1.m_WeaponsTarget.TryHit();
-				m_pOwner.m_pIScene.m_CPlay1.m_WeaponsTarget = null;
-				m_pOwner.m_pIScene.m_CPlay1.MagnetDo();
+				m_pOwner.m_pScene.m_Player.m_AiEnemy.SetStateHit();
+				m_pOwner.m_pScene.m_Player.m_AiEnemy = null;
+				m_pOwner.m_pScene.m_Player.ChangeToSecondIdle();
 				m_nTick = 3;
 			}else if(m_nTick == 3){
-				m_pOwner.DestroyMyself();
+				m_pOwner.ChangeToDeath();
 				m_nTick = -1;
 			}
 		}
@@ -790,26 +790,26 @@ namespace ItemState
 		
 		public virtual void DoDeathStart(){
 
-			m_pOwner.m_eStatus = STATUS.DEATH;
-			if(m_pOwner.m_GameObject != null){
-				m_pOwner.m_GameObject.SetActive(false);
+			m_pOwner.m_Status = STATUS.DEATH;
+			if(m_pOwner.m_Perfab != null){
+				m_pOwner.m_Perfab.SetActive(false);
 			}
-			if(m_pOwner.m_pShadow != null){
-				m_pOwner.m_pShadow.SetActive(false);
+			if(m_pOwner.m_PerfabEff != null){
+				m_pOwner.m_PerfabEff.SetActive(false);
 			}
 			
 			// Clears the scene's missile reference so a new missile can be launched, and resets
 			// the travelled distance because the item object may be reused.
-			if(m_pOwner.m_pTemplate.ID == 15){
-				m_pOwner.m_nDistance = 0;
-				m_pOwner.m_pIScene.m_pMissle = null;
-				m_pOwner.DonotUseObstacles();
+			if(m_pOwner.m_Template.ID == 15){
+				m_pOwner.m_n3DHigh = 0;
+				m_pOwner.m_pScene.m_Missile = null;
+				m_pOwner.Release();
 				return ;
 			}
 			
 			// Only templates with CanBreak > 0 go on to the break step. For the others, the tick
 			// is set to -1 and UpdateDeath does nothing.
-			if(m_pOwner.m_pTemplate.CanBreak > 0){
+			if(m_pOwner.m_Template.CanBreak > 0){
 				m_nTick = 1;
 				m_nTime = 0;
 				m_nTimeMax = 3.6f;
@@ -823,7 +823,7 @@ namespace ItemState
 				m_nTime += Delta;
 				if(m_nTime > m_nTimeMax){
 					m_nTime = 0;
-					m_pOwner.DoBreak();
+					m_pOwner.ChangeToCreate();
 					m_nTick = -1;
 				}
 			}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MathFx;
 
 namespace MyMotoSecondState
 {
@@ -15,7 +14,7 @@ namespace MyMotoSecondState
 		
 		public override void Enter ()
 		{	
-            this.m_pOwner.ue = STATUS.NONE;
+            this.m_pOwner.m_eAttackStatus = STATUS.NONE;
 		}
 		
 		public override void Execute (float fTimeElapsed)
@@ -43,7 +42,7 @@ namespace MyMotoSecondState
 		
 		public override void Enter ()
 		{	
-			m_pOwner.ue = STATUS.IDLE;
+			m_pOwner.m_eAttackStatus = STATUS.IDLE;
 			// Tick 2 is the weapon-aim poll. Tick 1 is the auto-attack poll, which picks a target
 			// on the left, then the right, then forward.
 			m_nTick = 2;
@@ -64,12 +63,12 @@ namespace MyMotoSecondState
 					m_nTime = 0;
 					
 					//经过慢速
-					if(m_pOwner.tr.m_Scene.yn == SceneState.STATUS.SLOW)
+					if(m_pOwner.m_SceneWin.m_Scene.m_State == SceneState.STATUS.SLOW)
 					{
 						return;
 					}
 					
-					if(m_pOwner.ts != MyMotoState.STATUS.WALK)
+					if(m_pOwner.m_eStatus != MyMotoState.STATUS.WALK)
 					{
 						return;
 					}
@@ -77,16 +76,16 @@ namespace MyMotoSecondState
 					// ur is a cooldown timer: 0 means ready, and any positive value counts up
 					// until it reaches 3.6 s, then resets to 0. Setting it to 0.001 below starts
 					// it, so a successful attack blocks the next one for about 3.6 s.
-					if(m_pOwner.ur > 0)
+					if(m_pOwner.m_fAttackTime > 0)
 					{
-						m_pOwner.ur = m_pOwner.ur + m_nTimeCount;
-						if(m_pOwner.ur >= 3.6f)
+						m_pOwner.m_fAttackTime = m_pOwner.m_fAttackTime + m_nTimeCount;
+						if(m_pOwner.m_fAttackTime >= 3.6f)
 						{
-							m_pOwner.ur = 0;
+							m_pOwner.m_fAttackTime = 0;
 						}
 					}
 					
-					if(m_pOwner.ur > 0)
+					if(m_pOwner.m_fAttackTime > 0)
 					{
 						return;
 					}
@@ -94,40 +93,40 @@ namespace MyMotoSecondState
 					
 					// The order of the lookups gives priority. A target found by wr wins, then ws,
 					// then the parameterless ࢠ, and only the first match triggers an attack.
-					AiMoto pAttackTarget = m_pOwner.wr();
+					AiMoto pAttackTarget = m_pOwner.CheckLeftAttack();
 					bool blUseSkill = false;
 					if(pAttackTarget != null)
 					{
 						
-						m_pOwner.uk = pAttackTarget;
+						m_pOwner.m_AiEnemy = pAttackTarget;
 						// zt records the chosen side for the scene: 1 with the wr target, -1 with
 						// ws, and 0 with the parameterless ࢠ.
-						m_pOwner.tr.m_Scene.yp.zt = 1;
-						m_pOwner.xf();
+						m_pOwner.m_SceneWin.m_Scene.m_SlowState.m_fRate = 1;
+						m_pOwner.ChangeToSecondAttackLeft();
 						
 						blUseSkill = true;
 						
 					}
 					else
 					{
-						pAttackTarget = m_pOwner.ws();
+						pAttackTarget = m_pOwner.CheckRightAttack();
 						if(pAttackTarget != null)
 						{
 							
-							m_pOwner.uk = pAttackTarget;
-							m_pOwner.tr.m_Scene.yp.zt = -1;
-							m_pOwner.ࠕ();	
+							m_pOwner.m_AiEnemy = pAttackTarget;
+							m_pOwner.m_SceneWin.m_Scene.m_SlowState.m_fRate = -1;
+							m_pOwner.ChangeToSecondAttackRight();	
 							
 							blUseSkill = true;
 						}
 						else
 						{
-							pAttackTarget = m_pOwner.ࢠ();
+							pAttackTarget = m_pOwner.CheckForwardAttack();
 							if(pAttackTarget != null)
 							{
-								m_pOwner.uk = pAttackTarget;
-								m_pOwner.tr.m_Scene.yp.zt = 0;
-								m_pOwner.ࢩ();
+								m_pOwner.m_AiEnemy = pAttackTarget;
+								m_pOwner.m_SceneWin.m_Scene.m_SlowState.m_fRate = 0;
+								m_pOwner.ChangeToSecondAttackForward();
 								blUseSkill = true;
 							}
 						}
@@ -137,8 +136,8 @@ namespace MyMotoSecondState
 					{
 						// Any non-zero value starts the cooldown above, and 0.001 makes it start
 						// from almost zero.
-						m_pOwner.ur = 0.001f;
-						m_pOwner.tr.m_Scene.zq();
+						m_pOwner.m_fAttackTime = 0.001f;
+						m_pOwner.m_SceneWin.m_Scene.SetSlowState();
 					}
 				}
 			}
@@ -152,33 +151,33 @@ namespace MyMotoSecondState
 					m_nTime = 0;
 					
 					//经过慢速
-					if(m_pOwner.tr.m_Scene.yn == SceneState.STATUS.SLOW)
+					if(m_pOwner.m_SceneWin.m_Scene.m_State == SceneState.STATUS.SLOW)
 					{
 						
 						// Moving the aim sprite to x = 1024 puts it away from the target for every
 						// early exit below, except the one for a held item that is not a weapon,
 						// which leaves the sprite where it is.
-						m_pOwner.tr.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
+						m_pOwner.m_SceneWin.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
 						return;
 					}
 					
-					if( m_pOwner.ts != MyMotoState.STATUS.WALK && 
-						m_pOwner.ts != MyMotoState.STATUS.MOVE_LEFT &&
-						m_pOwner.ts != MyMotoState.STATUS.MOVE_RIGHT )
+					if( m_pOwner.m_eStatus != MyMotoState.STATUS.WALK && 
+						m_pOwner.m_eStatus != MyMotoState.STATUS.MOVE_LEFT &&
+						m_pOwner.m_eStatus != MyMotoState.STATUS.MOVE_RIGHT )
 					{
-						m_pOwner.tr.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
+						m_pOwner.m_SceneWin.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
 						return;
 					}
 					
-					if(m_pOwner.tr.m_Scene.ࠌ == null)
+					if(m_pOwner.m_SceneWin.m_Scene.m_Horn == null)
 					{
-						m_pOwner.tr.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
+						m_pOwner.m_SceneWin.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
 						return;
 					}
 					
 					// Aiming needs a held item whose state is PICK_WEAPONS. With no item at all,
 					// the check above has already run, so ࠌ is not null here.
-					if(m_pOwner.tr.m_Scene.ࠌ.ࡒ != ItemState.STATUS.PICK_WEAPONS)
+					if(m_pOwner.m_SceneWin.m_Scene.m_Horn.m_Status != ItemState.STATUS.PICK_WEAPONS)
 					{
 						return;
 					}
@@ -186,14 +185,14 @@ namespace MyMotoSecondState
 					
 					// A target is accepted only if it is not already being hit or reset, so one
 					// rider cannot be locked twice in a row.
-					AiMoto pAttackTarget = m_pOwner.ࢠ(36);
+					AiMoto pAttackTarget = m_pOwner.CheckForwardAttack(36);
 					if(pAttackTarget != null)
 					{
-						if(pAttackTarget.ࡉ != AiMotoState.STATUS.HIT && pAttackTarget.ࡉ != AiMotoState.STATUS.RESET)
+						if(pAttackTarget.m_CurStatus != AiMotoState.STATUS.HIT && pAttackTarget.m_CurStatus != AiMotoState.STATUS.RESET)
 						{
 						
-						m_pOwner.tr.m_Scene.ys.uk = pAttackTarget;
-						m_pOwner.ࡨ();
+						m_pOwner.m_SceneWin.m_Scene.m_Player.m_AiEnemy = pAttackTarget;
+						m_pOwner.ChangeToSecondAutoAttack();
 							
 						// -1 matches no branch, so this state does nothing more until it is left.
 						// Setting ys.uk before calling ࡨ hands the target to ys first.
@@ -229,7 +228,7 @@ namespace MyMotoSecondState
 		
 		public override void Enter ()
 		{	
-			m_pOwner.ue = STATUS.ATTACK_LEFT;
+			m_pOwner.m_eAttackStatus = STATUS.ATTACK_LEFT;
 			
 			
 			m_nTick = 1;
@@ -240,7 +239,7 @@ namespace MyMotoSecondState
 		public override void Execute (float fTimeElapsed)
 		{	
 			// The camera keeps tracking every frame, whichever phase the attack is in.
-			m_pOwner.tr.m_Scene.ࢲ();
+			m_pOwner.m_SceneWin.m_Scene.UpdateFollowCamera();
 			if(m_nTick == 1)
 			{
 				m_nTime = m_nTime + fTimeElapsed;
@@ -254,9 +253,9 @@ namespace MyMotoSecondState
 			{
 				// If uk is null, the state stays at tick 2 and retries each frame, so the attack
 				// waits rather than skipping the hit.
-				if(m_pOwner.uk != null)
+				if(m_pOwner.m_AiEnemy != null)
 				{
-					m_pOwner.uk.oj();
+					m_pOwner.m_AiEnemy.SetStateHit();
 					
 					// oj is called on the target once only, because the state moves straight on to
 					// tick 3.
@@ -272,7 +271,7 @@ namespace MyMotoSecondState
 				m_nTime = m_nTime + fTimeElapsed;
 				if(m_nTime >= m_nTimeMax)
 				{	
-					m_pOwner.ࡓ();
+					m_pOwner.ChangeToSecondIdle();
 					m_nTick = -1;
 				}
 			}
@@ -294,11 +293,11 @@ namespace MyMotoSecondState
 		
 		public override void Enter ()
 		{	
-			m_pOwner.ue = STATUS.ATTACK_RIGHT;
+			m_pOwner.m_eAttackStatus = STATUS.ATTACK_RIGHT;
 			
 
 
-			Debug.Log("moto second state 进入: "+m_pOwner.ࡦ());
+			Debug.Log("moto second state 进入: "+m_pOwner.DebugString());
 			
 			m_nTick = 1;
 			m_nTime = 0;
@@ -307,7 +306,7 @@ namespace MyMotoSecondState
 		
 		public override void Execute (float fTimeElapsed)
 		{	
-			m_pOwner.tr.m_Scene.ࢲ();
+			m_pOwner.m_SceneWin.m_Scene.UpdateFollowCamera();
 			if(m_nTick == 1)
 			{
 				m_nTime = m_nTime + fTimeElapsed;
@@ -319,9 +318,9 @@ namespace MyMotoSecondState
 			}
 			else if(m_nTick == 2)
 			{
-				if(m_pOwner.uk != null)
+				if(m_pOwner.m_AiEnemy != null)
 				{
-					m_pOwner.uk.oj();
+					m_pOwner.m_AiEnemy.SetStateHit();
 					
 					m_nTick = 3;
 					m_nTime = 0;
@@ -335,7 +334,7 @@ namespace MyMotoSecondState
 				m_nTime = m_nTime + fTimeElapsed;
 				if(m_nTime >= m_nTimeMax)
 				{	
-					m_pOwner.ࡓ();
+					m_pOwner.ChangeToSecondIdle();
 					m_nTick = -1;
 				}
 			}
@@ -356,11 +355,11 @@ namespace MyMotoSecondState
 		
 		public override void Enter ()
 		{	
-			m_pOwner.ue = STATUS.ATTACK_FORWARD;
+			m_pOwner.m_eAttackStatus = STATUS.ATTACK_FORWARD;
 			
 
 
-			Debug.Log("moto second state 进入: "+m_pOwner.ࡦ());
+			Debug.Log("moto second state 进入: "+m_pOwner.DebugString());
 			
 			m_nTick = 1;
 			m_nTime = 0;
@@ -369,7 +368,7 @@ namespace MyMotoSecondState
 		
 		public override void Execute (float fTimeElapsed)
 		{	
-			m_pOwner.tr.m_Scene.ࢲ();
+			m_pOwner.m_SceneWin.m_Scene.UpdateFollowCamera();
 			if(m_nTick == 1)
 			{
 				m_nTime = m_nTime + fTimeElapsed;
@@ -381,9 +380,9 @@ namespace MyMotoSecondState
 			}
 			else if(m_nTick == 2)
 			{
-				if(m_pOwner.uk != null)
+				if(m_pOwner.m_AiEnemy != null)
 				{
-					m_pOwner.uk.oj();
+					m_pOwner.m_AiEnemy.SetStateHit();
 					
 					m_nTick = 3;
 					m_nTime = 0;
@@ -397,7 +396,7 @@ namespace MyMotoSecondState
 				m_nTime = m_nTime + fTimeElapsed;
 				if(m_nTime >= m_nTimeMax)
 				{	
-					m_pOwner.ࡓ();
+					m_pOwner.ChangeToSecondIdle();
 					m_nTick = -1;
 				}
 			}
@@ -423,8 +422,8 @@ namespace MyMotoSecondState
 		public override void Enter ()
 		{	
 			
-			SoundManger.abi(Comm.ࡧ, 1f);
-			m_pOwner.ue = STATUS.AUTO_ATTACK;
+			SoundManger.playOneShot(Comm.Game_Sound_Attack, 1f);
+			m_pOwner.m_eAttackStatus = STATUS.AUTO_ATTACK;
 			
 			
 			m_nTick = 1;
@@ -432,8 +431,8 @@ namespace MyMotoSecondState
 			m_nTimeMax = 0.6f;
 			// Enter reads ࠌ without checking for null, so this state must only be entered while an
 			// item is held, as the idle weapon poll ensures.
-			m_pOwner.tr.m_Scene.ࠌ.sb();
-			m_pOwner.tr.m_AimSprte.gameObject.SetActive(false);
+			m_pOwner.m_SceneWin.m_Scene.m_Horn.ChangeToThrowWeapons();
+			m_pOwner.m_SceneWin.m_AimSprte.gameObject.SetActive(false);
 		}
 		
 		public override void Execute (float fTimeElapsed)

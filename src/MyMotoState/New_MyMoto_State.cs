@@ -1,5 +1,4 @@
 using UnityEngine;
-using MathFx;
 
 namespace MyMotoState
 {
@@ -13,7 +12,7 @@ namespace MyMotoState
 
         public override void Enter()
         {
-            this.m_pOwner.ts = STATUS.NONE;
+            this.m_pOwner.m_eStatus = STATUS.NONE;
         }
 
         public override void Execute(float fTimeElapsed)
@@ -41,42 +40,42 @@ namespace MyMotoState
 
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.CREATE;
+            m_pOwner.m_eStatus = STATUS.CREATE;
 
             m_nTick = 1;
             m_nTime = 0;
             m_nTimeMax = 0.01f;
 
-            m_pOwner.ࣆ = 0;
+            m_pOwner.m_fSpeed = 0;
             // ul and vl are reloaded from vn on every spawn, so values changed earlier in the run
             // do not carry over.
-            m_pOwner.ul = m_pOwner.vn.acn;
+            m_pOwner.m_fSpeedinessOrg = m_pOwner.m_MotoTemplate.m_nRange;
 
-            m_pOwner.vl = m_pOwner.vn.acm;
+            m_pOwner.m_fHeart = m_pOwner.m_MotoTemplate.m_nSpeed;
 
-            m_pOwner.um[0] = 0;
-            m_pOwner.um[1] = 0;
-            m_pOwner.ࢨ(0);
+            m_pOwner.m_fAddSpeed[0] = 0;
+            m_pOwner.m_fAddSpeed[1] = 0;
+            m_pOwner.Speed(0);
 
-            m_pOwner.uu = false;
-            m_pOwner.ࡖ = 0;
+            m_pOwner.m_bOpenMagnet = false;
+            m_pOwner.m_fTimeMagnet = 0;
 
-            m_pOwner.uw = false;
-            m_pOwner.ࡊ = 0;
+            m_pOwner.m_bBeginAddSpeed = false;
+            m_pOwner.m_fBeginAddSpeed = 0;
 
-            m_pOwner.ࣄ = false;
-            m_pOwner.ࢣ = 0;
+            m_pOwner.m_bNumberActive = false;
+            m_pOwner.m_fNitrogenValue = 0;
 
-            m_pOwner.ࠨ = 8;
-            m_pOwner.wj();
+            m_pOwner.m_fNitrogenValueMax = 8;
+            m_pOwner.ShowNitrogen();
 
-            m_pOwner.uy = false;
-            m_pOwner.ࡅ = 0;
+            m_pOwner.m_bSpeedArea = false;
+            m_pOwner.m_fTimeInSpeedArea = 0;
         }
 
         public override void Execute(float fTimeElapsed)
         {
-            m_pOwner.tr.m_Scene.ࢲ();
+            m_pOwner.m_SceneWin.m_Scene.UpdateFollowCamera();
             if (m_nTick == 1)
             {
                 m_nTime = m_nTime + fTimeElapsed;
@@ -103,7 +102,7 @@ namespace MyMotoState
         /// </summary>
         public void MoveEnd()
         {
-            m_pOwner.wy();
+            m_pOwner.ChangeToIdle();
         }
 
     }
@@ -118,7 +117,7 @@ namespace MyMotoState
 
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.IDLE;
+            m_pOwner.m_eStatus = STATUS.IDLE;
         }
 
         public override void Execute(float fTimeElapsed)
@@ -145,11 +144,11 @@ namespace MyMotoState
 
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.RESET;
+            m_pOwner.m_eStatus = STATUS.RESET;
 
-            SoundManger.abl(Comm.ࡊ, true, 0.3f);
+            SoundManger.playAnotherMusic(Comm.Game_Music_Scenebg, true, 0.3f);
 
-            Debug.Log("进入: " + m_pOwner.ࡦ());
+            Debug.Log("进入: " + m_pOwner.DebugString());
 
 
             m_nTick = 1;
@@ -158,27 +157,27 @@ namespace MyMotoState
             // transforms are restored.
             m_nTimeMax = 0;
 
-            m_pOwner.ui.transform.position = m_pOwner.ut;
+            m_pOwner.m_pMyMotoGameObject.transform.position = m_pOwner.m_TempVector;
 
-            m_pOwner.ࢳ.transform.localEulerAngles = m_pOwner.vq;
-            m_pOwner.ࡶ.transform.localEulerAngles = m_pOwner.vr;
-            m_pOwner.ࡶ.transform.localPosition = m_pOwner.vs;
+            m_pOwner.m_GeonTransform.transform.localEulerAngles = m_pOwner.m_MyMotoEulerAngles;
+            m_pOwner.m_PlayerTransform.transform.localEulerAngles = m_pOwner.m_PlayerEuleAngles;
+            m_pOwner.m_PlayerTransform.transform.localPosition = m_pOwner.m_PlayerLocationPosition;
 
             // The ride animation plays only when vj is null, which is the same condition Walk uses
             // before it cross-fades.
-            if (m_pOwner.ࢋ != null && m_pOwner.vj == null)
+            if (m_pOwner.m_AnimationCom != null && m_pOwner.m_pWeaponsObject == null)
             {
-                m_pOwner.ࢋ.CrossFade("Player1_Ride");
+                m_pOwner.m_AnimationCom.CrossFade("Player1_Ride");
             }
 
-            m_pOwner.tr.m_nDieTex.SetActive(false);
+            m_pOwner.m_SceneWin.m_nDieTex.SetActive(false);
 
         }
 
         public override void Execute(float fTimeElapsed)
         {
 
-            m_pOwner.tr.m_Scene.ࢲ();
+            m_pOwner.m_SceneWin.m_Scene.UpdateFollowCamera();
             if (m_nTick == 1)
             {
                 m_nTime = m_nTime + fTimeElapsed;
@@ -191,7 +190,7 @@ namespace MyMotoState
             else if (m_nTick == 2)
             {
 
-                m_pOwner.xc();
+                m_pOwner.ChangeToWalk();
 
                 m_nTick = -1;
 
@@ -214,11 +213,11 @@ namespace MyMotoState
 
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.WALK;
+            m_pOwner.m_eStatus = STATUS.WALK;
 
-            if (m_pOwner.ࢋ != null && m_pOwner.vj == null)
+            if (m_pOwner.m_AnimationCom != null && m_pOwner.m_pWeaponsObject == null)
             {
-                m_pOwner.ࢋ.CrossFade("Player1_Ride");
+                m_pOwner.m_AnimationCom.CrossFade("Player1_Ride");
             }
 
             m_nTick = 1;
@@ -231,13 +230,13 @@ namespace MyMotoState
             // phase. The band is checked on localEulerAngles.z, which Unity reports in the range 0
             // to 360, so a small negative lean shows up as about 359.9 and does not match.
             if (
-                m_pOwner.uj.transform.localEulerAngles.z >= (0 - 0.001f) &&
-                m_pOwner.uj.transform.localEulerAngles.z <= (0 + 0.001f)
+                m_pOwner.m_MotoBodyTransform.transform.localEulerAngles.z >= (0 - 0.001f) &&
+                m_pOwner.m_MotoBodyTransform.transform.localEulerAngles.z <= (0 + 0.001f)
                 )
             {
                 //直接进入
                 m_nTick = 2;
-                m_pOwner.uj.transform.localEulerAngles = new Vector3(0, 0, 0);
+                m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
             }
             else
             {
@@ -250,7 +249,7 @@ namespace MyMotoState
         public override void Execute(float fTimeElapsed)
         {
 
-            m_pOwner.tr.m_Scene.ࢲ();//摄影机跟踪
+            m_pOwner.m_SceneWin.m_Scene.UpdateFollowCamera();//摄影机跟踪
             if (m_nTick == 1)
             {
                 m_nTime = m_nTime + fTimeElapsed;
@@ -260,19 +259,19 @@ namespace MyMotoState
                     m_nTime = 0;
 
                     //摩托车前进
-                    m_pOwner.wp(m_nTimeCount, 0, true);
+                    m_pOwner.Forward(m_nTimeCount, 0, true);
 
 
                     // Tick 1 accepts a wider ±0.01° band before it snaps the lean to exactly 0 and
                     // switches to the plain riding of tick 2.
                     if (
-                        m_pOwner.uj.transform.localEulerAngles.z >= (0 - 0.01f) &&
-                        m_pOwner.uj.transform.localEulerAngles.z <= (0 + 0.01f)
+                        m_pOwner.m_MotoBodyTransform.transform.localEulerAngles.z >= (0 - 0.01f) &&
+                        m_pOwner.m_MotoBodyTransform.transform.localEulerAngles.z <= (0 + 0.01f)
                         )
                     {
                         //直接进入
                         m_nTick = 2;
-                        m_pOwner.uj.transform.localEulerAngles = new Vector3(0, 0, 0);
+                        m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
 
                         
 
@@ -283,11 +282,11 @@ namespace MyMotoState
                         // eases toward 360, not backward through 180. The 0.1 s smoothing time
                         // gives a quick straighten.
                         float cpfEa = Mathf.SmoothDampAngle(
-                            m_pOwner.uj.transform.eulerAngles.z,
+                            m_pOwner.m_MotoBodyTransform.transform.eulerAngles.z,
                             0,
                             ref m_fAngleVelocity,
                             0.1f);
-                        m_pOwner.uj.transform.localEulerAngles = new Vector3(
+                        m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(
                             0,
                             0,
                             cpfEa
@@ -304,7 +303,7 @@ namespace MyMotoState
                     m_nTime = 0;
 
                     //摩托车前进
-                    m_pOwner.wp(m_nTimeCount, 0, true);
+                    m_pOwner.Forward(m_nTimeCount, 0, true);
 
                 }
             }
@@ -332,7 +331,7 @@ namespace MyMotoState
 
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.MOVE_LEFT;
+            m_pOwner.m_eStatus = STATUS.MOVE_LEFT;
 
             m_nTick = 1;
             m_nTime = 0;
@@ -342,19 +341,19 @@ namespace MyMotoState
             // The two modes tune the ramp. In mode 0, turning starts at 33°/s and rises by 0.6 per
             // step to a limit of 43. In other modes it starts at 16°/s and rises by 0.3 per step
             // to 23. For example, in mode 0 it takes about 17 steps to go from 33 to 43.
-            if (m_pOwner.tr.m_nDirMode == 0)
+            if (m_pOwner.m_SceneWin.m_nDirMode == 0)
             {
                 m_fTurnSpeed = 33;
-                m_pOwner.ࡕ = 43;
-                m_pOwner.uo = 33;
-                m_pOwner.ࡍ = 0.6f;
+                m_pOwner.m_fTurnSpeedMax = 43;
+                m_pOwner.m_fTurnSpeedMin = 33;
+                m_pOwner.m_fTurnSpeedStep = 0.6f;
             }
             else
             {
                 m_fTurnSpeed = 16;
-                m_pOwner.ࡕ = 23;
-                m_pOwner.uo = 16;
-                m_pOwner.ࡍ = 0.3f;
+                m_pOwner.m_fTurnSpeedMax = 23;
+                m_pOwner.m_fTurnSpeedMin = 16;
+                m_pOwner.m_fTurnSpeedStep = 0.3f;
             }
 
             m_fTiltVelocity = 0;	//角度
@@ -365,7 +364,7 @@ namespace MyMotoState
         public override void Execute(float fTimeElapsed)
         {
 
-            m_pOwner.tr.m_Scene.ࢲ();//摄影机跟踪
+            m_pOwner.m_SceneWin.m_Scene.UpdateFollowCamera();//摄影机跟踪
             if (m_nTick == 1)
             {
                 m_nTime = m_nTime + fTimeElapsed;
@@ -377,33 +376,33 @@ namespace MyMotoState
                     float fSpeed = 0;
                     float cpfEa = 0;
 
-                    m_pOwner.ui.transform.Rotate(0, -m_fTurnSpeed * m_nTimeCount, 0);
+                    m_pOwner.m_pMyMotoGameObject.transform.Rotate(0, -m_fTurnSpeed * m_nTimeCount, 0);
 
-                    m_fTurnSpeed = m_fTurnSpeed + m_pOwner.ࡍ;
+                    m_fTurnSpeed = m_fTurnSpeed + m_pOwner.m_fTurnSpeedStep;
                     // Turn speed is clamped between uo and ࡕ. Because uo equals the starting
                     // speed, the lower clamp only matters if ࡍ is negative.
-                    if (m_fTurnSpeed >= m_pOwner.ࡕ)
+                    if (m_fTurnSpeed >= m_pOwner.m_fTurnSpeedMax)
                     {
-                        m_fTurnSpeed = m_pOwner.ࡕ;
+                        m_fTurnSpeed = m_pOwner.m_fTurnSpeedMax;
                     }
-                    else if (m_fTurnSpeed <= m_pOwner.uo)
+                    else if (m_fTurnSpeed <= m_pOwner.m_fTurnSpeedMin)
                     {
-                        m_fTurnSpeed = m_pOwner.uo;
+                        m_fTurnSpeed = m_pOwner.m_fTurnSpeedMin;
                     }
 
                     cpfEa = Mathf.SmoothDampAngle(
-                        m_pOwner.uj.transform.eulerAngles.z,
+                        m_pOwner.m_MotoBodyTransform.transform.eulerAngles.z,
                         16,
                         ref m_fTiltVelocity,
                         0.3f);
-                    m_pOwner.uj.transform.localEulerAngles = new Vector3(
+                    m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(
                         0,
                         0,
                         cpfEa
                         );
 
                     //摩托车前进
-                    m_pOwner.wp(m_nTimeCount, 0, true);
+                    m_pOwner.Forward(m_nTimeCount, 0, true);
 
 
 
@@ -432,26 +431,26 @@ namespace MyMotoState
         /// </summary>
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.MOVE_RIGHT;
+            m_pOwner.m_eStatus = STATUS.MOVE_RIGHT;
 
             m_nTick = 1;
             m_nTime = 0;
             m_nTimeMax = 0.006f;
 
 
-            if (m_pOwner.tr.m_nDirMode == 0)
+            if (m_pOwner.m_SceneWin.m_nDirMode == 0)
             {
                 m_fTurnSpeed = 33;
-                m_pOwner.ࡕ = 43;
-                m_pOwner.uo = 33;
-                m_pOwner.ࡍ = 0.6f;
+                m_pOwner.m_fTurnSpeedMax = 43;
+                m_pOwner.m_fTurnSpeedMin = 33;
+                m_pOwner.m_fTurnSpeedStep = 0.6f;
             }
             else
             {
                 m_fTurnSpeed = 16;
-                m_pOwner.ࡕ = 23;
-                m_pOwner.uo = 16;
-                m_pOwner.ࡍ = 0.3f;
+                m_pOwner.m_fTurnSpeedMax = 23;
+                m_pOwner.m_fTurnSpeedMin = 16;
+                m_pOwner.m_fTurnSpeedStep = 0.3f;
             }
 
             m_fTiltVelocity = 0;	//角度
@@ -460,7 +459,7 @@ namespace MyMotoState
         public override void Execute(float fTimeElapsed)
         {
 
-            m_pOwner.tr.m_Scene.ࢲ();//摄影机跟踪
+            m_pOwner.m_SceneWin.m_Scene.UpdateFollowCamera();//摄影机跟踪
             if (m_nTick == 1)
             {
                 m_nTime = m_nTime + fTimeElapsed;
@@ -471,31 +470,31 @@ namespace MyMotoState
 
                     float cpfEa = 0;
 
-                    m_pOwner.ui.transform.Rotate(0, m_fTurnSpeed * m_nTimeCount, 0);
+                    m_pOwner.m_pMyMotoGameObject.transform.Rotate(0, m_fTurnSpeed * m_nTimeCount, 0);
 
-                    m_fTurnSpeed = m_fTurnSpeed + m_pOwner.ࡍ;
-                    if (m_fTurnSpeed >= m_pOwner.ࡕ)
+                    m_fTurnSpeed = m_fTurnSpeed + m_pOwner.m_fTurnSpeedStep;
+                    if (m_fTurnSpeed >= m_pOwner.m_fTurnSpeedMax)
                     {
-                        m_fTurnSpeed = m_pOwner.ࡕ;
+                        m_fTurnSpeed = m_pOwner.m_fTurnSpeedMax;
                     }
-                    else if (m_fTurnSpeed <= m_pOwner.uo)
+                    else if (m_fTurnSpeed <= m_pOwner.m_fTurnSpeedMin)
                     {
-                        m_fTurnSpeed = m_pOwner.uo;
+                        m_fTurnSpeed = m_pOwner.m_fTurnSpeedMin;
                     }
 
                     cpfEa = Mathf.SmoothDampAngle(
-                        m_pOwner.uj.transform.eulerAngles.z,
+                        m_pOwner.m_MotoBodyTransform.transform.eulerAngles.z,
                         -16,
                         ref m_fTiltVelocity,
                         0.3f);
-                    m_pOwner.uj.transform.localEulerAngles = new Vector3(
+                    m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(
                         0,
                         0,
                         cpfEa
                         );
 
                     //摩托车前进
-                    m_pOwner.wp(m_nTimeCount, 0, true);
+                    m_pOwner.Forward(m_nTimeCount, 0, true);
 
                 }
             }
@@ -527,9 +526,9 @@ namespace MyMotoState
         /// </summary>
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.JUMP_LEFT;
+            m_pOwner.m_eStatus = STATUS.JUMP_LEFT;
 
-            Debug.Log("进入: " + m_pOwner.ࡦ());
+            Debug.Log("进入: " + m_pOwner.DebugString());
 
             m_nTick = 1;
             m_nTime = 0;
@@ -541,19 +540,19 @@ namespace MyMotoState
 
             // The field of view at take-off is saved, so the camera call can work from it
             // throughout the jump.
-            m_fFieldOfView = m_pOwner.tr.m_Client.m_Camera.fieldOfView;
+            m_fFieldOfView = m_pOwner.m_SceneWin.m_Client.m_Camera.fieldOfView;
 
             m_fRollStep = 0;
 
             // The lean is zeroed so the flip starts from an upright bike.
-            m_pOwner.uj.transform.localEulerAngles = new Vector3(0, 0, 0);
+            m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
 
 
         }
 
         public override void Execute(float fTimeElapsed)
         {
-            m_pOwner.tr.m_Scene.ࡗ(m_fHeight, m_fFieldOfView);//摄影机跟踪
+            m_pOwner.m_SceneWin.m_Scene.UpdateJumpCamera(m_fHeight, m_fFieldOfView);//摄影机跟踪
             m_nTime = m_nTime + fTimeElapsed;
             if (m_nTime >= m_nTimeMax)
             {
@@ -575,7 +574,7 @@ namespace MyMotoState
                     m_fHeight = m_fHeight - (m_nTimeCount * 2.5f * 2f);
                     if (m_fHeight <= 0)
                     {
-                        m_pOwner.tt.ChangeState(m_pOwner.tw);
+                        m_pOwner.mMyMotoStateMachine.ChangeState(m_pOwner.mWalk);
                         m_nTick = -1;
                         return;
                     }
@@ -589,19 +588,19 @@ namespace MyMotoState
                     // The angle set here is the value from before it is incremented, so the final
                     // angle above 360 is never applied. The check below sets the roll to 0
                     // instead.
-                    m_pOwner.ࢳ.transform.localEulerAngles = new Vector3(0, 0, m_fRollAngle);
+                    m_pOwner.m_GeonTransform.transform.localEulerAngles = new Vector3(0, 0, m_fRollAngle);
                     m_fRollAngle = m_fRollAngle + m_fRollStep;
                     if (m_fRollAngle >= 360)
                     {
                         //角度归正
-                        m_pOwner.ࢳ.transform.localEulerAngles = new Vector3(0, 0, 0);
+                        m_pOwner.m_GeonTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
                     }
 
                     m_fRollStep = m_fRollStep + 2f;
                 }
 
                 //摩托车前进
-                m_pOwner.wp(m_nTimeCount, m_fHeight, true);
+                m_pOwner.Forward(m_nTimeCount, m_fHeight, true);
 
             }
 
@@ -628,9 +627,9 @@ namespace MyMotoState
 
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.JUMP_RIGHT;
+            m_pOwner.m_eStatus = STATUS.JUMP_RIGHT;
 
-            Debug.Log("进入: " + m_pOwner.ࡦ());
+            Debug.Log("进入: " + m_pOwner.DebugString());
 
             m_nTick = 1;
             m_nTime = 0;
@@ -644,15 +643,15 @@ namespace MyMotoState
             m_fRollStep = 0;
 
 
-            m_fFieldOfView = m_pOwner.tr.m_Client.m_Camera.fieldOfView;
+            m_fFieldOfView = m_pOwner.m_SceneWin.m_Client.m_Camera.fieldOfView;
 
-            m_pOwner.uj.transform.localEulerAngles = new Vector3(0, 0, 0);
+            m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
 
 
         }
         public override void Execute(float fTimeElapsed)
         {
-            m_pOwner.tr.m_Scene.ࡗ(m_fHeight, m_fFieldOfView);//摄影机跟踪
+            m_pOwner.m_SceneWin.m_Scene.UpdateJumpCamera(m_fHeight, m_fFieldOfView);//摄影机跟踪
             m_nTime = m_nTime + fTimeElapsed;
             if (m_nTime >= m_nTimeMax)
             {
@@ -674,7 +673,7 @@ namespace MyMotoState
                     m_fHeight = m_fHeight - (m_nTimeCount * 2.5f * 2f);
                     if (m_fHeight <= 0)
                     {
-                        m_pOwner.tt.ChangeState(m_pOwner.tw);
+                        m_pOwner.mMyMotoStateMachine.ChangeState(m_pOwner.mWalk);
                         m_nTick = -1;
                         return;
                     }
@@ -683,19 +682,19 @@ namespace MyMotoState
                 //角度计算
                 if (m_fHeight >= 1.25f && m_fRollAngle > -360)
                 {
-                    m_pOwner.ࢳ.transform.localEulerAngles = new Vector3(0, 0, m_fRollAngle);
+                    m_pOwner.m_GeonTransform.transform.localEulerAngles = new Vector3(0, 0, m_fRollAngle);
                     m_fRollAngle = m_fRollAngle - m_fRollStep;
                     if (m_fRollAngle <= -360)
                     {
                         //角度归正
-                        m_pOwner.ࢳ.transform.localEulerAngles = new Vector3(0, 0, 0);
+                        m_pOwner.m_GeonTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
                     }
 
                     m_fRollStep = m_fRollStep + 2f;
                 }
 
                 //摩托车前进
-                m_pOwner.wp(m_nTimeCount, m_fHeight, true);
+                m_pOwner.Forward(m_nTimeCount, m_fHeight, true);
 
             }
 
@@ -722,7 +721,7 @@ namespace MyMotoState
 
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.JUMP;
+            m_pOwner.m_eStatus = STATUS.JUMP;
 
             m_nTick = 1;
             m_nTime = 0;
@@ -734,15 +733,15 @@ namespace MyMotoState
 
             m_fHeight = 0;
 
-            m_fFieldOfView = m_pOwner.tr.m_Client.m_Camera.fieldOfView;
+            m_fFieldOfView = m_pOwner.m_SceneWin.m_Client.m_Camera.fieldOfView;
 
             m_fSpinStep = 0;
 
-            m_pOwner.uj.transform.localEulerAngles = new Vector3(0, 0, 0);
+            m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
 
-            if (m_pOwner.ࢋ != null && m_pOwner.vj == null)
+            if (m_pOwner.m_AnimationCom != null && m_pOwner.m_pWeaponsObject == null)
             {
-                m_pOwner.ࢋ.CrossFade("Player1_Jump1");
+                m_pOwner.m_AnimationCom.CrossFade("Player1_Jump1");
             }
 
         }
@@ -750,7 +749,7 @@ namespace MyMotoState
         public override void Execute(float fTimeElapsed)
         {
 
-            m_pOwner.tr.m_Scene.ࡗ(m_fHeight, m_fFieldOfView);//摄影机跟踪
+            m_pOwner.m_SceneWin.m_Scene.UpdateJumpCamera(m_fHeight, m_fFieldOfView);//摄影机跟踪
             m_nTime = m_nTime + fTimeElapsed;
             if (m_nTime >= m_nTimeMax)
             {
@@ -774,7 +773,7 @@ namespace MyMotoState
                     m_fHeight = m_fHeight - (m_nTimeCount * 2.5f * 2f);
                     if (m_fHeight <= 0)
                     {
-                        m_pOwner.tt.ChangeState(m_pOwner.tw);
+                        m_pOwner.mMyMotoStateMachine.ChangeState(m_pOwner.mWalk);
                         m_nTick = -1;
                         return;
                     }
@@ -784,19 +783,19 @@ namespace MyMotoState
 
                 if (m_fHeight >= 1.25f && m_fSpinAngle > -360)
                 {
-                    m_pOwner.ࢳ.transform.localEulerAngles = new Vector3(0, m_fSpinAngle, 0);
+                    m_pOwner.m_GeonTransform.transform.localEulerAngles = new Vector3(0, m_fSpinAngle, 0);
                     m_fSpinAngle = m_fSpinAngle - m_fSpinStep;
                     if (m_fSpinAngle <= -360)
                     {
                         //角度归正
-                        m_pOwner.ࢳ.transform.localEulerAngles = new Vector3(0, 0, 0);
+                        m_pOwner.m_GeonTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
                     }
 
                     m_fSpinStep = m_fSpinStep + 2f;
                 }
 
                 //摩托车前进
-                m_pOwner.wp(m_nTimeCount, m_fHeight, true);
+                m_pOwner.Forward(m_nTimeCount, m_fHeight, true);
 
             }
 
@@ -818,9 +817,9 @@ namespace MyMotoState
 
         public override void Enter()
         {
-            m_pOwner.ts = STATUS.STOP;
+            m_pOwner.m_eStatus = STATUS.STOP;
 
-            Debug.LogError("进入: " + m_pOwner.ࡦ());
+            Debug.LogError("进入: " + m_pOwner.DebugString());
 
             m_nTick = 1;
             m_nTime = 0;
@@ -859,11 +858,11 @@ namespace MyMotoState
         public override void Enter()
         {
 
-            SoundManger.abi(Comm.aec, 1f);
-            SoundManger.ࠌ();
-            m_pOwner.ts = STATUS.DEATH;
+            SoundManger.playOneShot(Comm.Game_Sound_die, 1f);
+            SoundManger.StopAnotherMusic();
+            m_pOwner.m_eStatus = STATUS.DEATH;
 
-            Debug.LogError("进入: " + m_pOwner.ࡦ());
+            Debug.LogError("进入: " + m_pOwner.DebugString());
 
             m_nTick = 1;
             m_nTime = 0;
@@ -874,35 +873,35 @@ namespace MyMotoState
 
             // The crash position is saved into ut, and Reset later puts the bike back at this
             // point.
-            m_pOwner.ut.Set(
-                m_pOwner.ui.transform.position.x,
-                m_pOwner.ui.transform.position.y,
-                m_pOwner.ui.transform.position.z
+            m_pOwner.m_TempVector.Set(
+                m_pOwner.m_pMyMotoGameObject.transform.position.x,
+                m_pOwner.m_pMyMotoGameObject.transform.position.y,
+                m_pOwner.m_pMyMotoGameObject.transform.position.z
                 );
 
-            m_pOwner.uj.transform.localEulerAngles = new Vector3(0, 0, 90);
-            m_pOwner.ࡶ.transform.localEulerAngles = new Vector3(0, 0, -90);
+            m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(0, 0, 90);
+            m_pOwner.m_PlayerTransform.transform.localEulerAngles = new Vector3(0, 0, -90);
 
-            if (m_pOwner.ࢋ != null)
+            if (m_pOwner.m_AnimationCom != null)
             {
-                m_pOwner.ࢋ.CrossFade("Player1_Death");
+                m_pOwner.m_AnimationCom.CrossFade("Player1_Death");
             }
 
             // A held item is destroyed and the scene's item reference ࠌ is cleared together with
             // it, so the weapon poll sees no item after a crash.
-            if (m_pOwner.vj != null)
+            if (m_pOwner.m_pWeaponsObject != null)
             {
-                Object.Destroy(m_pOwner.vj);
-                m_pOwner.vj = null;
-                m_pOwner.tr.m_Scene.ࠌ = null;
+                Object.Destroy(m_pOwner.m_pWeaponsObject);
+                m_pOwner.m_pWeaponsObject = null;
+                m_pOwner.m_SceneWin.m_Scene.m_Horn = null;
             }
 
-            m_pOwner.ࢨ(0);
+            m_pOwner.Speed(0);
 
             Handheld.Vibrate();
 
             //记录死亡次数
-            m_pOwner.vt++;
+            m_pOwner.m_nDeathCount++;
         }
 
         public override void Execute(float fTimeElapsed)
@@ -916,10 +915,10 @@ namespace MyMotoState
                 {
                     m_nTimeCount = m_nTime;
                     //摩托车上升
-                    m_pOwner.ࡶ.transform.Translate(Vector3.forward * m_nTimeCount * m_pOwner.ul * 0.05f);
+                    m_pOwner.m_PlayerTransform.transform.Translate(Vector3.forward * m_nTimeCount * m_pOwner.m_fSpeedinessOrg * 0.05f);
 
                     //摩托车前进
-                    m_pOwner.wp(m_nTimeCount, m_pOwner.vv, false);
+                    m_pOwner.Forward(m_nTimeCount, m_pOwner.m_fReserve, false);
 
                 }
                 else
@@ -927,7 +926,7 @@ namespace MyMotoState
                     m_nTick = 2;
                     m_nTime = 0;
                     m_nTimeMax = 1.8f;
-                    m_pOwner.tr.m_nDieTex.SetActive(true);
+                    m_pOwner.m_SceneWin.m_nDieTex.SetActive(true);
 
                 }
             }
@@ -940,14 +939,14 @@ namespace MyMotoState
 
                     // Scale and lean on uj are restored before the respawn flag is set, so the
                     // bike does not come back in the 90° crash pose.
-                    m_pOwner.uj.transform.localScale = new Vector3(1, 1, 1);
-                    m_pOwner.uj.transform.localEulerAngles = new Vector3(0, 0, 0);
+                    m_pOwner.m_MotoBodyTransform.transform.localScale = new Vector3(1, 1, 1);
+                    m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
 
-                    m_pOwner.vh = true;
-                    m_pOwner.vg = 0;
+                    m_pOwner.m_bMyMotoUseItemCanMove = true;
+                    m_pOwner.m_fMyMotoControlTime = 0;
 
                     //max速度
-                    m_pOwner.wz();
+                    m_pOwner.ChangeToReset();
 
                     // -1 matches no branch, so Death stays inert until another state is entered.
                     m_nTick = -1;

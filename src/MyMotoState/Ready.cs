@@ -18,13 +18,13 @@ namespace MyMotoState
 		
 		public virtual void OnEnterReady()
 		{
-			m_pOwner.ts = STATUS.READY;
+			m_pOwner.m_eStatus = STATUS.READY;
 			m_nTick = 1;
 			m_nTime = 0f;
 			m_nTimeMax = 1f;
 			m_nFrame = 0;
 			m_Rate = 0.01f;
-			m_VoEnd.Set(m_pOwner.ui.transform.position.x, m_pOwner.ui.transform.position.y, m_pOwner.ui.transform.position.z);
+			m_VoEnd.Set(m_pOwner.m_pMyMotoGameObject.transform.position.x, m_pOwner.m_pMyMotoGameObject.transform.position.y, m_pOwner.m_pMyMotoGameObject.transform.position.z);
 			return;
 		}
 
@@ -44,12 +44,12 @@ namespace MyMotoState
 				// The camera moves in front of the rider, from 40 ahead and 20 up to 35 ahead and
 				// 15 up. The points are rebuilt each frame, so the camera follows the rider if the
 				// rider moves.
-				ac[0] = m_pOwner.ui.transform.position + m_pOwner.ui.transform.forward * 40f + new Vector3(0f, 20f, 0f);
-				ac[1] = m_pOwner.ui.transform.position + m_pOwner.ui.transform.forward * 35f + new Vector3(0f, 15f, 0f);
-				Client.ps().m_Camera.transform.LookAt(m_pOwner.ui.transform);
+				ac[0] = m_pOwner.m_pMyMotoGameObject.transform.position + m_pOwner.m_pMyMotoGameObject.transform.forward * 40f + new Vector3(0f, 20f, 0f);
+				ac[1] = m_pOwner.m_pMyMotoGameObject.transform.position + m_pOwner.m_pMyMotoGameObject.transform.forward * 35f + new Vector3(0f, 15f, 0f);
+				Client.Singleton().m_Camera.transform.LookAt(m_pOwner.m_pMyMotoGameObject.transform);
 				// Vector3.Lerp clamps t to [0,1]. A last frame that pushes m_nTime past 1 still
 				// lands exactly on ac[1].
-				Client.ps().m_Camera.transform.localPosition = Vector3.Lerp(ac[0], ac[1], m_nTime);
+				Client.Singleton().m_Camera.transform.localPosition = Vector3.Lerp(ac[0], ac[1], m_nTime);
 				if (m_nTime >= 1f) {
 					m_nTick = 3;
 					m_nTime = 0f;
@@ -57,17 +57,17 @@ namespace MyMotoState
 			}else if (m_nTick == 3) {
 				Vector3[] ac = new Vector3[2];
 				// Same move behind the rider, from 30 back and 20 up to 25 back and 15 up.
-				ac[0] = m_pOwner.ui.transform.position + m_pOwner.ui.transform.forward * -30f + new Vector3(0f, 20f, 0f);
-				ac[1] = m_pOwner.ui.transform.position + m_pOwner.ui.transform.forward * -25f + new Vector3(0f, 15f, 0f);
-				Client.ps().m_Camera.transform.LookAt(m_pOwner.ui.transform);
-				Client.ps().m_Camera.transform.localPosition = Vector3.Lerp(ac[0], ac[1], m_nTime);
+				ac[0] = m_pOwner.m_pMyMotoGameObject.transform.position + m_pOwner.m_pMyMotoGameObject.transform.forward * -30f + new Vector3(0f, 20f, 0f);
+				ac[1] = m_pOwner.m_pMyMotoGameObject.transform.position + m_pOwner.m_pMyMotoGameObject.transform.forward * -25f + new Vector3(0f, 15f, 0f);
+				Client.Singleton().m_Camera.transform.LookAt(m_pOwner.m_pMyMotoGameObject.transform);
+				Client.Singleton().m_Camera.transform.localPosition = Vector3.Lerp(ac[0], ac[1], m_nTime);
 				if (m_nTime >= 1f) {
 					m_nTick = 4;
 					m_nTime = 0f;
 				}
 			}else if (m_nTick == 4) {
 				// m_nTick stays 4, so GameStart runs on every Execute until this state is left.
-				m_pOwner.tr.m_Scene.GameStart();
+				m_pOwner.m_SceneWin.m_Scene.UpdateFollowCamera();
 			}
 			return;
 		}

@@ -46,11 +46,11 @@ namespace SceneState {
                 }
             }
             else if (this.m_nTick == 2) {
-                this.m_pOwner.m_Player.xa();
+                this.m_pOwner.m_Player.ChangeToReady();
 
                 for (int i = 0; i < this.m_pOwner.m_AiMotos.Length; i++) {
                     ai = this.m_pOwner.m_AiMotos[i];
-                    ai.ࢯ();
+                    ai.SetStateReady();
                 }
                 this.m_nTick = 3;
                 this.m_nTime = 0;
@@ -68,23 +68,23 @@ namespace SceneState {
                     }
                     else {
                         // 隐藏加载
-                        Client.ps().m_LoadWin.SetActive(false);
+                        Client.Singleton().m_LoadWin.SetActive(false);
 
-                        this.m_pOwner.m_Player.tr.m_NumberSprite.gameObject.SetActive(true);
-                        this.m_pOwner.m_Player.tr.m_NumberSprite.spriteName = this.m_nFrame.ToString();
-                        this.m_pOwner.m_Player.tr.m_NumberSprite.MakePixelPerfect();
+                        this.m_pOwner.m_Player.m_SceneWin.m_NumberSprite.gameObject.SetActive(true);
+                        this.m_pOwner.m_Player.m_SceneWin.m_NumberSprite.spriteName = this.m_nFrame.ToString();
+                        this.m_pOwner.m_Player.m_SceneWin.m_NumberSprite.MakePixelPerfect();
                     }
                 }
             }
             else if (this.m_nTick == 4) {
-                this.m_pOwner.m_Player.tr.m_NumberSprite.gameObject.SetActive(false);
+                this.m_pOwner.m_Player.m_SceneWin.m_NumberSprite.gameObject.SetActive(false);
                 this.m_pOwner.SetRaceState();
-                this.m_pOwner.m_Player.wa();
-                this.m_pOwner.m_Player.xc();
-                SoundManger.abl(Comm.ࡊ, true, 0.3f);
+                this.m_pOwner.m_Player.MyMotoUseItem();
+                this.m_pOwner.m_Player.ChangeToWalk();
+                SoundManger.playAnotherMusic(Comm.Game_Music_Scenebg, true, 0.3f);
                 for (int i = 0; i < this.m_pOwner.m_AiMotos.Length; i++) {
                     ai = this.m_pOwner.m_AiMotos[i];
-                    ai.oi();
+                    ai.SetStateWalk();
                 }
                 this.m_nTime = 0;
                 this.m_nTick = -1;
@@ -109,14 +109,14 @@ namespace SceneState {
         }
         public virtual void OnExecute(float elapsed) {
             this.m_pOwner.m_Player.Update(elapsed);
-            this.m_pOwner.m_Player.wt();
+            this.m_pOwner.m_Player.CheckItem();
             {
                 int i = 0;
                 AiMoto ai;
                 for (; i < this.m_pOwner.m_AiMotos.Length; i++) {
                     ai = this.m_pOwner.m_AiMotos[i];
                     ai.Update(elapsed);
-                    ai.ࢪ();
+                    ai.CheckItemAhead();
                 }
             }
         }
@@ -143,11 +143,11 @@ namespace SceneState {
             this.m_nTimeMax = 0.3f;
             this.m_nFrame = 0;
 
-            this.m_pOwner.m_Player.wb();
-            this.m_pOwner.m_Player.xc();
+            this.m_pOwner.m_Player.Slow();
+            this.m_pOwner.m_Player.ChangeToWalk();
             for (int i = 0; i < this.m_pOwner.m_AiMotos.Length; i++) {
                 AiMoto ai = this.m_pOwner.m_AiMotos[i];
-                ai.ࡶ();
+                ai.SlowDown();
             }
         }
         public virtual void OnExecute(float elapsed) {
@@ -168,10 +168,10 @@ namespace SceneState {
             }
             else if (this.m_nTick == 2) {
                 this.m_pOwner.SetRaceState();
-                this.m_pOwner.m_Player.wc();
+                this.m_pOwner.m_Player.Resume();
                 for (int i = 0; i < this.m_pOwner.m_AiMotos.Length; i++) {
                     AiMoto ai = this.m_pOwner.m_AiMotos[i];
-                    ai.ob();
+                    ai.ResumeSpeed();
                 }
                 this.m_nTick = -1;
             }
@@ -198,7 +198,7 @@ namespace SceneState {
             this.m_nTimeMax = 0.03f; // 30毫秒
             for (int i = 0; i < this.m_pOwner.m_AiMotos.Length; i++) {
                 AiMoto ai = this.m_pOwner.m_AiMotos[i];
-                ai.oh();
+                ai.SetStateStop();
             }
         }
         public virtual void OnExecute(float elapsed) {
@@ -208,7 +208,7 @@ namespace SceneState {
         public virtual void OnExit() {
             for (int i = 0; i < this.m_pOwner.m_AiMotos.Length; i++) {
                 AiMoto ai = this.m_pOwner.m_AiMotos[i];
-                ai.oi();
+                ai.SetStateWalk();
             }
         }
 
@@ -231,7 +231,7 @@ namespace SceneState {
             Debug.Log("Scene 进入: " + this.m_pOwner.Describe());
 
             // 结束时停音乐和声音
-            SoundManger.abm();
+            SoundManger.StopAllSounds();
 
             this.m_nTick = 1;
             this.m_nTime = 0;
@@ -245,18 +245,18 @@ namespace SceneState {
                     }
                 }
             }
-            LevelItem levelItem = Client.ps().m_SceneWin.m_nLevelItem;
+            LevelItem levelItem = Client.Singleton().m_SceneWin.m_nLevelItem;
 
             // 记录关数
-            if (levelItem.ࡽ == 0) {
-                levelItem.ࡽ = 1;
+            if (levelItem.m_Lock == 0) {
+                levelItem.m_Lock = 1;
             }
             // 获取记录
-            if (levelItem.ࠂ > (int)this.m_pOwner.m_RaceTime || levelItem.ࠂ == 0) {
-                levelItem.ࠂ = (int)this.m_pOwner.m_RaceTime;
+            if (levelItem.m_BestTime > (int)this.m_pOwner.m_RaceTime || levelItem.m_BestTime == 0) {
+                levelItem.m_BestTime = (int)this.m_pOwner.m_RaceTime;
             }
-            if (levelItem.qy > this.m_pOwner.m_PlayerRank || levelItem.qy == 0) {
-                levelItem.qy = this.m_pOwner.m_PlayerRank;
+            if (levelItem.m_Level > this.m_pOwner.m_PlayerRank || levelItem.m_Level == 0) {
+                levelItem.m_Level = this.m_pOwner.m_PlayerRank;
             }
 
             // 据排名拿金币
@@ -277,38 +277,38 @@ namespace SceneState {
                     }
                 }
                 else if (condition == 2) {
-                    if (this.m_pOwner.m_Player.vt > target) {
+                    if (this.m_pOwner.m_Player.m_nDeathCount > target) {
                         success = false;
                     }
                 }
             }
             if (success) {
-                levelItem.ࠓ = 1;
+                levelItem.m_Star = 1;
                 // 达到成功
                 if (this.m_pOwner.m_PlayerRank <= 3) {
-                    Client.ps().m_nPlayerBase.qn();
+                    Client.Singleton().m_nPlayerBase.IsOpenNextLevel();
                 }
                 else {
-                    Client.ps().m_nPlayerBase.ࡒ(-Comm.ࡦ, 1);
+                    Client.Singleton().m_nPlayerBase.UsePhysical(-Comm.nStartGameNeedPhysical, 1);
                 }
 
             }
             else {
-                Client.ps().m_nPlayerBase.ࡒ(-Comm.ࡦ, 1);
+                Client.Singleton().m_nPlayerBase.UsePhysical(-Comm.nStartGameNeedPhysical, 1);
             }
 
             // 数据记录到本地
-            Client.ps().m_nPlayerBase.ࡣ();
-            Client.ps().m_nPlayerBase.qj(this.m_pOwner.m_Counters[1]);
-            Client.ps().m_nPlayerBase.qm();
+            Client.Singleton().m_nPlayerBase.SaveMapLevel();
+            Client.Singleton().m_nPlayerBase.UseGold(this.m_pOwner.m_Counters[1]);
+            Client.Singleton().m_nPlayerBase.SaveCurrency();
 
             // 显示金币变化
-            Client.ps().m_PublicWin.ShowCurrency();
+            Client.Singleton().m_PublicWin.ShowCurrency();
         }
         public virtual void OnExecute(float elapsed) {
             if (this.m_nTick == 1) {
                 // 结算赛车信息
-                Client.ps().m_SceneWin.aar();
+                Client.Singleton().m_SceneWin.ShowResultPanelInfo();
                 this.m_nTick = 2;
             }
         }
