@@ -1,0 +1,100 @@
+using UnityEngine;
+using Xunit;
+
+public class PlayerDataTests
+{
+    static PlayerBase Player()
+    {
+        return Client.Singleton().m_nPlayerBase;
+    }
+
+    [Fact]
+    public void ProgressIsReadBackAfterARestart()
+    {
+        string save = Games.NewSave();
+        Games.Start(save);
+        PlayerBase player = Player();
+        player.UseGold(1234);
+        player.SaveCurrency();
+        player.m_MotoList[0].m_IsSelected = 1;
+        player.m_MotoList[2].m_IsSelected = 2;
+        player.SaveMotoItem();
+        player.m_LevelList[0].m_BestTime = 95;
+        player.m_LevelList[1].m_Lock = (int)E_LockState.Open;
+        player.SaveMapLevel();
+        player.m_ItemCount[3] = 4;
+        player.SaveItemCount();
+
+        GameHost game = Games.Start(save);
+        player = Player();
+
+        Assert.Equal(1234, player.m_Gold);
+        Assert.Equal(2, player.m_CurrentMotoIndex);
+        Assert.Equal("川崎忍者", player.GetCurrentTemplate().m_szName);
+        Assert.Equal(95, player.m_LevelList[0].m_BestTime);
+        Assert.Equal((int)E_LockState.Open, player.m_LevelList[1].m_Lock);
+        Assert.Equal((int)E_LockState.Lock, player.m_LevelList[2].m_Lock);
+        Assert.Equal(4, player.m_ItemCount[3]);
+        Assert.Contains(game.Labels(), l => l.EndsWith("Info/gold: 1234"));
+    }
+
+    [Fact]
+    public void StaminaRefillsOnePointAPeriodUpToItsMaximum()
+    {
+        string save = Games.NewSave();
+        Games.Start(save);
+        Assert.Equal(Comm.configAddPhysicalCount, Player().m_PhysiclCount);
+        Assert.Equal(Comm.configAddPhysicalCount, Player().m_MaxPhysicl);
+
+        // Three and a third periods pass while the game is closed.
+        Player().m_PhysiclCount = 2;
+        Player().SaveCurrency();
+        PlayerPrefs.SetInt("moto_physicl_time", Player().m_LastPhysiclTime - 1000);
+        GameHost game = Games.Start(save);
+        Assert.Equal(5, Player().m_PhysiclCount);
+        Assert.Contains(game.Labels(), l => l.EndsWith("Physical/count: 5/10"));
+
+        Player().m_PhysiclCount = 9;
+        Player().SaveCurrency();
+        PlayerPrefs.SetInt("moto_physicl_time", Player().m_LastPhysiclTime - 1000);
+        Games.Start(save);
+        Assert.Equal(10, Player().m_PhysiclCount);
+    }
+
+    [Fact]
+    public void PassingALevelOpensOnlyTheNextLockedOne()
+    {
+        Games.Start();
+        PlayerBase player = Player();
+        player.m_CurrentLevel = 0;
+
+        player.IsOpenNextLevel();
+        Assert.Equal((int)E_LockState.Open, player.m_LevelList[1].m_Lock);
+        Assert.Equal((int)E_LockState.Lock, player.m_LevelList[2].m_Lock);
+
+        // An open level that is not passed stops the walk.
+        player.IsOpenNextLevel();
+        Assert.Equal((int)E_LockState.Lock, player.m_LevelList[2].m_Lock);
+
+        // Nothing opens while a level before the current one is still locked.
+        player.m_CurrentLevel = 4;
+        player.IsOpenNextLevel();
+        Assert.Equal((int)E_LockState.Lock, player.m_LevelList[5].m_Lock);
+    }
+
+    [Fact]
+    public void TemplatesAreFoundByIdAndGiftsBySdkId()
+    {
+        Games.Start();
+        Client client = Client.Singleton();
+
+        Assert.Equal(3, client.m_RoadTemplateManager.FindTemplate(3).abs);
+        Assert.Null(client.m_RoadTemplateManager.FindTemplate(0));
+        Assert.Null(client.m_RoadTemplateManager.FindTemplate(7));
+        Assert.Equal("长岭战豹", client.m_MotoTemplateManager.GetTemplate(1).m_szName);
+        Assert.Equal(15, client.m_ItemManager.GetTemplateAt(15).ID);
+        Assert.Equal(20, client.m_GiftEemplateManger.GetTemplate(20).m_GiftID);
+        // Pack 20 repeats pack 5's SDK id: the first pack with it is found.
+        Assert.Equal(5, client.m_GiftEemplateManger.GetTemplateOfSdkID(1).m_GiftID);
+    }
+}
