@@ -118,8 +118,6 @@ public class Scene {
 
 			item.Update(elapsed);
 		}
-		if (this.m_Missile != null)
-			this.m_Missile.Update(elapsed);
 		// 电脑板显示
 		if (this.m_State != SceneState.STATUS.END && this.m_State != SceneState.STATUS.CREATE) {
 			this.m_RankTimer += elapsed;

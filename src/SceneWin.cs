@@ -292,7 +292,7 @@ public partial class SceneWin : MonoBehaviour
 
     void OnDestroy()
     {
-        m_Client.m_MainWin = null;
+        m_Client.m_SceneWin = null;
     }
     #endregion
 
@@ -570,8 +570,8 @@ public partial class SceneWin : MonoBehaviour
 
             // Each task row holds a goal type, which indexes the scene's m_nWin_I counters, then a
             // goal value, then an operation. BIGGER passes when the counter is at least the value.
-            // LESS passes when it is below the value. TIMELIMIT passes when the player's total
-            // time is at most the value. Any other operation leaves the row uncoloured, and its
+            // LESS passes when it is below the value. TIMELIMIT passes when the player's deaths
+            // are at most the value. Any other operation leaves the row uncoloured, and its
             // result stays 0.
             if (nGoalOperation == (int)ObejctCond.ObeObjOperation.BIGGER)
             {
@@ -607,7 +607,7 @@ public partial class SceneWin : MonoBehaviour
             }
             else if (nGoalOperation == (int)ObejctCond.ObeObjOperation.TIMELIMIT)
             {
-                if (m_Scene.m_RaceTime > nGoalValue)
+                if (m_Scene.m_Player.m_nDeathCount > nGoalValue)
                 {
                     strOperation = "[ff0000]";
                     m_bIsWind = false;
@@ -704,7 +704,7 @@ public partial class SceneWin : MonoBehaviour
             }
             else if (nGoalOperation == (int)ObejctCond.ObeObjOperation.TIMELIMIT)
             {
-                if (m_Scene.m_RaceTime > nGoalValue)
+                if (m_Scene.m_Player.m_nDeathCount > nGoalValue)
                 {
                     m_nTaskPromptLable.gameObject.SetActive(true);
                     m_nTaskPromptLable.text = "[FF0000]" + m_nLevelItem.m_Road.abz[i] + "(失败)";

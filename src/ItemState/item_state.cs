@@ -396,11 +396,9 @@ namespace ItemState
 					
 					// This loop runs after the car loop. When both find a target within 13 units,
 					// the item replaces the car: tempValue ends as 2 and tick 2 homes on the item.
-					// The owner missile is alive too, so it can pick itself if no other item is
-					// closer earlier in the list.
 					for(int i = 0; i < m_pOwner.m_pScene.m_ActiveItems.Count; i++){
 						Item pItem = (Item)m_pOwner.m_pScene.m_ActiveItems[i];
-						if(pItem.m_Status != STATUS.DEATH && pItem.m_Perfab != null){
+						if(pItem != m_pOwner && pItem.m_Status != STATUS.DEATH && pItem.m_Perfab != null){
 							if(Vector3.Distance(pItem.m_Perfab.transform.position, m_pOwner.m_Perfab.transform.position) < 13){
 								tempItem = pItem;
 								tempValue = 2;

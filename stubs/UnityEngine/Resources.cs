@@ -8,7 +8,8 @@
 //   - otherwise the asset is a GameObject prefab whose root is named after the file, and each line is
 //     `PATH` or `PATH: Comp1, Comp2`: PATH is the node's path under the root ("." or empty = the root itself,
 //     "Panel/Button" = nested; missing parents are created, a path given twice is the same node), the
-//     components are type names added with AddComponent by name (any loaded assembly); a PATH that starts with
+//     components are type names added with AddComponent by name (any loaded assembly), and an entry `layer=N`
+//     sets the node's layer (GameObject.layer); a PATH that starts with
 //     '!' makes that node inactive (activeSelf false).
 //   An empty file (art: a bike model, an effect) is a prefab with just its root.
 // A prefab is outside the scene: GameObject.Find does not see it, it gets no Awake or Update; Instantiate
@@ -78,6 +79,7 @@ namespace UnityEngine
                 {
                     string type = c.Trim();
                     if (type.Length == 0) continue;
+                    if (type.StartsWith("layer=")) { node.layer = int.Parse(type.Substring(6)); continue; }
                     if (node.AddComponent(type) == null)
                         Debug.LogError(file + ":" + (n + 1) + ": no component type '" + type + "'");
                 }
