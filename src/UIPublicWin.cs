@@ -1012,6 +1012,7 @@ public class UIPublicWin : MonoBehaviour {
 		}else if(m_nGiftType ==11){
 			m_Client.m_SceneWin.PasuePanel_ContinueBt_Event(null, 0);
 			m_Client.m_SceneWin.m_bIsPase = false;
+			m_Client.m_SceneWin.ShowDanDanCount();
 		}
 		m_nGiftType = 0;
 	}

@@ -262,4 +262,48 @@ public class ShopTests : IDisposable
         Assert.False(Shown("PromptWin"));
         Assert.Equal("ok,cancel,confirm", called);
     }
+    // The level's small track (Track.cs), then main menu start, the map's start: the pre-race shop.
+    static GameHost ToThePreRaceShop()
+    {
+        GameHost game = Begin();
+        Track.For(Player().m_LevelList[0].m_Road);
+        game.Click("MainPanel/start");
+        game.Click("MapPanel/start");
+        return game;
+    }
+
+    [Fact]
+    public void APaidItemPackBoughtInThePreRaceShopStartsTheRace()
+    {
+        GameHost game = ToThePreRaceShop();
+        game.Click("ItemList/0/Buy");
+        Sees(game, "GiftInfo/Info/name: 豪华大礼包");
+        AndroidJavaObject.SetAnswer("Order", 1);
+        game.Click("GiftInfo/Info/Buy");
+        game.Frames(2);
+        Assert.False(Shown("GiftInfo"));
+        Assert.Equal("SceneWin", Client.Singleton().m_strCurrentScriptName);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void APaidPack19BoughtInARaceWithNoMissilesGivesThemAndTheRaceGoesOn()
+    {
+        GameHost game = ToThePreRaceShop();
+        Player().m_ItemCount[0] = 0;
+        game.Click("BuyItemPanel/StarGame");
+        game.Wait(4);                                   // the countdown
+        game.Click("BattleWin/Missle");
+        SceneWin race = Client.Singleton().m_SceneWin;
+        Assert.True(race.m_bIsPase);
+        Sees(game, "GiftInfo/Info/name: 豪华大礼包");
+        AndroidJavaObject.SetAnswer("Order", 1);
+        game.Click("GiftInfo/Info/Buy");
+        game.Frames(2);
+        Assert.False(Shown("GiftInfo"));
+        Assert.False(race.m_bIsPase);
+        Assert.Equal(10, Player().m_ItemCount[0]);
+        Sees(game, "BattleWin/Missle/count: 10");
+        Assert.Empty(Host.Exceptions);
+    }
 }
