@@ -169,7 +169,7 @@ public class Car
         // Cars flagged in their template are also listed in the scene's friend-car list.
         if (m_nItemTemplate.IsEffect == 1)
         {
-            m_Scene.m_FriendCars.Add(this);
+            m_Scene.m_ItemListD.Add(this);
         }
 
         ChangeToCreate();

@@ -1020,7 +1020,7 @@ public class MyMoto
         {
             m_bICollideWithTheProps = false;
             // Leaving the destination of the last scene ends the race. Otherwise the scene index
-            // advances before the next map is built.
+            // advances and the lap label is refreshed.
             if (m_nSceneIndex == m_SceneWin.m_Scene.m_Road.acc)
             {
                 m_SceneWin.m_Scene.GetPlayerRank();

@@ -7,7 +7,7 @@ public delegate void Prompt_Ok_Delegate();
 
 public partial class PromptWin : MonoBehaviour {
 	/// <summary>
-	/// Hides the window once the selected close clip has had time to finish.
+	/// Hides the window once the open clip has had time to finish.
 	/// </summary>
 	IEnumerator ShowWinCloseCountor() {
 		yield return new WaitForSeconds(m_WindAnimation[m_OpenWindAnimName].length);

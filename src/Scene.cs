@@ -66,7 +66,6 @@ public class Scene {
 	public int m_MapTourCount; // 3D导航地图巡视次数
 
 	public int m_AiBoostCount; // AI bikes boosting at once (AiMoto.SetSpeedFlag admits at most 3)
-	public List<Car> m_FriendCars = new List<Car>(); // cars whose template flag is set (Car.Create)
 
 	public Scene() {
 		m_CameraVelocity = 0.1f; // 摄像机x轴的移动变化率

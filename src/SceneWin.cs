@@ -455,7 +455,6 @@ public partial class SceneWin : MonoBehaviour
         m_nPasuePanel.SetActive(true);
         SoundManger.stopMusic();
         SoundManger.StopAnotherMusic();
-        SoundManger.PauseAnotherMusic();
     }
 
     /// <summary>
@@ -471,8 +470,8 @@ public partial class SceneWin : MonoBehaviour
         // The field size is the number of AI racers plus the player.
         m_nScenRankLabel.text = "排名: " + m_Scene.GetPlayerRank().ToString() + "/" + (m_Scene.m_AiMotos.Length + 1);
         m_nScenTimeLabel.text = GetFlotString(m_Scene.m_RaceTime);
-        // The needle fraction is the speed plus up to 1 of jitter, divided by the level's energy
-        // maximum plus 4. Example: speed 6 with maximum 8 gives about 0.5 to 0.58. The fraction is
+        // The needle fraction is the speed plus up to 1 of jitter, divided by the bike's base
+        // speed plus 4. Example: speed 6 with base speed 8 gives about 0.5 to 0.58. The fraction is
         // not clamped, so speeds above the divisor push the angle below zero.
         float percent = (m_Scene.m_Player.m_fSpeed + Random.Range(0.0f, 1.0f)) / (m_Scene.m_Player.m_fSpeedinessOrg + 2 + 2);
         // A fraction of 0 puts the needle at 270 degrees and a fraction of 1 puts it at 0, so
@@ -799,7 +798,7 @@ public partial class SceneWin : MonoBehaviour
     private void SaveReward(int nTypes, int nGoal)
     {
         // Six item types map to the missile slots 0–5. Gold and tips go through their own updates.
-        // An unknown type changes nothing, but all three saves still run.
+        // An unknown type changes nothing, but the saves still run.
         if (nTypes == (int)Rank.ItemType.ITEM_LDYQ)
             m_Client.m_nPlayerBase.m_ItemCount[0] += nGoal;
         else if (nTypes == (int)Rank.ItemType.ITEM_SDYQ)
@@ -818,7 +817,6 @@ public partial class SceneWin : MonoBehaviour
             m_Client.m_nPlayerBase.UsePhysical(nGoal, 1);
         m_Client.m_nPlayerBase.SaveItemCount();
         m_Client.m_nPlayerBase.SaveCurrency();
-        m_Client.m_nPlayerBase.SaveCurrency();
     }
 
     /// <summary>
@@ -827,7 +825,7 @@ public partial class SceneWin : MonoBehaviour
     private void PasusPanel_ExitBt_Event(GameObject weGo, int param)
     {
         SoundManger.StopAllSounds();
-        // Leaving from the pause panel costs Comm.TipPrice tips, which are saved before leaving.
+        // Leaving from the pause panel costs the race's stamina, saved before leaving.
         m_Client.m_nPlayerBase.UsePhysical(-Comm.nStartGameNeedPhysical, 1);
         m_Client.m_nPlayerBase.SaveCurrency();
         m_Client.m_PublicWin.ShowCurrency();

@@ -170,8 +170,7 @@ public class Item
 			if(m_PerfabEff != null)
 			{
 				BoxCollider bc = m_PerfabEff.GetComponent<BoxCollider>();
-				// Effect colliders are scaled by the small-map scale; model-only colliders keep
-				// the template size.
+				// Effect colliders take the template size.
 				bc.size = new Vector3(m_Template.Score[0], m_Template.Score[1], m_Template.Score[2]);
 			}
 			else	//奖励道具(20块,20圆,狗头)没有特效模型
@@ -956,7 +955,7 @@ namespace ItemState
 				{
 					m_nTimeCount += fCost;
 					m_nTime = 0;
-					// Target is the local position of the bike's medal holder; both positions are
+					// Target is the local position of the bike's root; both positions are
 					// local, so they only line up if the parents match.
 					Vector3 vDest = m_pOwner.m_pScene.m_Player.m_pMyMotoGameObject.transform.localPosition;//金币停留的位置
 					float fDis = Vector3.Distance(m_pOwner.m_Perfab.transform.localPosition, vDest);

@@ -15,6 +15,13 @@ public abstract class UITweener : MonoBehaviour
 	float mStartTime = 0f;
 	float mFactor = 0f;
 
+	void Awake()
+	{
+		// The game's windows hold their tweens switched off until the code plays one (ResetToBeginning,
+		// enabled = true).
+		enabled = false;
+	}
+
 	protected void Update()
 	{
 		float time = Time.time;

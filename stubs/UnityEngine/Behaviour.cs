@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine: Behaviour, MonoBehaviour, coroutines and the frame loop.
-// Lifecycle methods (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy) are found
-// by reflection at any access level, as Unity does. A frame (Host.Frame) runs: Start on behaviours that have
-// not started (those added during a frame start in the next one), FixedUpdate, Rigidbody motion, Update, the
-// coroutines whose wait is over, LateUpdate, then the destroys asked for during the frame.
+// Lifecycle methods (Awake, OnEnable, Start, FixedUpdate, Update, OnDisable, OnDestroy) are found by reflection
+// at any access level, as Unity does. A frame (Host.Frame) runs: Start on behaviours that have not started
+// (those added during a frame start in the next one), FixedUpdate, Rigidbody motion, Update, the coroutines
+// whose wait is over, then the destroys asked for during the frame.
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -11,33 +11,14 @@ namespace UnityEngine
 {
     public class Behaviour : Component
     {
-        bool enabledFlag = true;
-
-        /// <summary>Switching a MonoBehaviour on or off calls its OnEnable / OnDisable when its object is active.</summary>
-        public bool enabled
-        {
-            get { return enabledFlag; }
-            set
-            {
-                if (enabledFlag == value) return;
-                enabledFlag = value;
-                MonoBehaviour mb = this as MonoBehaviour;
-                if (mb != null && mb.awoken && !destroyed && gameObject.activeInHierarchy)
-                    Reflect.CallLifecycle(mb, value ? "OnEnable" : "OnDisable");
-            }
-        }
+        /// <summary>Switched off, a MonoBehaviour gets no Start or updates and an AudioSource does not play.</summary>
+        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken;
         internal bool started;
-
-        internal override void OnCopied()
-        {
-            awoken = false;
-            started = false;
-        }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -48,13 +29,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Reflect.Lifecycle(GetType(), methodName);
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            IEnumerator routine = Reflect.Call(this, m, null) as IEnumerator;
-            return routine == null ? null : Coroutines.Start(this, routine);
+            return Coroutines.Start(this, (IEnumerator)Reflect.Call(this, m, null));
         }
 
         public void StopAllCoroutines()
@@ -63,19 +38,15 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
     /// <summary>Suspends a coroutine for the given seconds of game time (Time.time).</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
     /// <summary>A running coroutine; yielding it waits until it has finished.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         readonly IEnumerator routine;
@@ -113,7 +84,6 @@ namespace UnityEngine
             object current = routine.Current;
             if (current is WaitForSeconds w) resumeAt = Time.timeExact + w.seconds;
             else if (current is Coroutine c) waitFor = c;
-            else if (current is IEnumerator nested) waitFor = Coroutines.Start(owner, nested);
         }
     }
 
@@ -126,11 +96,6 @@ namespace UnityEngine
         /// <summary>Runs the coroutine to its first yield now, then resumes it each frame after Update.</summary>
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            if (!owner.owner.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
-                return null;
-            }
             Coroutine co = new Coroutine(owner, routine);
             running.Add(co);
             co.Step();
@@ -151,7 +116,6 @@ namespace UnityEngine
             foreach (Coroutine co in running.ToArray())
             {
                 if (co.done) continue;
-                if (co.owner.destroyed || !co.owner.owner.activeInHierarchy) { co.done = true; continue; }
                 if (co.lastFrame == Time.frameCount) continue;
                 if (co.waitFor != null && !co.waitFor.done) continue;
                 if (Time.timeExact < co.resumeAt) continue;
@@ -196,7 +160,6 @@ namespace UnityEngine
             }
             Pass(behaviours, "Update");
             Coroutines.Resume();
-            Pass(behaviours, "LateUpdate");
         }
 
         /// <summary>Calls the method on every enabled behaviour of the active scene objects.</summary>

@@ -4,32 +4,26 @@
 //   Host.Frame(float dt)            runs one frame of dt seconds: Time.deltaTime = dt, Time.time and
 //                                   Time.realtimeSinceStartup advance by dt (the game never scales time);
 //                                   then Start on behaviours not yet started, FixedUpdate, Rigidbody motion,
-//                                   Update, due coroutines, LateUpdate,
-//                                   OnApplicationQuit once if Application.Quit() was called, the deferred
-//                                   destroys; last the per-frame input (key downs) is cleared.
+//                                   Update, due coroutines, OnApplicationQuit once if Application.Quit() was
+//                                   called, the deferred destroys; last the per-frame input (key downs) is
+//                                   cleared.
 //   Host.Reset()                    empties the scene (no OnDestroy), stops coroutines, resets Time, Input,
-//                                   Screen (1280x720), Application (quit flag, settings), the random seed (0),
-//                                   Host.Exceptions, the loaded Resources and the PlayerPrefs in memory (read
-//                                   again from their file when next used, as after a restart).
+//                                   Screen.sleepTimeout, Application (quit flag, settings), the random seed (0),
+//                                   Shader.globalMaximumLOD, Host.Exceptions, the loaded Resources and the
+//                                   PlayerPrefs in memory (read again from their file when next used, as after
+//                                   a restart).
 //   Host.PlayerPrefsPath            get/set the PlayerPrefs file (default AppContext.BaseDirectory +
 //                                   "/PlayerPrefs.txt"); setting it makes PlayerPrefs read the new file.
-//   Host.ResourcesRoot              get/set the folder Resources.Load reads (default AppContext.BaseDirectory +
-//                                   "/Resources"); see Resources.cs for the file format.
-//   Host.Seed(int seed)             reseeds UnityEngine.Random.
 //   Host.KeyDown(KeyCode key)       the key goes down: Input.GetKeyDown is true during the next frame.
 //   Host.KeyUp(KeyCode key)         the key is released.
 //   Host.MousePosition              get/set Input.mousePosition (screen pixels, origin bottom left).
 //   Host.Acceleration               get/set Input.acceleration (g; lying flat reads (0, 0, -1)).
-//   Host.SetScreen(int w, int h)    sets Screen.width and Screen.height.
 //   Host.QuitRequested              true once the game has called Application.Quit().
-//   Host.OneShots(AudioSource s)    the clips played on the source with PlayOneShot, oldest first.
 //   Host.Roots                      the root GameObjects of the scene, in creation order (a copy).
 //   Host.Exceptions                 exceptions thrown by game scripts during callbacks and coroutines (each is
 //                                   also written to the console and the frame goes on, as in Unity).
-// Also for the host: Object.FindObjectOfType<T>() gives the first component of a type on an active scene object,
-// Object.FindObjectsOfType<T>() all components (or GameObjects) of a type on active scene objects;
-// GameObject.SendMessage(name[, arg][, options]) delivers a tap (OnClick, OnPress) as NGUI does; Camera.orthographic
-// and Camera.orthographicSize set up a UI camera.
+// Also for the host: GameObject.SendMessage(name[, arg], options) delivers a tap (OnClick, OnPress) as NGUI
+// does; Camera.orthographic sets up a UI camera.
 using System;
 using System.Collections.Generic;
 
@@ -68,8 +62,6 @@ namespace UnityEngine
             quitNotified = false;
         }
 
-        public static void Seed(int seed) { Random.Seed(seed); }
-
         public static void KeyDown(KeyCode key) { Input.KeyDown(key); }
         public static void KeyUp(KeyCode key) { Input.KeyUp(key); }
 
@@ -85,21 +77,11 @@ namespace UnityEngine
             set { Input.accel = value; }
         }
 
-        public static void SetScreen(int width, int height) { Screen.Set(width, height); }
-
         public static string PlayerPrefsPath
         {
             get { return PlayerPrefs.FilePath; }
             set { PlayerPrefs.FilePath = value; }
         }
-
-        public static string ResourcesRoot
-        {
-            get { return Resources.Root; }
-            set { Resources.Root = value; }
-        }
-
-        public static IReadOnlyList<AudioClip> OneShots(AudioSource source) { return source.oneShots; }
 
         public static bool QuitRequested { get { return Application.isQuitRequested; } }
 

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Time, Input, Screen, Application, Debug, KeyCode, SleepTimeout.
 // The host feeds them (see Host.cs): Host.Frame advances Time; Host.KeyDown/KeyUp, Host.MousePosition and
-// Host.Acceleration feed Input; Screen.width/height are set by Host.Reset (1280x720) or Host.SetScreen;
-// Application.Quit() sets a flag that the host loop reads through Host.QuitRequested.
+// Host.Acceleration feed Input; the screen is 1280x720; Application.Quit() sets a flag that the host loop
+// reads through Host.QuitRequested.
 using System;
 using System.Collections.Generic;
 
@@ -71,7 +71,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Space = 32
     }
@@ -84,23 +83,14 @@ namespace UnityEngine
 
     public static class Screen
     {
-        static int screenWidth = 1280, screenHeight = 720;
-
-        public static int width { get { return screenWidth; } }
-        public static int height { get { return screenHeight; } }
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
 
         /// <summary>How long until the screen dims; SleepTimeout.NeverSleep keeps it on.</summary>
         public static int sleepTimeout = SleepTimeout.SystemSetting;
 
-        internal static void Set(int w, int h)
-        {
-            screenWidth = w;
-            screenHeight = h;
-        }
-
         internal static void Reset()
         {
-            Set(1280, 720);
             sleepTimeout = SleepTimeout.SystemSetting;
         }
     }

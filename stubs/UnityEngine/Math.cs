@@ -33,13 +33,15 @@ namespace UnityEngine
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         internal float sqrMagnitude { get { return x * x + y * y + z * z; } }
-        internal Vector3 normalized { get { return Normalize(this); } }
-
-        internal static Vector3 Normalize(Vector3 v)
+        internal Vector3 normalized
         {
-            float m = v.magnitude;
-            return m > 1E-05f ? v / m : zero;
+            get
+            {
+                float m = magnitude;
+                return m > 1E-05f ? this / m : zero;
+            }
         }
+
         internal static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         internal static Vector3 Cross(Vector3 a, Vector3 b)
         {
@@ -195,18 +197,16 @@ namespace UnityEngine
             return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
         }
 
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-
-        internal static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        /// <summary>The rotation that looks along forward with world up as up.</summary>
+        public static Quaternion LookRotation(Vector3 forward)
         {
             Vector3 f = forward.normalized;
             if (f == Vector3.zero) return identity;
-            Vector3 r = Vector3.Cross(upwards, f).normalized;
+            Vector3 r = Vector3.Cross(Vector3.up, f).normalized;
             if (r == Vector3.zero)
             {
-                // forward parallel to up: pick any right axis perpendicular to forward
-                r = Vector3.Cross(Math.Abs(f.x) < 0.9f ? Vector3.right : Vector3.forward, f);
-                r = Vector3.Cross(r, f).normalized;
+                // forward parallel to up: pick a right axis perpendicular to forward
+                r = Vector3.Cross(Vector3.Cross(Vector3.right, f), f).normalized;
             }
             Vector3 u = Vector3.Cross(f, r);
             // rotation matrix with columns r, u, f
@@ -269,29 +269,22 @@ namespace UnityEngine
             return d;
         }
 
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
+        /// <summary>Moves current toward target, taking about smoothTime seconds, by this frame's Time.deltaTime.</summary>
+        internal static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, Time.deltaTime);
-        }
-
-        static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
+            float deltaTime = Time.deltaTime;
             smoothTime = Math.Max(0.0001f, smoothTime);
             float omega = 2f / smoothTime;
             float x = omega * deltaTime;
             float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
             float change = current - target;
-            float originalTo = target;
-            float maxChange = maxSpeed * smoothTime;
-            change = Clamp(change, -maxChange, maxChange);
-            target = current - change;
             float temp = (currentVelocity + omega * change) * deltaTime;
             currentVelocity = (currentVelocity - omega * temp) * exp;
             float output = target + (change + temp) * exp;
-            if (originalTo - current > 0f == output > originalTo)
+            if (target - current > 0f == output > target)   // overshot: stop at the target
             {
-                output = originalTo;
-                currentVelocity = (output - originalTo) / deltaTime;
+                output = target;
+                currentVelocity = 0f;
             }
             return output;
         }
@@ -314,20 +307,18 @@ namespace UnityEngine
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-
     }
 
-    /// <summary>Engine random numbers from one static generator; Host.Seed(int) reseeds it.</summary>
+    /// <summary>Engine random numbers from one static generator; Host.Reset reseeds it with 0.</summary>
     public static class Random
     {
         static System.Random rng = new System.Random(0);
 
         internal static void Seed(int seed) { rng = new System.Random(seed); }
 
-        /// <summary>int: min inclusive, max exclusive (min when max &lt;= min).</summary>
+        /// <summary>int: min inclusive, max exclusive (min when max equals min).</summary>
         public static int Range(int min, int max)
         {
-            if (max <= min) return min;
             return rng.Next(min, max);
         }
 

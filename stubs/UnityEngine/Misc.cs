@@ -1,64 +1,25 @@
 // Stand-in for the Unity engine: Animation, AudioSource/AudioClip, Camera, ParticleSystem, Rigidbody,
 // Material, Shader, Handheld. Nothing is drawn or heard; each component keeps the state that the game sets
-// and reads: an Animation records the clip it plays (a clip that was never imported lasts 1 s), an AudioSource
-// its clip, whether it plays and the clips played once (Host.OneShots), a Camera projects between world and
-// screen like Unity's, a Rigidbody moves by the forces pushed into it.
-using System.Collections.Generic;
+// and reads: an Animation's clips (never imported) last 1 s, an AudioSource keeps its clip and whether it
+// plays, a Camera projects between world and screen like Unity's, a Rigidbody moves by the forces pushed
+// into it.
 
 namespace UnityEngine
 {
-    /// <summary>Plays clips by name. Playing shows nothing; the clip's name and start are recorded.</summary>
+    /// <summary>Plays clips by name; nothing is drawn, so playing changes nothing.</summary>
     public sealed class Animation : Behaviour
     {
-        Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        AnimationState current;
+        /// <summary>The clip of that name.</summary>
+        public AnimationState this[string name] { get { return new AnimationState(); } }
 
-        /// <summary>The clip of that name (each name gets a clip of 1 s the first time it is asked for).</summary>
-        public AnimationState this[string name]
-        {
-            get
-            {
-                if (!states.TryGetValue(name, out AnimationState s))
-                {
-                    s = new AnimationState();
-                    states[name] = s;
-                }
-                return s;
-            }
-        }
-
-        /// <summary>Fades to the clip; with nothing visible that is playing it from its start.</summary>
-        public void CrossFade(string animation)
-        {
-            AnimationState s = this[animation];
-            if (current != null && current != s) current.playing = false;
-            current = s;
-            s.playing = true;
-            s.startTime = Time.timeExact;
-        }
-
-        /// <summary>True while the clip plays: from CrossFade until its length has passed (for the host).</summary>
-        public bool IsPlaying(string name)
-        {
-            return states.TryGetValue(name, out AnimationState s) && s.IsPlaying;
-        }
-
-        internal override void OnCopied()
-        {
-            states = new Dictionary<string, AnimationState>();   // the copy plays nothing yet
-            current = null;
-        }
+        /// <summary>Fades to the clip; nothing is drawn here.</summary>
+        public void CrossFade(string animation) { }
     }
 
     public sealed class AnimationState
     {
-        internal bool playing;
-        internal double startTime;
-
         /// <summary>Seconds that the clip lasts.</summary>
         public float length { get; } = 1f;
-
-        internal bool IsPlaying { get { return playing && Time.timeExact - startTime < length; } }
     }
 
     /// <summary>A sound. Resources.Load gives one named after its file; it lasts 1 s.</summary>
@@ -67,7 +28,7 @@ namespace UnityEngine
         public float length { get; } = 1f;
     }
 
-    /// <summary>Plays clips; remembers the clip, whether it is playing and what it played once.</summary>
+    /// <summary>Plays clips; remembers the clip and whether it is playing.</summary>
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -76,7 +37,6 @@ namespace UnityEngine
         bool playing;
         double startedAt;   // real seconds
         float playedBefore; // seconds already played before a pause
-        internal List<AudioClip> oneShots = new List<AudioClip>();
 
         bool CanPlay()
         {
@@ -117,18 +77,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Plays the clip once over whatever plays (recorded in Host.OneShots).</summary>
+        /// <summary>Plays the clip once over whatever plays; nothing is heard here, a disabled source only warns.</summary>
         public void PlayOneShot(AudioClip clip)
         {
-            if (clip == null || !CanPlay()) return;
-            oneShots.Add(clip);
-        }
-
-        internal override void OnCopied()
-        {
-            playing = false;
-            playedBefore = 0f;
-            oneShots = new List<AudioClip>();
+            CanPlay();
         }
     }
 
@@ -185,7 +137,7 @@ namespace UnityEngine
     /// </summary>
     public sealed class Rigidbody : Component
     {
-        public Vector3 velocity;
+        Vector3 velocity;
 
         public void AddForce(Vector3 force)
         {

@@ -14,13 +14,8 @@ namespace UnityEngine
         static int nextId;
         internal int instanceId = ++nextId;
         internal bool destroyed;
-        string objectName = "";
 
-        public virtual string name
-        {
-            get { return objectName; }
-            set { objectName = value; }
-        }
+        public virtual string name { get; set; } = "";
 
         /// <summary>As Unity: using a destroyed object throws MissingReferenceException.</summary>
         internal void CheckAlive()
@@ -63,7 +58,6 @@ namespace UnityEngine
         {
             Object copy = (Object)MemberwiseClone();
             copy.instanceId = ++nextId;
-            copy.destroyed = false;
             return copy;
         }
 
@@ -74,14 +68,11 @@ namespace UnityEngine
             SceneGraph.pendingDestroy.Add(obj);
         }
 
-        /// <summary>A copy of a GameObject (whole subtree) or of a Component's GameObject, put into the scene.</summary>
+        /// <summary>A copy of a GameObject with its whole subtree, put into the scene.</summary>
         public static Object Instantiate(Object original)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject go = original as GameObject;
-            Component comp = original as Component;
-            GameObject copy = SceneGraph.CloneIntoScene(go != null ? go : comp.gameObject, out Dictionary<Object, Object> map);
-            return go != null ? copy : map[comp];
+            return SceneGraph.CloneIntoScene((GameObject)original);
         }
 
         public static Object FindObjectOfType(Type type)
@@ -96,28 +87,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        /// <summary>Host helper: the first component of the type on an active object in the scene.</summary>
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return FindObjectOfType(typeof(T)) as T;
-        }
-
-        /// <summary>Host helper: every component of the type on active objects in the scene, in tree order.</summary>
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> found = new List<T>();
-            foreach (GameObject go in SceneGraph.AllObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (go is T g) found.Add(g);
-                foreach (Component c in go.components)
-                {
-                    if (c is T t) found.Add(t);
-                }
-            }
-            return found.ToArray();
-        }
     }
 
     public sealed class GameObject : Object
@@ -131,21 +100,20 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name)
+        public GameObject(string name) : this(name, null)
         {
-            this.name = name;
-            transformComponent = new Transform();
-            Attach(transformComponent);
             SceneGraph.roots.Add(this);
         }
 
-        internal GameObject(string name, bool asset)
+        /// <summary>An object outside the scene's roots: a child of parent, or the root of a prefab or a copy.</summary>
+        internal GameObject(string name, Transform parent)
         {
             this.name = name;
-            isAsset = asset;
             transformComponent = new Transform();
             Attach(transformComponent);
-            if (!asset) SceneGraph.roots.Add(this);
+            if (parent == null) return;
+            transformComponent.parentTransform = parent;
+            parent.children.Add(transformComponent);
         }
 
         void Attach(Component c)
@@ -183,7 +151,6 @@ namespace UnityEngine
         internal Component AddComponent(Type type)
         {
             CheckAlive();
-            if (type == typeof(Transform)) throw new ArgumentException("A GameObject has one Transform.");
             Component c = (Component)Activator.CreateInstance(type, nonPublic: true);
             Attach(c);
             if (activeInHierarchy) SceneGraph.Awaken(c);
@@ -252,7 +219,6 @@ namespace UnityEngine
 
         // ---- messages ----
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -275,14 +241,11 @@ namespace UnityEngine
         // ---- finding ----
 
         /// <summary>
-        /// An active object in the scene by name, or by path "A/B/C" (C whose parent is B whose parent is A;
-        /// a leading '/' anchors A at the root).
+        /// An active object in the scene by name, or by path "A/B/C" (C whose parent is B whose parent is A).
         /// </summary>
         public static GameObject Find(string name)
         {
-            if (name == null) return null;
-            bool rooted = name.StartsWith("/");
-            string[] parts = name.Trim('/').Split('/');
+            string[] parts = name.Split('/');
             foreach (GameObject go in SceneGraph.AllObjects())
             {
                 if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
@@ -293,7 +256,6 @@ namespace UnityEngine
                     t = t.parentTransform;
                     ok = t != null && t.owner.name == parts[i];
                 }
-                if (ok && rooted && t.parentTransform != null) ok = false;
                 if (ok) return go;
             }
             return null;
@@ -335,9 +297,6 @@ namespace UnityEngine
 
         public Animation animation { get { return owner.GetComponent<Animation>(); } }
         public Camera camera { get { return owner.GetComponent<Camera>(); } }
-
-        /// <summary>Resets the engine's own state of a copy made by Instantiate.</summary>
-        internal virtual void OnCopied() { }
     }
 
     /// <summary>Position, rotation and scale of an object, relative to its parent; `foreach` gives the children.</summary>
@@ -345,32 +304,29 @@ namespace UnityEngine
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
-        Vector3 localPos = Vector3.zero;
-        Quaternion localRot = Quaternion.identity;
-        Vector3 localScl = Vector3.one;
 
         internal Transform() { }
 
-        public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
-        public Vector3 localScale { get { return localScl; } set { localScl = value; } }
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
 
         public Vector3 localEulerAngles
         {
-            get { return localRot.eulerAngles; }
-            set { localRot = Quaternion.Euler(value); }
+            get { return localRotation.eulerAngles; }
+            set { localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 position
         {
-            get { return parentTransform == null ? localPos : parentTransform.TransformPoint(localPos); }
-            set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+            get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
+            set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
         {
-            get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
-            set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+            get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+            set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
         public Vector3 eulerAngles
@@ -382,7 +338,7 @@ namespace UnityEngine
         /// <summary>The world scale, as the product of the scales up the tree (exact without skew).</summary>
         internal Vector3 lossyScale
         {
-            get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
+            get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -396,10 +352,6 @@ namespace UnityEngine
             set
             {
                 if (value == parentTransform) return;
-                for (Transform t = value; t != null; t = t.parentTransform)
-                {
-                    if (t == this) throw new InvalidOperationException("A transform cannot be parented under itself.");
-                }
                 Vector3 pos = position, scl = lossyScale;
                 Quaternion rot = rotation;
                 bool wasActive = gameObject.activeInHierarchy;
@@ -448,14 +400,14 @@ namespace UnityEngine
 
         internal Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 local = localPos + localRot * Vector3.Scale(localScl, p);
+            Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, p);
             return parentTransform == null ? local : parentTransform.TransformPoint(local);
         }
 
         internal Vector3 InverseTransformPoint(Vector3 p)
         {
             if (parentTransform != null) p = parentTransform.InverseTransformPoint(p);
-            return Div(Quaternion.Inverse(localRot) * (p - localPos), localScl);
+            return Div(Quaternion.Inverse(localRotation) * (p - localPosition), localScale);
         }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
@@ -471,7 +423,7 @@ namespace UnityEngine
         /// <summary>Turns about the transform's own axes (Euler angles in degrees).</summary>
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            localRot = localRot * Quaternion.Euler(xAngle, yAngle, zAngle);
+            localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -485,7 +437,7 @@ namespace UnityEngine
         public void LookAt(Transform target)
         {
             Vector3 d = target.position - position;
-            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, Vector3.up);
+            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
         }
     }
 
@@ -501,7 +453,6 @@ namespace UnityEngine
             foreach (GameObject go in AllObjects()) MarkDestroyed(go);
             roots.Clear();
             pendingDestroy.Clear();
-            componentTypes.Clear();
         }
 
         static void MarkDestroyed(GameObject go)
@@ -532,18 +483,10 @@ namespace UnityEngine
                 Type[] types;
                 try { types = asm.GetTypes(); }
                 catch (ReflectionTypeLoadException e) { types = e.Types; }
-                foreach (Type t in types)
-                {
-                    if (t != null && t.Name == simpleName && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
-                    {
-                        found = t;
-                        break;
-                    }
-                }
-                if (found != null) break;
+                found = Array.Find(types, t => t != null && t.Name == simpleName && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+                if (found != null) return componentTypes[simpleName] = found;
             }
-            if (found != null) componentTypes[simpleName] = found;
-            return found;
+            return null;
         }
 
         // ---- lifecycle ----
@@ -557,7 +500,7 @@ namespace UnityEngine
                 mb.awoken = true;
                 Reflect.CallLifecycle(mb, "Awake");
             }
-            if (mb.enabled && !c.destroyed && c.owner.activeInHierarchy) Reflect.CallLifecycle(mb, "OnEnable");
+            if (mb.enabled && c.owner.activeInHierarchy) Reflect.CallLifecycle(mb, "OnEnable");
         }
 
         /// <summary>The object's active-in-hierarchy state changed: Awake/OnEnable or OnDisable down its subtree.</summary>
@@ -565,7 +508,6 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
             {
-                if (c.destroyed) continue;
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb == null) continue;
                 if (nowActive)
@@ -595,7 +537,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyNow(Object o)
+        static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
             GameObject go = o as GameObject;
@@ -608,12 +550,8 @@ namespace UnityEngine
                 return;
             }
             Component c = (Component)o;
-            if (c is Transform)
-            {
-                Debug.LogError("Can't destroy Transform component of '" + c.name + "'.");
-                return;
-            }
-            DestroyComponent(c, c.owner.activeInHierarchy);
+            DestroyCallbacks(c, c.owner.activeInHierarchy);
+            c.destroyed = true;
             c.owner.components.Remove(c);
         }
 
@@ -626,17 +564,10 @@ namespace UnityEngine
             MarkDestroyed(go);
         }
 
-        static void DestroyComponent(Component c, bool active)
-        {
-            if (c.destroyed) return;
-            DestroyCallbacks(c, active);
-            c.destroyed = true;
-        }
-
         static void DestroyCallbacks(Component c, bool active)
         {
             MonoBehaviour mb = c as MonoBehaviour;
-            if (mb == null || c.destroyed) return;
+            if (mb == null) return;
             if (active && mb.enabled && mb.awoken) Reflect.CallLifecycle(mb, "OnDisable");
             Coroutines.StopAll(mb);
             if (mb.awoken) Reflect.CallLifecycle(mb, "OnDestroy");
@@ -644,52 +575,37 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static GameObject CloneIntoScene(GameObject original, out Dictionary<Object, Object> map)
+        /// <summary>A copy of the subtree, its components copied field by field, put into the scene at the
+        /// original's world position and rotation.</summary>
+        internal static GameObject CloneIntoScene(GameObject original)
         {
-            map = new Dictionary<Object, Object>();
-            List<Component> copies = new List<Component>();
-            GameObject copy = CloneTree(original, null, map, copies);
+            GameObject copy = CloneTree(original, null);
             copy.name = original.name + "(Clone)";
             Transform ot = original.transform;
             copy.transform.localPosition = ot.position;
             copy.transform.localRotation = ot.rotation;
-            foreach (Component c in copies) Reflect.RemapFields(c, map);
             roots.Add(copy);
             if (copy.activeInHierarchy) ActivationChanged(copy, true);
             return copy;
         }
 
-        static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> copies)
+        static GameObject CloneTree(GameObject src, Transform parent)
         {
-            GameObject go = new GameObject(src.name, true);
-            go.isAsset = false;
+            GameObject go = new GameObject(src.name, parent);
             go.layer = src.layer;
             if (!src.activeSelf) go.SetActive(false);
-            map[src] = go;
             Transform st = src.transform, t = go.transform;
-            map[st] = t;
             t.localPosition = st.localPosition;
             t.localRotation = st.localRotation;
             t.localScale = st.localScale;
-            if (parent != null)
-            {
-                t.parentTransform = parent;
-                parent.children.Add(t);
-            }
             foreach (Component c in src.components)
             {
-                if (c is Transform || c.destroyed) continue;
+                if (c is Transform) continue;
                 Component cc = (Component)c.ShallowCopy();
                 cc.owner = go;
-                cc.OnCopied();
                 go.components.Add(cc);
-                map[c] = cc;
-                copies.Add(cc);
             }
-            foreach (Transform child in st.children)
-            {
-                if (!child.owner.destroyed) CloneTree(child.owner, t, map, copies);
-            }
+            foreach (Transform child in st.children) CloneTree(child.owner, t);
             return go;
         }
     }
@@ -698,8 +614,7 @@ namespace UnityEngine
     internal static class Reflect
     {
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 
         /// <summary>The most derived method of that name with no parameters (null if none).</summary>
         internal static MethodInfo Lifecycle(Type type, string name)
@@ -715,13 +630,13 @@ namespace UnityEngine
 
         static MethodInfo Find(Type type, string name, bool noParams)
         {
-            var key = (type, (noParams ? "0:" : "1:") + name);
+            var key = (type, name, noParams);
             if (methods.TryGetValue(key, out MethodInfo m)) return m;
             for (Type t = type; t != null && t != typeof(object) && m == null; t = t.BaseType)
             {
                 foreach (MethodInfo mi in t.GetMethods(Declared))
                 {
-                    if (mi.Name != name || mi.IsGenericMethodDefinition) continue;
+                    if (mi.Name != name) continue;
                     int n = mi.GetParameters().Length;
                     if (n == 0 || (!noParams && n == 1)) { m = mi; if (n == 0) break; }
                 }
@@ -730,13 +645,11 @@ namespace UnityEngine
             return m;
         }
 
-        /// <summary>Calls a lifecycle method; a method returning IEnumerator (Start) runs as a coroutine.</summary>
+        /// <summary>Calls the lifecycle method of that name, if the behaviour has one.</summary>
         internal static void CallLifecycle(MonoBehaviour mb, string name)
         {
             MethodInfo m = Lifecycle(mb.GetType(), name);
-            if (m == null) return;
-            object result = Call(mb, m, null);
-            if (result is IEnumerator routine) mb.StartCoroutine(routine);
+            if (m != null) Call(mb, m, null);
         }
 
         /// <summary>Invokes the method; an exception is logged and the frame goes on, as Unity does.</summary>
@@ -748,53 +661,9 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogException(e.InnerException ?? e);
+                Debug.LogException(e.InnerException);
                 return null;
             }
-        }
-
-        /// <summary>Points the copy's references to objects of the copied subtree at their copies.</summary>
-        internal static void RemapFields(Component copy, Dictionary<Object, Object> map)
-        {
-            foreach (FieldInfo f in Fields(copy.GetType()))
-            {
-                object v = f.GetValue(copy);
-                if (v == null) continue;
-                if (v is Object o)
-                {
-                    if (map.TryGetValue(o, out Object n)) f.SetValue(copy, n);
-                }
-                else if (v is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
-                {
-                    Array na = (Array)arr.Clone();
-                    for (int i = 0; i < na.Length; i++)
-                    {
-                        if (na.GetValue(i) is Object e && map.TryGetValue(e, out Object ne)) na.SetValue(ne, i);
-                    }
-                    f.SetValue(copy, na);
-                }
-                else if (v is IList list && v.GetType().IsGenericType
-                    && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
-                {
-                    IList nl = (IList)Activator.CreateInstance(v.GetType());
-                    foreach (object e in list) nl.Add(e is Object eo && map.TryGetValue(eo, out Object ne) ? ne : e);
-                    f.SetValue(copy, nl);
-                }
-            }
-        }
-
-        /// <summary>The instance fields a type declares below the engine's own base classes.</summary>
-        static FieldInfo[] Fields(Type type)
-        {
-            if (fields.TryGetValue(type, out FieldInfo[] found)) return found;
-            List<FieldInfo> list = new List<FieldInfo>();
-            for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-            {
-                list.AddRange(t.GetFields(Declared));
-            }
-            found = list.ToArray();
-            fields[type] = found;
-            return found;
         }
     }
 }

@@ -6,26 +6,17 @@ using System;
 
 namespace UnityEngine
 {
-    public class Collider : Component
-    {
-        /// <summary>A disabled collider is not hit by rays.</summary>
-        public bool enabled { get; set; } = true;
-
-        /// <summary>Distance along the ray (unit direction) to where it enters the collider, or -1.</summary>
-        internal virtual float Intersect(Vector3 origin, Vector3 direction, out Vector3 normal)
-        {
-            normal = Vector3.zero;
-            return -1f;
-        }
-    }
-
     /// <summary>A box of `size` around `center`, both in the local space of its transform.</summary>
-    public sealed class BoxCollider : Collider
+    public sealed class BoxCollider : Component
     {
         public Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
 
-        internal override float Intersect(Vector3 origin, Vector3 direction, out Vector3 normal)
+        /// <summary>A disabled collider is not hit by rays.</summary>
+        public bool enabled { get; set; } = true;
+
+        /// <summary>Distance along the ray (unit direction) to where it enters the box, or -1.</summary>
+        internal float Intersect(Vector3 origin, Vector3 direction, out Vector3 normal)
         {
             normal = Vector3.zero;
             Transform t = transform;
@@ -60,7 +51,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        internal Collider hitCollider;
+        internal BoxCollider hitCollider;
 
         /// <summary>Where the ray hit, in world space.</summary>
         public Vector3 point { get; internal set; }
@@ -87,7 +78,7 @@ namespace UnityEngine
                 if ((layerMask & (1 << go.layer)) == 0 || !go.activeInHierarchy) continue;
                 foreach (Component c in go.components)
                 {
-                    Collider col = c as Collider;
+                    BoxCollider col = c as BoxCollider;
                     if (col == null || col.destroyed || !col.enabled) continue;
                     float dist = col.Intersect(origin, dir, out Vector3 normal);
                     if (dist < 0f || dist > best) continue;

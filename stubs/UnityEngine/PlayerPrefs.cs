@@ -64,14 +64,10 @@ namespace UnityEngine
             StringBuilder sb = new StringBuilder();
             foreach (KeyValuePair<string, object> e in values)
             {
-                string kind = e.Value is int ? "i" : "s";
-                string text = e.Value is int i ? i.ToString(CultureInfo.InvariantCulture) : (string)e.Value;
-                sb.Append(kind).Append('\t').Append(Escape(e.Key)).Append('\t').Append(Escape(text)).Append('\n');
+                string text = Convert.ToString(e.Value, CultureInfo.InvariantCulture);
+                sb.Append(e.Value is int ? 'i' : 's').Append('\t').Append(Escape(e.Key)).Append('\t').Append(Escape(text)).Append('\n');
             }
-            string file = FilePath;
-            string dir = Path.GetDirectoryName(Path.GetFullPath(file));
-            if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-            File.WriteAllText(file, sb.ToString(), new UTF8Encoding(false));
+            File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
         }
 
         static Dictionary<string, object> Read(string file)
@@ -81,10 +77,8 @@ namespace UnityEngine
             foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
             {
                 string[] parts = line.Split('\t');
-                if (parts.Length != 3) continue;
-                string key = Unescape(parts[1]), text = Unescape(parts[2]);
-                if (parts[0] == "i" && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) d[key] = i;
-                else if (parts[0] == "s") d[key] = text;
+                string text = Unescape(parts[2]);
+                d[Unescape(parts[1])] = parts[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : (object)text;
             }
             return d;
         }

@@ -1,21 +1,16 @@
 // Stands in for the rest of iTween (the tweening library); the game's part of the class is src/iTween.cs.
 // A tween is an iTween component on its target: it waits its delay (the src coroutines), then runs for
-// its time in Update and removes itself. Only ShakePosition is used.
+// its time in Update and removes itself. The game uses ShakePosition, Stop and SetSpeed.
 using System;
 using System.Collections;
 using UnityEngine;
 
 public partial class iTween : MonoBehaviour
 {
-	/// <summary>The easing curves that iTween knows (a shake does not ease).</summary>
+	/// <summary>The easing curves of iTween that the game names (a shake does not ease).</summary>
 	public enum EaseType
 	{
-		easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-		easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-		easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-		easeInCirc, easeOutCirc, easeInOutCirc, linear, spring, easeInBounce, easeOutBounce,
-		easeInOutBounce, easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic,
-		easeInOutElastic, punch
+		easeInOutQuad
 	}
 
 	/// <summary>Seconds to wait before the tween begins (what is left of it after a pause).</summary>

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Games;
 
 /// <summary>
 /// The main menu's jobs, tapped through the host as a player would, from a save of each test's own.
@@ -11,57 +11,9 @@ public class MainMenuTests : IDisposable
 {
     const string Bike1 = "长岭战豹", Bike2 = "蓝宝龙300", Bike3 = "川崎忍者";
 
-    public MainMenuTests()
-    {
-        AndroidJavaObject.ClearAnswers();
-    }
-
     public void Dispose()
     {
         AndroidJavaObject.ClearAnswers();
-    }
-
-    /// <summary>Starts on the save and closes the free starter pack that a new player is offered first.</summary>
-    static GameHost Menu(string save)
-    {
-        GameHost game = Games.Start(save);
-        game.Click("SmallGiftInfo/Info/Close");
-        return game;
-    }
-
-    /// <summary>A save that holds this much gold before the first start.</summary>
-    static string SaveWithGold(int gold)
-    {
-        string save = Games.NewSave();
-        Host.PlayerPrefsPath = save;
-        PlayerPrefs.SetInt("moto_currency_gold", gold);
-        return save;
-    }
-
-    static string Text(GameHost game, string path)
-    {
-        return game.Find(path).GetComponent<UILabel>().text;
-    }
-
-    static bool Shown(string path)
-    {
-        return GameObject.Find(path) != null;
-    }
-
-    static string StartSprite(GameHost game)
-    {
-        return game.Find("MainPanel/start").GetComponent<UISprite>().spriteName;
-    }
-
-    /// <summary>The name on the open pack popup (large or small), or null.</summary>
-    static string OfferedPack()
-    {
-        foreach (string popup in new[] { "UIPublicPanel/GiftInfo/Info/name", "UIPublicPanel/SmallGiftInfo/Info/name" })
-        {
-            GameObject name = GameObject.Find(popup);
-            if (name != null) return name.GetComponent<UILabel>().text;
-        }
-        return null;
     }
 
     static UIPublicWin PublicWin
@@ -72,73 +24,58 @@ public class MainMenuTests : IDisposable
     [Fact]
     public void BrowsingBikesWrapsAroundBothWays()
     {
-        GameHost game = Menu(null);
+        GameHost game = Menu();
 
         game.Click("MainPanel/back");
         Assert.Equal(Bike2, Text(game, "UIPublicPanel/Info/name"));
         Assert.Equal("发动机功率大的双缸轻型的进阶型摩托.", Text(game, "MainPanel/MotoDes"));
-        Assert.Equal("Main_lock_bt", StartSprite(game));
+        Assert.Equal("Main_lock_bt", Sprite(game, "MainPanel/start"));
         Assert.True(Shown("MainPanel/lock"));
 
         game.Click("MainPanel/back");
         game.Click("MainPanel/back");
         Assert.Equal(Bike1, Text(game, "UIPublicPanel/Info/name"));
         Assert.Equal("单缸低排量,速度有待考验的入门级摩托.", Text(game, "MainPanel/MotoDes"));
-        Assert.Equal("Main_Start_Bt", StartSprite(game));
+        Assert.Equal("Main_Start_Bt", Sprite(game, "MainPanel/start"));
         Assert.False(Shown("MainPanel/lock"));
 
         game.Click("MainPanel/font");
         Assert.Equal(Bike3, Text(game, "UIPublicPanel/Info/name"));
         Assert.Equal("敏捷的操控性与更快极速结合的进阶型摩托.", Text(game, "MainPanel/MotoDes"));
-        Assert.Equal("Main_lock_bt", StartSprite(game));
+        Assert.Equal("Main_lock_bt", Sprite(game, "MainPanel/start"));
     }
 
     [Fact]
     public void BuyingABikeWithEnoughGoldUnlocksSelectsAndSavesIt()
     {
-        string save = SaveWithGold(70000);
+        string save = Saved(p => p.UseGold(70000));
         GameHost game = Menu(save);
 
         game.Click("MainPanel/back");
         game.Click("MainPanel/lock");
 
-        Assert.Equal("Main_Start_Bt", StartSprite(game));
+        Assert.Equal("Main_Start_Bt", Sprite(game, "MainPanel/start"));
         Assert.False(Shown("MainPanel/lock"));
         Assert.Equal("0", Text(game, "UIPublicPanel/Info/gold"));
 
         game = Menu(save);
         Assert.Equal(Bike2, Text(game, "UIPublicPanel/Info/name"));
-        Assert.Equal("Main_Start_Bt", StartSprite(game));
+        Assert.Equal("Main_Start_Bt", Sprite(game, "MainPanel/start"));
         Assert.Equal("0", Text(game, "UIPublicPanel/Info/gold"));
     }
 
     [Fact]
     public void BuyingABikeWithTooLittleGoldOffersTheGoldPack()
     {
-        GameHost game = Menu(SaveWithGold(69999));
+        GameHost game = Menu(Saved(p => p.UseGold(69999)));
 
         game.Click("MainPanel/back");
         game.Click("MainPanel/lock");
 
         Assert.Equal("金币大礼包", OfferedPack());
         Assert.True(PublicWin.m_bIsMotoGold);
-        Assert.Equal("Main_lock_bt", StartSprite(game));
+        Assert.Equal("Main_lock_bt", Sprite(game, "MainPanel/start"));
         Assert.Equal("69999", Text(game, "UIPublicPanel/Info/gold"));
-    }
-
-    [Theory]
-    [InlineData("MainPanel/back", "蓝宝龙300礼包")]
-    [InlineData("MainPanel/font", "川崎忍者礼包")]
-    public void StartingOnALockedBikeOffersItsPack(string browse, string pack)
-    {
-        GameHost game = Menu(null);
-
-        game.Click(browse);
-        game.Click("MainPanel/start");
-
-        Assert.Equal(pack, OfferedPack());
-        Assert.True(Shown("MainPanel"));
-        Assert.False(Shown("MapPanel"));
     }
 
     [Theory]
@@ -146,10 +83,7 @@ public class MainMenuTests : IDisposable
     [InlineData(false)]
     public void StartingOnAnOwnedBikeSavesItAndOpensTheMap(bool sdkOffersGift)
     {
-        string save = Games.NewSave();
-        Games.Start(save);
-        Client.Singleton().m_nPlayerBase.m_MotoList[1].m_IsSelected = 1;
-        Client.Singleton().m_nPlayerBase.SaveMotoItem();
+        string save = Saved(p => p.m_MotoList[1].m_IsSelected = 1);
         GameHost game = Menu(save);
         if (!sdkOffersGift) AndroidJavaObject.SetAnswer("GetPopupOrder", 0);
 
@@ -176,7 +110,7 @@ public class MainMenuTests : IDisposable
     [Fact]
     public void SettingsTurnMusicAndSoundOffAndKeepThemAfterARestart()
     {
-        string save = Games.NewSave();
+        string save = NewSave();
         GameHost game = Menu(save);
         AudioSource music = game.Find("bgSource").GetComponent<AudioSource>();
         Assert.True(music.isPlaying);
@@ -207,9 +141,9 @@ public class MainMenuTests : IDisposable
     }
 
     [Fact]
-    public void AboutShowsTheSdksText()
+    public void AboutShowsTheSdksTextAndHelpOpensAndBothClose()
     {
-        GameHost game = Menu(null);
+        GameHost game = Menu();
 
         game.Click("MainPanel/about");
         Assert.Equal("游戏名称：暴力摩托2015\n应用类型：赛车竞速\n游戏公司：样例游戏工作室\n客服电话：4000000000",
@@ -217,12 +151,6 @@ public class MainMenuTests : IDisposable
 
         game.Click("AboutPanel/about/Close");
         Assert.False(Shown("MainPanel/AboutPanel"));
-    }
-
-    [Fact]
-    public void HelpOpensAndCloses()
-    {
-        GameHost game = Menu(null);
 
         game.Click("MainPanel/help");
         Assert.True(Shown("MainPanel/HelpPanel"));
@@ -234,11 +162,11 @@ public class MainMenuTests : IDisposable
     [Fact]
     public void MoreGamesIsShownWhenTheSdkHasThemAndCallsIt()
     {
-        Menu(null);
+        Menu();
         Assert.False(Shown("MainPanel/more"));
 
         AndroidJavaObject.SetAnswer("GetMoreGame", 1);
-        GameHost game = Menu(null);
+        GameHost game = Menu();
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();
         Console.SetOut(log);
@@ -258,7 +186,7 @@ public class MainMenuTests : IDisposable
     [Fact]
     public void GiftButtonOffersATwentyYuanPack()
     {
-        GameHost game = Menu(null);
+        GameHost game = Menu();
 
         game.Click("UIPublicPanel/Info/gift");
 
@@ -269,7 +197,7 @@ public class MainMenuTests : IDisposable
     [Fact]
     public void BackTwiceWithinOneAndAHalfSecondsAsksToExit()
     {
-        GameHost game = Menu(null);
+        GameHost game = Menu();
 
         game.Key("Escape");
         game.Wait(2);

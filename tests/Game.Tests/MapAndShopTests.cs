@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Games;
 
 /// <summary>
 /// The level map, the pre-race shop, the bike picker and the way between the screens, tapped through the host.
@@ -9,32 +10,16 @@ public class MapAndShopTests : IDisposable
 {
     public MapAndShopTests()
     {
-        AndroidJavaObject.ClearAnswers();
         // No pack popup as the map opens: the popups that a test looks for are its own.
         AndroidJavaObject.SetAnswer("GetPopupOrder", 0);
     }
 
     public void Dispose() { AndroidJavaObject.ClearAnswers(); }
 
-    static PlayerBase Player { get { return Client.Singleton().m_nPlayerBase; } }
-
-    /// <summary>A save made by a first start, with the player changed as given and saved.</summary>
-    static string Saved(Action<PlayerBase> change)
-    {
-        string save = Games.NewSave();
-        Games.Start(save);
-        change(Player);
-        Player.SaveCurrency();
-        Player.SaveMotoItem();
-        Player.SaveMapLevel();
-        return save;
-    }
-
     /// <summary>Starts on the save, closes the starter pack and taps the main menu's start.</summary>
     static GameHost Map(string save)
     {
-        GameHost game = Games.Start(save);
-        game.Click("SmallGiftInfo/Info/Close");
+        GameHost game = Menu(save);
         game.Click("MainPanel/start");
         return game;
     }
@@ -46,27 +31,8 @@ public class MapAndShopTests : IDisposable
         return game;
     }
 
-    static string Text(GameHost game, string path) { return game.Find(path).GetComponent<UILabel>().text; }
-
-    static string Sprite(GameHost game, string path) { return game.Find(path).GetComponent<UISprite>().spriteName; }
-
-    static bool Shown(string path) { return GameObject.Find(path) != null; }
-
-    /// <summary>The name on the open pack popup, which is then closed; null when none is open.</summary>
-    static string TakeOfferedPack(GameHost game)
-    {
-        foreach (string popup in new[] { "GiftInfo", "SmallGiftInfo" })
-        {
-            GameObject name = GameObject.Find("UIPublicPanel/" + popup + "/Info/name");
-            if (name == null) continue;
-            game.Click("UIPublicPanel/" + popup + "/Info/Close");
-            return name.GetComponent<UILabel>().text;
-        }
-        return null;
-    }
-
     [Fact]
-    public void TheScreensLeadFromTheMenuToTheMapTheShopAndTheRaceAndBack()
+    public void TheScreensLeadFromTheMenuToTheMapAndTheShopAndBack()
     {
         GameHost game = Map(null);
         Assert.True(Shown("MapPanel"));
@@ -85,14 +51,6 @@ public class MapAndShopTests : IDisposable
         game.Click("UIPublicPanel/Info/Return");
         Assert.True(Shown("MapPanel"));
         Assert.False(Shown("BuyItemPanel"));
-
-        game.Click("MapPanel/start");
-        game.Click("BuyItemPanel/StarGame");
-        // The race itself needs a track (see the race tests): only the hand-over is checked here.
-        Assert.True(Shown("LoadPanel"));
-        Assert.True(Shown("UI Root/Camera/Anchor/SceneWin"));
-        Assert.False(Shown("BuyItemPanel"));
-        Assert.Equal("SceneWin", Client.Singleton().m_strCurrentScriptName);
     }
 
     [Fact]
@@ -256,7 +214,7 @@ public class MapAndShopTests : IDisposable
     }
 
     [Fact]
-    public void ShopRowsOfferThePackOrAreBoughtWithGoldAndSaved()
+    public void ShopRowsAreBoughtWithGoldAndSavedAndThePaidPackRowStartsTheRace()
     {
         string save = Saved(p => p.UseGold(2000));
         GameHost game = Shop(save);
@@ -266,10 +224,6 @@ public class MapAndShopTests : IDisposable
             Assert.Equal(i == 0 ? "1" : "0", Text(game, "ItemList/" + i + "/count"));
             Assert.Equal(prices[i], Text(game, "ItemList/" + i + "/const"));
         }
-
-        game.Click("ItemList/0/Buy");
-        Assert.Equal(10, Client.Singleton().m_PublicWin.m_nGiftType);
-        Assert.Equal("豪华大礼包", TakeOfferedPack(game));
 
         game.Click("ItemList/1/Buy");
         Assert.Equal("1", Text(game, "ItemList/1/count"));
@@ -282,6 +236,18 @@ public class MapAndShopTests : IDisposable
         game = Shop(save);
         Assert.Equal("1", Text(game, "ItemList/1/count"));
         Assert.Equal("800", Text(game, "UIPublicPanel/Info/gold"));
+
+        // The first row offers the item pack; paid, it starts the race (on the level's small track).
+        Track.For(Player.m_LevelList[0].m_Road);
+        game.Click("ItemList/0/Buy");
+        Assert.Equal(10, Client.Singleton().m_PublicWin.m_nGiftType);
+        Assert.Equal("豪华大礼包", OfferedPack());
+        AndroidJavaObject.SetAnswer("Order", 1);
+        game.Click("GiftInfo/Info/Buy");
+        game.Frames(2);
+        Assert.False(Shown("GiftInfo"));
+        Assert.Equal("SceneWin", Client.Singleton().m_strCurrentScriptName);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -297,9 +263,11 @@ public class MapAndShopTests : IDisposable
         Assert.Equal("川崎忍者", Text(game, "UIPublicPanel/Info/name"));
         Assert.Equal("Main_lock_bt", Sprite(game, "BuyItemPanel/StarGame"));
         game.Click("BuyItemPanel/StarGame");
-        Assert.Equal("川崎忍者礼包", TakeOfferedPack(game));
+        Assert.Equal("川崎忍者礼包", OfferedPack());
+        game.Click("GiftInfo/Info/Close");
         game.Click("BuyItemPanel/lock");
-        Assert.Equal("金币大礼包", TakeOfferedPack(game));
+        Assert.Equal("金币大礼包", OfferedPack());
+        game.Click("SmallGiftInfo/Info/Close");
 
         game.Click("BuyItemPanel/back");
         game.Click("BuyItemPanel/back");
@@ -322,8 +290,7 @@ public class MapAndShopTests : IDisposable
     [Fact]
     public void TheBikePickerWrapsAroundAndShowsStartOrBuyByTheBikesState()
     {
-        GameHost game = Games.Start();
-        game.Click("SmallGiftInfo/Info/Close");
+        GameHost game = Menu();
         Client.Singleton().ShowMotoChangerWindow();
         game.Frames(2);
         Assert.Equal("长岭战豹", Text(game, "UIPublicPanel/Info/name"));

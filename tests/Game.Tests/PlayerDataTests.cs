@@ -1,19 +1,15 @@
 using UnityEngine;
 using Xunit;
+using static Games;
 
 public class PlayerDataTests
 {
-    static PlayerBase Player()
-    {
-        return Client.Singleton().m_nPlayerBase;
-    }
-
     [Fact]
     public void ProgressIsReadBackAfterARestart()
     {
-        string save = Games.NewSave();
-        Games.Start(save);
-        PlayerBase player = Player();
+        string save = NewSave();
+        Start(save);
+        PlayerBase player = Player;
         player.UseGold(1234);
         player.SaveCurrency();
         player.m_MotoList[0].m_IsSelected = 1;
@@ -25,8 +21,8 @@ public class PlayerDataTests
         player.m_ItemCount[3] = 4;
         player.SaveItemCount();
 
-        GameHost game = Games.Start(save);
-        player = Player();
+        GameHost game = Start(save);
+        player = Player;
 
         Assert.Equal(1234, player.m_Gold);
         Assert.Equal(2, player.m_CurrentMotoIndex);
@@ -35,37 +31,37 @@ public class PlayerDataTests
         Assert.Equal((int)E_LockState.Open, player.m_LevelList[1].m_Lock);
         Assert.Equal((int)E_LockState.Lock, player.m_LevelList[2].m_Lock);
         Assert.Equal(4, player.m_ItemCount[3]);
-        Assert.Contains(game.Labels(), l => l.EndsWith("Info/gold: 1234"));
+        Sees(game, "Info/gold: 1234");
     }
 
     [Fact]
     public void StaminaRefillsOnePointAPeriodUpToItsMaximum()
     {
-        string save = Games.NewSave();
-        Games.Start(save);
-        Assert.Equal(Comm.configAddPhysicalCount, Player().m_PhysiclCount);
-        Assert.Equal(Comm.configAddPhysicalCount, Player().m_MaxPhysicl);
+        string save = NewSave();
+        Start(save);
+        Assert.Equal(Comm.configAddPhysicalCount, Player.m_PhysiclCount);
+        Assert.Equal(Comm.configAddPhysicalCount, Player.m_MaxPhysicl);
 
         // Three and a third periods pass while the game is closed.
-        Player().m_PhysiclCount = 2;
-        Player().SaveCurrency();
-        PlayerPrefs.SetInt("moto_physicl_time", Player().m_LastPhysiclTime - 1000);
-        GameHost game = Games.Start(save);
-        Assert.Equal(5, Player().m_PhysiclCount);
-        Assert.Contains(game.Labels(), l => l.EndsWith("Physical/count: 5/10"));
+        Player.m_PhysiclCount = 2;
+        Player.SaveCurrency();
+        PlayerPrefs.SetInt("moto_physicl_time", Player.m_LastPhysiclTime - 1000);
+        GameHost game = Start(save);
+        Assert.Equal(5, Player.m_PhysiclCount);
+        Sees(game, "Physical/count: 5/10");
 
-        Player().m_PhysiclCount = 9;
-        Player().SaveCurrency();
-        PlayerPrefs.SetInt("moto_physicl_time", Player().m_LastPhysiclTime - 1000);
-        Games.Start(save);
-        Assert.Equal(10, Player().m_PhysiclCount);
+        Player.m_PhysiclCount = 9;
+        Player.SaveCurrency();
+        PlayerPrefs.SetInt("moto_physicl_time", Player.m_LastPhysiclTime - 1000);
+        Start(save);
+        Assert.Equal(10, Player.m_PhysiclCount);
     }
 
     [Fact]
     public void PassingALevelOpensOnlyTheNextLockedOne()
     {
-        Games.Start();
-        PlayerBase player = Player();
+        Start();
+        PlayerBase player = Player;
         player.m_CurrentLevel = 0;
 
         player.IsOpenNextLevel();
@@ -85,7 +81,7 @@ public class PlayerDataTests
     [Fact]
     public void TemplatesAreFoundByIdAndGiftsBySdkId()
     {
-        Games.Start();
+        Start();
         Client client = Client.Singleton();
 
         Assert.Equal(3, client.m_RoadTemplateManager.FindTemplate(3).abs);

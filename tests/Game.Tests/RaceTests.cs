@@ -3,13 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Games;
 
 /// <summary>
 /// Races on a small track (Track.cs), started from the pre-race shop as a player starts them, through the
 /// host: the countdown, the race and its controls, the end and the screens after it.
 /// </summary>
-public class RaceTests
+public class RaceTests : IDisposable
 {
+    public void Dispose() { AndroidJavaObject.ClearAnswers(); }
+
     /// <summary>The finish line three times: once just ahead of the grid, then after each of the two laps
     /// (RoadTemplate.acc, 2 for every road), as MyMoto.DestinationEnd counts them.</summary>
     static (int, float)[] Laps(float lap)
@@ -53,16 +56,11 @@ public class RaceTests
         return line == null ? null : line.Substring(line.IndexOf(path + ": ") + path.Length + 2);
     }
 
-    static string Sprite(GameHost game, string path)
-    {
-        return game.Find(path).GetComponent<UISprite>().spriteName;
-    }
-
     [Fact]
     public void RaceFromTheShopReachesTheResultScreenAndSavesTheBestTime()
     {
-        string save = Games.NewSave();
-        GameHost game = Games.Start(save);
+        string save = NewSave();
+        GameHost game = Start(save);
         Track track = Track.For(Client.m_nPlayerBase.m_LevelList[0].m_Road);
         track.Items(1, Laps(35));
         StartRace(game);
@@ -110,7 +108,7 @@ public class RaceTests
         Assert.Empty(Host.Exceptions);
 
         // Saved: the level is passed with its best time and rank; the race took its stamina.
-        Games.Start(save);
+        Start(save);
         LevelItem level = Client.m_nPlayerBase.m_LevelList[0];
         Assert.Equal(1, level.m_Lock);
         Assert.Equal((int)time, level.m_BestTime);
@@ -123,8 +121,8 @@ public class RaceTests
     [Fact]
     public void BoostBoughtInTheShopWinsTheRaceAndOpensTheNextLevel()
     {
-        string save = Games.NewSave();
-        GameHost game = Games.Start(save);
+        string save = NewSave();
+        GameHost game = Start(save);
         Track track = Track.For(Client.m_nPlayerBase.m_LevelList[0].m_Road);
         track.Items(1, Laps(80));
         Client.m_nPlayerBase.m_Gold = 1600;
@@ -165,8 +163,8 @@ public class RaceTests
     public void TaskRowsShowWhatWasDoneAndEachDoneTaskSavesItsReward()
     {
         // Level 4: collect 120 coins; collect 3 nitrogen; no crash. Its rewards: item kinds 2, 4 and 5.
-        string save = Games.NewSave();
-        GameHost game = Games.Start(save);
+        string save = NewSave();
+        GameHost game = Start(save);
         Client.m_nPlayerBase.m_LevelList[3].m_Lock = (int)E_LockState.Open;
         RoadTemplate road = Client.m_nPlayerBase.m_LevelList[3].m_Road;
         Track track = Track.For(road);
@@ -204,16 +202,16 @@ public class RaceTests
         Assert.NotNull(Client.m_MainWin);
         Assert.Empty(Host.Exceptions);
 
-        Games.Start(save);
+        Start(save);
         Assert.Equal(items[3] + 1, Client.m_nPlayerBase.m_ItemCount[3]);
         Assert.Equal(items[4] + 1, Client.m_nPlayerBase.m_ItemCount[4]);
     }
 
     [Fact]
-    public void MissileClearsTheRoadAndWithNoneLeftTheRacePausesForPack19()
+    public void MissileClearsTheRoadAndWithNoneLeftTheRacePausesForPack19ThatGivesMore()
     {
-        string save = Games.NewSave();
-        GameHost game = Games.Start(save);
+        string save = NewSave();
+        GameHost game = Start(save);
         Track track = Track.For(Client.m_nPlayerBase.m_LevelList[0].m_Road);
         track.Items(1, (13, 110));   // a concrete barrier
         StartRace(game);
@@ -236,16 +234,25 @@ public class RaceTests
         game.Click("GiftInfo/Info/Close");
         game.Wait(1);
         Assert.True(Scene.m_RaceTime > time);
+
+        // Paid, the pack gives 10 missiles, shown at once, and the race goes on.
+        game.Click("BattleWin/Missle");
+        AndroidJavaObject.SetAnswer("Order", 1);
+        game.Click("GiftInfo/Info/Buy");
+        game.Frames(2);
+        Assert.False(Shown("GiftInfo"));
+        Assert.False(Client.m_SceneWin.m_bIsPase);
+        Assert.Equal("10", Label(game, "BattleWin/Missle/count"));
         Assert.Empty(Host.Exceptions);
 
-        Games.Start(save);
-        Assert.Equal(0, Client.m_nPlayerBase.m_ItemCount[0]);
+        Start(save);
+        Assert.Equal(10, Client.m_nPlayerBase.m_ItemCount[0]);
     }
 
     [Fact]
     public void CrashIntoACarDiesAndRestartsWhereItCrashed()
     {
-        GameHost game = Games.Start();
+        GameHost game = Start();
         Track track = Track.For(Client.m_nPlayerBase.m_LevelList[0].m_Road);
         track.Items(1, Laps(80));
         // Car 0 rides its path (Map1_Path4) from its birth point towards the grid, on the player's line.
@@ -276,7 +283,7 @@ public class RaceTests
     [Fact]
     public void SteeringNitrogenBrakeAndTiltChangeTheRide()
     {
-        GameHost game = Games.Start();
+        GameHost game = Start();
         Track track = Track.For(Client.m_nPlayerBase.m_LevelList[0].m_Road);
         track.Items(1, Laps(140).Concat(new (int, float)[] { (2, 10) }).ToArray());
         StartRace(game);
@@ -333,8 +340,8 @@ public class RaceTests
     [Fact]
     public void PauseStopsTheRaceUntilContinueAndExitCostsStamina()
     {
-        string save = Games.NewSave();
-        GameHost game = Games.Start(save);
+        string save = NewSave();
+        GameHost game = Start(save);
         Track track = Track.For(Client.m_nPlayerBase.m_LevelList[0].m_Road);
         track.Items(1, Laps(60));
         StartRace(game);
@@ -359,7 +366,7 @@ public class RaceTests
         Assert.Equal(Client.m_nPlayerBase.m_MaxPhysicl - Comm.nStartGameNeedPhysical, Client.m_nPlayerBase.m_PhysiclCount);
         Assert.Empty(Host.Exceptions);
 
-        Games.Start(save);
+        Start(save);
         Assert.Equal(Client.m_nPlayerBase.m_MaxPhysicl - Comm.nStartGameNeedPhysical, Client.m_nPlayerBase.m_PhysiclCount);
         Assert.Equal(0, Client.m_nPlayerBase.m_LevelList[0].m_BestTime);
     }

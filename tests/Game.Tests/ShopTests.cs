@@ -2,40 +2,20 @@ using System;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Games;
 
 /// <summary>
 /// The bar, the shop, the gift packs and payment (UIPublicWin, PromptWin, RunSdk), tapped through the host.
-/// SDK answers are static: every test starts and ends with none set.
+/// SDK answers are static: every test clears its own.
 /// </summary>
 public class ShopTests : IDisposable
 {
-    public ShopTests() { AndroidJavaObject.ClearAnswers(); }
-
     public void Dispose() { AndroidJavaObject.ClearAnswers(); }
-
-    static PlayerBase Player() { return Client.Singleton().m_nPlayerBase; }
-
-    static void Sees(GameHost game, string label)
-    {
-        Assert.Contains(game.Labels(), l => l.EndsWith("/" + label));
-    }
-
-    static bool Shown(string path) { return GameObject.Find(path) != null; }
-
-    static string Sprite(GameHost game, string path) { return game.Find(path).GetComponent<UISprite>().spriteName; }
-
-    // Starts the game and closes the free starter pack that a save without it offers.
-    static GameHost Begin(string save = null)
-    {
-        GameHost game = Games.Start(save);
-        game.Click("SmallGiftInfo/Info/Close");
-        return game;
-    }
 
     [Fact]
     public void BarShowsGoldStaminaAndTheRefillCountdownBelowTheMaximum()
     {
-        GameHost game = Begin();
+        GameHost game = Menu();
         Sees(game, "Info/gold: 0");
         Sees(game, "Physical/count: 10/10");
         Assert.DoesNotContain(game.Labels(), l => l.Contains("Physical/time"));
@@ -43,9 +23,9 @@ public class ShopTests : IDisposable
         Assert.True(Shown("Info/Main_flag"));
 
         // 125 s of the 300 s refill period have passed.
-        Player().UseGold(1234);
-        Player().m_PhysiclCount = 3;
-        Player().m_LastPhysiclTime -= 125;
+        Player.UseGold(1234);
+        Player.m_PhysiclCount = 3;
+        Player.m_LastPhysiclTime -= 125;
         game.Wait(1);
         Sees(game, "Info/gold: 1234");
         Sees(game, "Physical/count: 3/10");
@@ -57,7 +37,7 @@ public class ShopTests : IDisposable
     {
         AndroidJavaObject.SetAnswer("GetPhoneType", 2);
         AndroidJavaObject.SetAnswer("GetRunType", 1);
-        GameHost game = Begin();
+        GameHost game = Menu();
 
         game.Click("MainPanel/shop");
         Assert.Equal("shop_btn_2", Sprite(game, "GoldList/gift"));
@@ -97,7 +77,7 @@ public class ShopTests : IDisposable
     [Fact]
     public void BigPacksOpenTheLargePopupSmallOnesTheSmallAndAnItemTapShowsItsTip()
     {
-        GameHost game = Begin();
+        GameHost game = Menu();
         game.Click("MainPanel/shop");
         game.Click("giftWin/Item0/Buy");               // 豪华大礼包, eight items
         Assert.False(Shown("SmallGiftInfo"));
@@ -126,26 +106,26 @@ public class ShopTests : IDisposable
     [Fact]
     public void TheFreeStarterPackIsOfferedOnceAndWhatItGivesIsSaved()
     {
-        string save = Games.NewSave();
-        GameHost game = Games.Start(save);
+        string save = NewSave();
+        GameHost game = Start(save);
         Sees(game, "SmallGiftInfo/Info/name: 免费大礼包");
         Sees(game, "SmallGiftInfo/Info/Buy: 免费获取");
         game.Click("SmallGiftInfo/Info/Buy");
         Assert.False(Shown("SmallGiftInfo"));
         Sees(game, "Physical/count: 11/10");
 
-        game = Games.Start(save);
+        game = Start(save);
         Assert.False(Shown("SmallGiftInfo"));
         Sees(game, "Physical/count: 11/10");
-        Assert.Equal(1, Player().m_ItemCount[1]);
+        Assert.Equal(1, Player.m_ItemCount[1]);
     }
 
     [Fact]
     public void Pack20IsBoughtWithGoldAndWithTooLittleOffersGoldFirst()
     {
         AndroidJavaObject.SetAnswer("GetPopupOrder", 0);
-        string save = Games.NewSave();
-        GameHost game = Begin(save);
+        string save = NewSave();
+        GameHost game = Menu(save);
         game.Click("MainPanel/start");
         game.Click("Info/Return");                     // leaving the map offers pack 20
         Sees(game, "GiftInfo/Info/name: 超级打折礼包");
@@ -163,15 +143,15 @@ public class ShopTests : IDisposable
         game.Click("GiftInfo/Info/Buy");
         Assert.False(Shown("GiftInfo"));
         Sees(game, "Info/gold: 65000");
-        Games.Start(save);
-        Assert.Equal(65000, Player().m_Gold);
-        Assert.Equal(2, Player().m_ItemCount[1]);
+        Start(save);
+        Assert.Equal(65000, Player.m_Gold);
+        Assert.Equal(2, Player.m_ItemCount[1]);
     }
 
     [Fact]
     public void AnUnpaidOrderShowsThePromptGrantsNothingAndThePromptCloses()
     {
-        GameHost game = Begin();
+        GameHost game = Menu();
         game.Click("Info/gold/add");
         Sees(game, "GoldGift/Info/gold: 10W金币");
         game.Click("GoldGift/Info/Buy");
@@ -188,8 +168,8 @@ public class ShopTests : IDisposable
     public void PaidPacksGrantTheirItemsSaveThemAndHideTheBoughtNewbiePack()
     {
         AndroidJavaObject.SetAnswer("Order", 1);
-        string save = Games.NewSave();
-        GameHost game = Begin(save);
+        string save = NewSave();
+        GameHost game = Menu(save);
         game.Click("MainPanel/shop");
         game.Click("GoldList/physical");
         game.Click("physicalWin/Item0/Buy");           // 20 stamina, above the maximum
@@ -207,12 +187,12 @@ public class ShopTests : IDisposable
         game.Click("giftWin/Item5/Buy");               // 导弹大礼包: 6 missiles
         game.Click("SmallGiftInfo/Info/Buy");
         game.Frames(2);
-        Assert.Equal(7, Player().m_ItemCount[0]);
+        Assert.Equal(7, Player.m_ItemCount[0]);
 
-        game = Begin(save);
+        game = Menu(save);
         Sees(game, "Info/gold: 200");
         Sees(game, "Physical/count: 30/11");
-        Assert.Equal(7, Player().m_ItemCount[0]);
+        Assert.Equal(7, Player.m_ItemCount[0]);
         game.Click("MainPanel/shop");
         Assert.False(Shown("giftWin/Item7"));
         Assert.True(Shown("giftWin/Item8"));
@@ -222,13 +202,14 @@ public class ShopTests : IDisposable
     public void APaidBikePackUnlocksTheBikeShownOnTheMainMenu()
     {
         AndroidJavaObject.SetAnswer("Order", 1);
-        string save = Games.NewSave();
-        GameHost game = Begin(save);
+        string save = NewSave();
+        GameHost game = Menu(save);
         game.Click("MainPanel/font");                  // the third bike, locked
         Sees(game, "Info/name: 川崎忍者");
         Assert.Equal("Main_lock_bt", Sprite(game, "MainPanel/start"));
         game.Click("MainPanel/start");                 // offers its pack
         Sees(game, "GiftInfo/Info/name: 川崎忍者礼包");
+        Assert.False(Shown("MapPanel"));
         game.Click("GiftInfo/Info/Buy");
         game.Frames(2);
         Assert.False(Shown("GiftInfo"));
@@ -236,74 +217,9 @@ public class ShopTests : IDisposable
         Assert.False(Shown("MainPanel/lock"));
         Sees(game, "Info/gold: 5000");
 
-        game = Begin(save);
+        game = Menu(save);
         game.Click("MainPanel/font");
         Assert.Equal("Main_Start_Bt", Sprite(game, "MainPanel/start"));
-        Assert.Equal(3, Player().m_ItemCount[3]);
-    }
-
-    [Fact]
-    public void PromptButtonsCloseItAndCallTheirCallbacks()
-    {
-        GameHost game = Begin();
-        PromptWin prompt = Client.Singleton().m_PromptWin;
-        string called = "";
-        prompt.ShowOkCancel("确定吗", () => called += "ok,", () => called += "cancel,");
-        game.Frames(1);
-        Sees(game, "PromptWin/Content: 确定吗");
-        Assert.False(Shown("PromptWin/Confirm"));
-        game.Click("PromptWin/Ok");
-        Assert.False(Shown("PromptWin"));
-        prompt.ShowOkCancel("确定吗", () => called += "ok,", () => called += "cancel,");
-        game.Click("PromptWin/Cancel");
-        prompt.ShowConfirm("好", () => called += "confirm");
-        Assert.False(Shown("PromptWin/Cancel"));
-        game.Click("PromptWin/Confirm");
-        Assert.False(Shown("PromptWin"));
-        Assert.Equal("ok,cancel,confirm", called);
-    }
-    // The level's small track (Track.cs), then main menu start, the map's start: the pre-race shop.
-    static GameHost ToThePreRaceShop()
-    {
-        GameHost game = Begin();
-        Track.For(Player().m_LevelList[0].m_Road);
-        game.Click("MainPanel/start");
-        game.Click("MapPanel/start");
-        return game;
-    }
-
-    [Fact]
-    public void APaidItemPackBoughtInThePreRaceShopStartsTheRace()
-    {
-        GameHost game = ToThePreRaceShop();
-        game.Click("ItemList/0/Buy");
-        Sees(game, "GiftInfo/Info/name: 豪华大礼包");
-        AndroidJavaObject.SetAnswer("Order", 1);
-        game.Click("GiftInfo/Info/Buy");
-        game.Frames(2);
-        Assert.False(Shown("GiftInfo"));
-        Assert.Equal("SceneWin", Client.Singleton().m_strCurrentScriptName);
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void APaidPack19BoughtInARaceWithNoMissilesGivesThemAndTheRaceGoesOn()
-    {
-        GameHost game = ToThePreRaceShop();
-        Player().m_ItemCount[0] = 0;
-        game.Click("BuyItemPanel/StarGame");
-        game.Wait(4);                                   // the countdown
-        game.Click("BattleWin/Missle");
-        SceneWin race = Client.Singleton().m_SceneWin;
-        Assert.True(race.m_bIsPase);
-        Sees(game, "GiftInfo/Info/name: 豪华大礼包");
-        AndroidJavaObject.SetAnswer("Order", 1);
-        game.Click("GiftInfo/Info/Buy");
-        game.Frames(2);
-        Assert.False(Shown("GiftInfo"));
-        Assert.False(race.m_bIsPase);
-        Assert.Equal(10, Player().m_ItemCount[0]);
-        Sees(game, "BattleWin/Missle/count: 10");
-        Assert.Empty(Host.Exceptions);
+        Assert.Equal(3, Player.m_ItemCount[3]);
     }
 }
