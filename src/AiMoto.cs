@@ -265,11 +265,16 @@ public class AiMoto
             }
             else if (m_fMoveTargetSpeed > m_fCruiseSpeed)
             {
-                // Decelerating to cruise never touches zg, since only flag 1 holds a slot.
+                // A boost usually starts above cruise, so easing down to cruise ends it too and
+                // gives its zg slot back.
                 m_fMoveTargetSpeed -= m_MotoTemplate.m_nSpeed * 2f * delta;
                 if (m_fMoveTargetSpeed < m_fCruiseSpeed)
                 {
                     m_fMoveTargetSpeed = m_fCruiseSpeed;
+                    if (m_nSpeedFlag == 1)
+                    {
+                        m_Scene.m_AiBoostCount--;
+                    }
                     m_nSpeedFlag = 0;
                 }
             }
@@ -552,7 +557,7 @@ public class AiMoto
 
     public float PointToLineDistance(Vector3 triPoint, Vector3 sidePoint1, Vector3 sidePoint2)
     {
-        Vector3 projectDir = Vector3.Project(sidePoint1, sidePoint2);
+        Vector3 projectDir = sidePoint1 + Vector3.Project(triPoint - sidePoint1, sidePoint2 - sidePoint1);
         float distance = (triPoint - projectDir).magnitude;
         Debug.DrawLine(triPoint, projectDir, Color.yellow);
         Debug.DrawLine(sidePoint1, projectDir, Color.white);

@@ -145,8 +145,9 @@ public class Car
             // The birth point overrides the start index chosen from the move direction. A short
             // birth entry or a bad index is logged, and the car keeps its earlier index and the
             // prefab's position.
-            m_nTowardIndex = (int)birthPos[0];
-            m_nPrefab.transform.position = m_vListPathWayPoint[m_nTowardIndex];
+            int nBirthIndex = (int)birthPos[0];
+            m_nPrefab.transform.position = m_vListPathWayPoint[nBirthIndex];
+            m_nTowardIndex = nBirthIndex;
             m_nPrefab.transform.localEulerAngles = new Vector3(0f, birthPos[1], 0f);
         }
         catch (System.IndexOutOfRangeException)

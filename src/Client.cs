@@ -283,11 +283,6 @@ public class Client : MonoBehaviour
         Application.targetFrameRate   = 30;
 
         m_SceneRoot = GameObject.Find("Scene Root");
-
-        // Screen pixels are converted to NGUI units with m_nRatio. m_nTop sits 22% of the screen
-        // height below the top edge.
-        m_nLeft  = -Screen.width * 0.5f * m_nRatio;
-        m_nTop   = (Screen.height * 0.5f - Screen.height * 0.22f) * m_nRatio;
     }
     void __Init()
     {
@@ -301,6 +296,10 @@ public class Client : MonoBehaviour
         // NGUI units per screen pixel. For example, an activeHeight of 640 on a 1280-pixel screen
         // gives 0.5.
         m_nRatio          = ((float)uIRoot.activeHeight / (float)Screen.height);
+        // Screen pixels are converted to NGUI units with m_nRatio. m_nTop sits 22% of the screen
+        // height below the top edge.
+        m_nLeft  = -Screen.width * 0.5f * m_nRatio;
+        m_nTop   = (Screen.height * 0.5f - Screen.height * 0.22f) * m_nRatio;
 
         m_UiAnchor        = GameObject.Find("Anchor");                                  //ngui里面的窗口节点     
         m_UiCamera        = GameObject.Find("Camera").GetComponent<Camera>();           //UI摄像机  游戏主摄像机的一个子对象

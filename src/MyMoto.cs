@@ -587,12 +587,10 @@ public class MyMoto
             SoundManger.playOneShot(Comm.Game_Sound_Add_Speed, 1.0f);
             m_bSpeedArea = true;
             m_fTimeInSpeedArea = 0.0f;
-            // The zone adds 2 just for this Speed call, then index 0 is cleared at once. The
-            // raised target stays in m_fRunDistance until UpdateAddSpeedArea calls Speed(0) after
-            // 1 s. Another boost recalculating speed within that second drops the zone bonus.
+            // The zone adds 2 for 1 s: UpdateAddSpeedArea clears index 0 and calls Speed(0)
+            // then, so another boost recalculating speed within that second keeps the zone bonus.
             m_fAddSpeed[0] = 2.0f;
             Speed(1);
-            m_fAddSpeed[0] = 0.0f;
             // Each zone entry is counted once, because re-entry is blocked while m_bSpeedArea is
             // set.
             m_SceneWin.m_Scene.m_Counters[nArea]++;

@@ -465,7 +465,7 @@ public class RoadTemplateManager {
 		// 任务描述
 		template.abz = new string[] {"任务1：收集100个金币", "任务2：使用3次啤酒瓶", "任务3：低于3次死亡" };
 		// 任务
-		template.aca = new int[][] {	new int[] { 18 , 2 , 0},
+		template.aca = new int[][] {	new int[] { 1 , 100 , 0},
 										new int[] { 18 , 3 , 0},
 										new int[] { 0 , 3 , 2},
 									};
@@ -564,7 +564,7 @@ public class RoadTemplateManager {
 		// 任务描述
 		template.abz = new string[] {"任务1：收集150个金币", "任务2：跳台飞跃3次", "任务3：低于5次死亡" };
 		// 任务
-		template.aca = new int[][] {	new int[] { 1 , 100 , 0},
+		template.aca = new int[][] {	new int[] { 1 , 150 , 0},
 										new int[] { 6 , 3 , 0},
 										new int[] { 0 , 5 , 2},
 									};

@@ -98,6 +98,9 @@ public class SoundManger  {
     //设置音乐开关
     public static void setMusicEnabled(bool value)
     {
+        // The first background lookup reads the saved flags, so it is done before the new flag
+        // is set.
+        GetBgSource();
         // No change means no stop or resume and no save.
         if (_isOpenMusic == value)
         {

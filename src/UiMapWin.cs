@@ -332,9 +332,9 @@ public class UiMapWin : MonoBehaviour {
 				
 				
 				
-				// Clears every visible slot's frame; ShowChange below then highlights only the
-				// first slot.
-				tNowMapItems[i].GetComponent<UISprite>().spriteName = string.Empty;
+				// Gives every visible slot the normal frame; ShowChange below then highlights only
+				// the first slot.
+				tNowMapItems[i].GetComponent<UISprite>().spriteName = "map_frame_2";
 			}
 			else 	//为空。
 			{

@@ -29,7 +29,8 @@ public partial class iTween : MonoBehaviour {
 	IEnumerator DelayedStart() {
 		if (delay > 0){
 			yield return StartCoroutine("TweenDelay");
+		}else{
+			BeginTween();
 		}
-		BeginTween();
 	}
 }

@@ -747,6 +747,12 @@ namespace ItemState
 						}
 					}catch(System.NullReferenceException ){//# 投掷物命中对象失效
 						Debug.LogError("扔武器，目标对象为空");
+						// With no target left the throw ends as after a hit, without the hit: the
+						// effect is hidden, the rider can pick up again and tick 3 removes the item.
+						pEffect.gameObject.SetActive(false);
+						m_pOwner.m_pScene.m_Player.m_AiEnemy = null;
+						m_pOwner.m_pScene.m_Player.ChangeToSecondIdle();
+						m_nTick = 3;
 					}
 				}
 			}else if(m_nTick == 2){

@@ -85,7 +85,7 @@ public class MapAndShopTests : IDisposable
         Assert.False(Shown("Map1/2/trophy"));
 
         Assert.Equal("map_change_frame", Sprite(game, "Map1/0"));
-        Assert.Equal("", Sprite(game, "Map1/1"));
+        Assert.Equal("map_frame_2", Sprite(game, "Map1/1"));
 
         Assert.Equal("荒漠狂飙", Text(game, "levelInfo/name"));
         Assert.Equal("经典竞速", Text(game, "levelInfo/type"));
@@ -247,6 +247,7 @@ public class MapAndShopTests : IDisposable
         game.Frames(2);
         Assert.False(Shown("GiftInfo"));
         Assert.Equal("SceneWin", Client.Singleton().m_strCurrentScriptName);
+        Assert.Equal(0, Client.Singleton().m_PublicWin.m_nGiftType);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -142,6 +142,12 @@ public class RaceTests : IDisposable
         Assert.Equal("排名: 1/8", Label(game, "BattleWin/ranking"));
         Assert.All(Scene.m_AiMotos, ai => Assert.True(ai.m_nRank > 1));
 
+        // The bikes behind are given boosts, at most three at once: each ended boost gives its slot back.
+        WaitUntil(game, () =>
+        {
+            Assert.Equal(Scene.m_AiMotos.Count(ai => ai.m_nSpeedFlag == 1), Scene.m_AiBoostCount);
+            return Scene.m_State == SceneState.STATUS.END;
+        }, 10);
         WaitForEnd(game);
         Assert.Equal("排名: 第 1 名", Label(game, "ResultPanel/Frame/Rank"));
         Assert.All(new[] { "0", "1", "2" }, star => Assert.Equal("battle_star_1", Sprite(game, "Frame/Rank/" + star)));
@@ -257,6 +263,8 @@ public class RaceTests : IDisposable
         track.Items(1, Laps(80));
         // Car 0 rides its path (Map1_Path4) from its birth point towards the grid, on the player's line.
         track.Path("Map1_Path4", track.Line(0, 120, 0, 10));
+        // Car 1's path is shorter than its birth index (150): it starts on the path's end and rides.
+        track.Path("Map1_Path5", track.Line(-25, 0, 20, 10));
         StartRace(game);
         Car car = Scene.m_Cars[0];
         Vector3 carAt = car.m_nPrefab.transform.position;
@@ -277,6 +285,35 @@ public class RaceTests : IDisposable
         game.Wait(1);
         Assert.True(Scene.m_Player.m_pMyMotoGameObject.transform.position.z > crash.z + 1);
         Assert.Equal(1, Scene.m_Player.m_nDeathCount);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void AWeaponPickedUpIsThrownAtTheBikeAheadAndAThrowThatLosesItsTargetEnds()
+    {
+        GameHost game = Start();
+        Track track = Track.For(Client.m_nPlayerBase.m_LevelList[0].m_Road);
+        track.Items(1, Laps(140).Concat(new (int, float)[] { (19, 15), (19, 25) }).ToArray());
+        // AI bikes 2 and 5 ride the player's line, ahead of the player.
+        track.Path("Map1_Path3", track.Line(0, 5, 300, 20, 0.3f));
+        StartRace(game);
+        WaitForRace(game);
+        Item[] bats = Scene.m_Items.Where(item => item.m_Template.ID == 19).ToArray();
+
+        // Picked up on the way, a bat is thrown at the bike ahead; a throw whose target is gone ends at once.
+        WaitUntil(game, () => bats[0].m_Status == ItemState.STATUS.THROW_WEAPONS, 4);
+        Assert.NotNull(Scene.m_Player.m_AiEnemy);
+        Scene.m_Player.m_AiEnemy = null;
+        game.Frames(3);
+        Assert.Equal(ItemState.STATUS.DEATH, bats[0].m_Status);
+        Assert.False(Client.m_SceneWin.m_AttackEffect.activeSelf);
+
+        // The next bat flies at the bike ahead and knocks it down.
+        WaitUntil(game, () => bats[1].m_Status == ItemState.STATUS.THROW_WEAPONS, 4);
+        AiMoto target = Scene.m_Player.m_AiEnemy;
+        WaitUntil(game, () => bats[1].m_Status == ItemState.STATUS.DEATH, 2);
+        Assert.Equal(AiMotoState.STATUS.HIT, target.m_CurStatus);
+        Assert.Null(Scene.m_Player.m_AiEnemy);
         Assert.Empty(Host.Exceptions);
     }
 
