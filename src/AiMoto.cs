@@ -339,7 +339,7 @@ public class AiMoto
             {
                 // Flag 2 restores the per-bike cruise from the road data and does not change the
                 // flag, so it can be applied again at once.
-                m_fCruiseSpeed = m_Scene.m_Road.ࡎ[mId];
+                m_fCruiseSpeed = m_Scene.m_Road.m_fAiSpeed[mId];
             }
         }
     }
@@ -350,10 +350,10 @@ public class AiMoto
     /// <returns></returns>
     public bool Load()
     {
-        // Everything per bike is indexed by mId in the road data, so mId must be in range for ࡉ,
-        // ace and ࡎ.
+        // Everything per bike is indexed by mId in the road data, so mId must be in range for m_nAiMotoIDs,
+        // m_fAiStart and m_fAiSpeed.
         RoadTemplate roadData = m_Scene.m_Road;
-        int motoID = roadData.ࡉ[mId];
+        int motoID = roadData.m_nAiMotoIDs[mId];
         m_MotoTemplate = m_Client.m_MotoTemplateManager.GetTemplate(motoID);
         GameObject motoPrefab = Resources.Load("Perfabs/" + m_MotoTemplate.m_szLogo) as GameObject;
         try
@@ -368,7 +368,7 @@ public class AiMoto
         }
         m_SkatingboardObj.name = mId.ToString();
         m_SkatingboardObj.transform.parent = m_Client.m_MapObj.transform;
-        float[] bornData = roadData.ace[mId];
+        float[] bornData = roadData.m_fAiStart[mId];
         try
         {
             // Spawn entries hold x, z, yaw and initial race length; spawn height is always 0.75.
@@ -386,7 +386,7 @@ public class AiMoto
         try
         {
             // A missing speed entry falls back to a random cruise of 25 to 35.
-            m_fCruiseSpeed = roadData.ࡎ[mId];
+            m_fCruiseSpeed = roadData.m_fAiSpeed[mId];
         }
         catch (System.IndexOutOfRangeException)
         {
@@ -403,7 +403,7 @@ public class AiMoto
         // Bikes share three waypoint paths picked by mId mod 3, so bikes 0, 3 and 6 follow the
         // same line.
         m_pointList = m_SceneWin.m_Scene.m_ObstaclePaths[mId % 3];
-        m_nPointType = roadData.abu;
+        m_nPointType = roadData.m_nMoveDir;
 
         // Path direction 1 starts at waypoint 1 and -1 starts at the last one; any other value
         // leaves the index at 0 and Forward never advances it.

@@ -112,14 +112,14 @@ public class Car
     public bool Create()
     {
         RoadTemplate tmp = m_Scene.m_Road;
-        int id = tmp.acf[m_nID];
+        int id = tmp.m_nCarIDs[m_nID];
         //获取车子的系统内的对象
         m_nItemTemplate = m_nClient.m_ItemManager.GetTemplateAt(id);
 
         // Lanes share three path sets, numbered 3 to 5. Lanes 0, 3 and 6, for example, all use set
         // 3.
         m_vListPathWayPoint = m_nSceneWin.m_Scene.m_ObstaclePaths[m_nID % 3 + 3];
-        m_nMoveDir = tmp.abu;
+        m_nMoveDir = tmp.m_nMoveDir;
         
         if (m_nMoveDir == 1)
         {
@@ -139,7 +139,7 @@ public class Car
         m_fSpeedFactorh = m_fSpeed;
         
         //创建位置
-        float[] birthPos = tmp.ࡻ[m_nID];
+        float[] birthPos = tmp.m_fCarStart[m_nID];
         try
         {
             // The birth point overrides the start index chosen from the move direction. A short
@@ -158,7 +158,7 @@ public class Car
         //创建速度
         try
         {
-            m_fSpeed = tmp.ࡐ[m_nID];
+            m_fSpeed = tmp.m_fCarSpeed[m_nID];
         }
         catch (System.IndexOutOfRangeException)
         {

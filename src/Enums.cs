@@ -34,7 +34,7 @@ public class GameConst
 }
 
 /// <summary>
-/// The third value of a task row (RoadTemplate.aca), as SceneState.End checks it.
+/// The third value of a task row (RoadTemplate.m_nTasks), as SceneState.End checks it.
 /// </summary>
 public class ObejctCond
 {
@@ -47,7 +47,7 @@ public class ObejctCond
 }
 
 /// <summary>
-/// Reward kinds (RoadTemplate.acb), numbered as the gift pack kinds: items 1-6, gold 7, stamina 8.
+/// Reward kinds (RoadTemplate.m_nRewards), numbered as the gift pack kinds: items 1-6, gold 7, stamina 8.
 /// </summary>
 public class Rank
 {

@@ -245,9 +245,9 @@ public class MyMoto
         RoadTemplate roadInfo = m_pClient.m_SceneWin.m_Scene.m_Road;
         // The start position uses startPos 0 and 1 as x and z and startPos 2 as the y rotation.
         // Height starts at 1 until the first ground probe.
-        m_pMyMotoGameObject.transform.position = new Vector3(roadInfo.ࡡ[0], 1, roadInfo.ࡡ[1]);
+        m_pMyMotoGameObject.transform.position = new Vector3(roadInfo.m_fPlayerStart[0], 1, roadInfo.m_fPlayerStart[1]);
         m_MotoBodyTransform.transform.position = new Vector3(m_pMyMotoGameObject.transform.position.x + m_PropPostion.x, 1 + m_PropPostion.y, m_pMyMotoGameObject.transform.position.z + m_PropPostion.z);
-        m_pMyMotoGameObject.transform.localEulerAngles = new Vector3(0.0f, roadInfo.ࡡ[2], 0.0f);
+        m_pMyMotoGameObject.transform.localEulerAngles = new Vector3(0.0f, roadInfo.m_fPlayerStart[2], 0.0f);
         m_pMyMotoGameObject.transform.Find("Shadow").localPosition = new Vector3(0, -0.45f, m_PropPostion.z);
 
         UnityEngine.GameObject tpl0 = UnityEngine.Resources.Load("effect/Sparks") as UnityEngine.GameObject;
@@ -1019,7 +1019,7 @@ public class MyMoto
             m_bICollideWithTheProps = false;
             // Leaving the destination of the last scene ends the race. Otherwise the scene index
             // advances and the lap label is refreshed.
-            if (m_nSceneIndex == m_SceneWin.m_Scene.m_Road.acc)
+            if (m_nSceneIndex == m_SceneWin.m_Scene.m_Road.m_nLaps)
             {
                 m_SceneWin.m_Scene.GetPlayerRank();
                 m_SceneWin.m_Scene.SetEndState();

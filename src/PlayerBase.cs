@@ -73,7 +73,7 @@ public class PlayerBase
             for (int i = 0; i < rtm.m_TemplateList.Count; i++)
             {
                 li = new LevelItem();
-                li.m_TemplateID = ((RoadTemplate)rtm.m_TemplateList[i]).abs;
+                li.m_TemplateID = ((RoadTemplate)rtm.m_TemplateList[i]).m_nRoadID;
                 li.m_Lock = (int)E_LockState.Lock;
                 li.m_BestTime = 0;
                 li.m_Star = 0;
@@ -459,7 +459,7 @@ public class LevelItem
             // The template is loaded lazily, in case InitTemplate was not called after Set.
             InitTemplate();
         }
-        return m_Road.abs;
+        return m_Road.m_nRoadID;
     }
     public int GetPrice()
     {

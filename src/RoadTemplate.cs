@@ -4,27 +4,27 @@
 /// </summary>
 public class RoadTemplate
 {
-    public int abs;
-    public string abt;
-    public int abu;
-    public string abv;
-    public float[] ࡡ;
-    public int[][] abw;
+    public int m_nRoadID;
+    public string m_szName;
+    public int m_nMoveDir;
+    public string m_szIcon;
+    public float[] m_fPlayerStart;
+    public int[][] m_nPathItems;
     public float[][] abx;
-    public int ࢡ;
-    public int[] ࠌ;
-    public int aby;
-    public string[] abz;
-    public int[][] aca;
-    public int[][] acb;
-    public int acc;
+    public int m_nMapType;
+    public int[] m_nRankTimes;
+    public int m_nTaskCount;
+    public string[] m_szTaskTexts;
+    public int[][] m_nTasks;
+    public int[][] m_nRewards;
+    public int m_nLaps;
     public int acd;
-    public int[] ࡉ;
-    public float[][] ace;
-    public float[] ࡎ;
-    public int[] acf;
-    public float[][] ࡻ;
-    public float[] ࡐ;
-    public int acg;
-    public int ࣄ;
+    public int[] m_nAiMotoIDs;
+    public float[][] m_fAiStart;
+    public float[] m_fAiSpeed;
+    public int[] m_nCarIDs;
+    public float[][] m_fCarStart;
+    public float[] m_fCarSpeed;
+    public int m_nMapID;
+    public int m_nBgMode;
 }

@@ -16,11 +16,11 @@ public class RoadTemplateManager {
 	public RoadTemplate FindTemplate( int id )
 	{
 		// Fast path: a template is expected at index id-1. Ids 0 or below, or above Count, return
-		// null without scanning, even if some template carries that abs.
+		// null without scanning, even if some template carries that m_nRoadID.
 		if( id>0 && id-1<m_TemplateList.Count )
 		{
 			RoadTemplate template = (RoadTemplate)m_TemplateList[id-1];
-			if( template.abs == id )
+			if( template.m_nRoadID == id )
 			{
 				return template;
 			}
@@ -31,7 +31,7 @@ public class RoadTemplateManager {
 				for( int i=0 ; i<m_TemplateList.Count ; i++ )
 				{
 					template = (RoadTemplate)m_TemplateList[i];
-					if( template.abs == id )
+					if( template.m_nRoadID == id )
 					{
 						return template;
 					}
@@ -52,15 +52,15 @@ public class RoadTemplateManager {
 		
 		// 1
 		template = new RoadTemplate();
-		// abs is the value FindTemplate matches, so it must equal this template's position plus 1.
-		template.abs = 1;
-		template.abt = "荒漠狂飙";
-		template.abu = 1;
-		template.abv = "map_index_1";
-		template.ࡡ = new float[]{410.40f, 169.00f, 0f };
+		// m_nRoadID is the value FindTemplate matches, so it must equal this template's position plus 1.
+		template.m_nRoadID = 1;
+		template.m_szName = "荒漠狂飙";
+		template.m_nMoveDir = 1;
+		template.m_szIcon = "map_index_1";
+		template.m_fPlayerStart = new float[]{410.40f, 169.00f, 0f };
 		// Every row is a run of triples whose third value is -1. Keep that layout when editing
 		// rows.
-		template.abw = new int[][]{							
+		template.m_nPathItems = new int[][]{							
 									new int[] {7, 1, -1, 1, 10, -1, 18, 3, -1, 2, 3, -1, 19, 3, -1},
 									new int[] {3, 1, -1, 7, 2, -1, 1, 30, -1},
 									new int[] {19, 1, -1, 2, 3, -1, 1, 10, -1, 18, 3, -1, 3, 1, -1, 6, 1, -1},
@@ -73,23 +73,23 @@ public class RoadTemplateManager {
 										
 									};
 		
-		template.ࢡ = 1;
+		template.m_nMapType = 1;
 		// 刷分
-		template.ࠌ = new int[] {120, 130, 150};
+		template.m_nRankTimes = new int[] {120, 130, 150};
 		// 完成任务数
-		template.aby = 1;
+		template.m_nTaskCount = 1;
 		// 任务描述
-		template.abz = new string[] {};
+		template.m_szTaskTexts = new string[] {};
 		// 任务
-		template.aca = new int[][] {};
+		template.m_nTasks = new int[][] {};
 		// 奖励
-		template.acb = new int[][] {};
+		template.m_nRewards = new int[][] {};
 		// 赤命材料
-		template.acc = 2;
+		template.m_nLaps = 2;
 		// 紫命材料
 		template.acd = 2;
 		// 目标
-		template.ࡉ = new int[] {	4, /*1*/ 
+		template.m_nAiMotoIDs = new int[] {	4, /*1*/ 
 									5, /*2*/
 									6, /*3*/
 									4, /*4*/
@@ -97,7 +97,7 @@ public class RoadTemplateManager {
 									5, /*6*/
 									6, /*7*/	};
 		// 终点
-		template.ace = new float [][] {
+		template.m_fAiStart = new float [][] {
                                               new float [] {405, 175, 0, 0}, 
                                               new float [] {412, 175, 0, 0},
                                               new float [] {415, 175, 0, 0},
@@ -107,17 +107,17 @@ public class RoadTemplateManager {
                                               new float [] {408.5f, 175, 0, 0},
 					};
 		// 最小金币限制
-		template.ࡎ = new float[] { 34.65f, 34.65f, 34.55f, 34.55f, 34.55f, 34.6f, 34.4f };
+		template.m_fAiSpeed = new float[] { 34.65f, 34.65f, 34.55f, 34.55f, 34.55f, 34.6f, 34.4f };
 		
 		// 特殊的Boss效果
-		template.acf = new int[] {
+		template.m_nCarIDs = new int[] {
 										21 , 	// 冰冻
 										22 , 	// 时间
 										23 , 	// 强攻
 									}; 
 								
 		// 相对于每个坡道起始位置的偏移量
-		template.ࡻ = new float[][] {
+		template.m_fCarStart = new float[][] {
 									new float[] { 20 , 0f },// 坡道第一段的偏移量
 									new float[] { 150 , -90f },// 坡道第二段的偏移量
 									new float[] { 208 , 180f }// 坡道第三段的偏移量
@@ -125,24 +125,24 @@ public class RoadTemplateManager {
 									
 								
 		// Boss的半径
-		template.ࡐ = new float[] { 20 , 20 , 20 };
+		template.m_fCarSpeed = new float[] { 20 , 20 , 20 };
 		
 		// 地图
-		template.acg = 1;
+		template.m_nMapID = 1;
 		
 		// 背景模式  1.白天 2.夜晚
-		template.ࣄ = 1;
+		template.m_nBgMode = 1;
 		
 		m_TemplateList.Add( template );
 		
 		// 2
 		template = new RoadTemplate();
-		template.abs = 2;
-		template.abt = "极地甬道";
-		template.abu = 1;
-		template.abv = "map_index_2";
-		template.ࡡ = new float[]{410.40f, 196.00f, 0f };
-		template.abw = new int[][]{							
+		template.m_nRoadID = 2;
+		template.m_szName = "极地甬道";
+		template.m_nMoveDir = 1;
+		template.m_szIcon = "map_index_2";
+		template.m_fPlayerStart = new float[]{410.40f, 196.00f, 0f };
+		template.m_nPathItems = new int[][]{							
 									new int[] {0, 1, -1, 7, 1, -1, 0 , 7 , -1, 0, 12, -1, 18 , 3 , -1, 0, 10, -1},
 									new int[] {3, 1, -1, 6, 2, -1, 1, 30, -1, 0, 2, -1, 20 , 3 , -1},
 									new int[] {7, 1, -1, 0 , 1 , -1 , 6 , 2 , -1 , 1 , 20 , -1 , 1 , 4 , -1 , 0 , 1 , -1 , 0, 1, -1 , 12 , 1 , -1 , 0 , 1 , -1 , 0 , 1 , -1 , 0 , 1 , -1 },
@@ -159,28 +159,28 @@ public class RoadTemplateManager {
 										
 									};
 		
-		template.ࢡ = 1;
+		template.m_nMapType = 1;
 		// 刷分
-		template.ࠌ = new int[] {120, 130, 150};
+		template.m_nRankTimes = new int[] {120, 130, 150};
 		// 完成任务数
-		template.aby = 2;
+		template.m_nTaskCount = 2;
 		// 任务描述
-		template.abz = new string[] {"任务1：收集100个金币", "任务2：低于3次碰箱子" };
+		template.m_szTaskTexts = new string[] {"任务1：收集100个金币", "任务2：低于3次碰箱子" };
 		// 任务
-		template.aca = new int[][] {	new int[] {1, 100 , 0},
+		template.m_nTasks = new int[][] {	new int[] {1, 100 , 0},
 										new int[] {12 , 3 , 1},
 									};
 		// 奖励
-		template.acb = new int[][] {	new int[] {2 , 1},
+		template.m_nRewards = new int[][] {	new int[] {2 , 1},
 										new int[] {3 , 1},
 									};
 		// 赤命材料
-		template.acc = 2;
+		template.m_nLaps = 2;
 		// 紫命材料
 		template.acd = 2;
 		
 		// 目标
-		template.ࡉ = new int[] {	4, /*1*/
+		template.m_nAiMotoIDs = new int[] {	4, /*1*/
 									4, /*2*/
 									5, /*3*/
 									5, /*4*/
@@ -190,7 +190,7 @@ public class RoadTemplateManager {
 								};
 		
 		// 终点
-		template.ace = new float [][] {
+		template.m_fAiStart = new float [][] {
                                               new float [] {405, 202, 0, 0},
                                               new float [] {412, 202, 0, 0},
                                               new float [] {415, 202, 0, 0},
@@ -201,33 +201,33 @@ public class RoadTemplateManager {
 		};
 		
 		// 最小金币限制
-		template.ࡎ = new float[] { 36.2f, 36.8f, 35.9f, 36.1f, 36.6f, 36.7f, 36.3f };
+		template.m_fAiSpeed = new float[] { 36.2f, 36.8f, 35.9f, 36.1f, 36.6f, 36.7f, 36.3f };
 		
 		// 特殊的Boss效果
-		template.acf = new int[] {}; 
+		template.m_nCarIDs = new int[] {}; 
 		
 		// 相对于每个坡道起始位置的偏移量
-		template.ࡻ = new float[][]{ };
+		template.m_fCarStart = new float[][]{ };
 								
 		// Boss的半径
-		template.ࡐ = new float[]{};
+		template.m_fCarSpeed = new float[]{};
 		
 		// 地图
-		template.acg = 2;
+		template.m_nMapID = 2;
 		
 		// 背景模式  1.白天 2.夜晚
-		template.ࣄ = 1;
+		template.m_nBgMode = 1;
 		
 		m_TemplateList.Add( template );
 		
 		// 3
 		template = new RoadTemplate();
-		template.abs = 3;
-		template.abt = "都市极速";
-		template.abu = 1;
-		template.abv = "map_index_3";
-		template.ࡡ = new float[]{252.8f, 120f, 180f };
-		template.abw = new int[][]{	
+		template.m_nRoadID = 3;
+		template.m_szName = "都市极速";
+		template.m_nMoveDir = 1;
+		template.m_szIcon = "map_index_3";
+		template.m_fPlayerStart = new float[]{252.8f, 120f, 180f };
+		template.m_nPathItems = new int[][]{	
 									new int[] {20 , 1 , -1 , 6 , 2 , -1 , 18 , 3 , -1 , 1 , 10 , -1 , 2 , 3 , -1 , 19 , 1 , -1 , 11 , 7 , -1 },
 									new int[] {6 , 2 , -1 , 1 , 30 , -1 },
 									new int[] {13 , 1 , -1 , 19 , 3 , -1 , 13 , 2 , -1 , 2 , 3 , -1 , 18 , 1 , -1 },
@@ -247,30 +247,30 @@ public class RoadTemplateManager {
 										
 									};
 		
-		template.ࢡ = 1;
+		template.m_nMapType = 1;
 		// 刷分
-		template.ࠌ = new int[] {120, 130, 150};
+		template.m_nRankTimes = new int[] {120, 130, 150};
 		// 完成任务数
-		template.aby = 2;
+		template.m_nTaskCount = 2;
 		// 任务描述
-		template.abz = new string[] {"任务1：收集100个金币", "任务2：使用2次棒球棒", "任务3：跳台飞跃3次" };
+		template.m_szTaskTexts = new string[] {"任务1：收集100个金币", "任务2：使用2次棒球棒", "任务3：跳台飞跃3次" };
 		// 任务
-		template.aca = new int[][] {	new int[] {1, 100 , 0},
+		template.m_nTasks = new int[][] {	new int[] {1, 100 , 0},
 										new int[] {19 , 2 , 0},
 										new int[] {6 , 3 , 0},
 									};
 		// 奖励
-		template.acb = new int[][] {	new int[] {2 , 1},
+		template.m_nRewards = new int[][] {	new int[] {2 , 1},
 										new int[] {2 , 1},
 										new int[] {3 , 1},
 									};
 		// 赤命材料
-		template.acc = 2;
+		template.m_nLaps = 2;
 		// 紫命材料
 		template.acd = 2;
 		
 		// 目标
-		template.ࡉ = new int[] {	
+		template.m_nAiMotoIDs = new int[] {	
 									5 , /*1*/ 
 									5 , /*2*/ 
 									4 , /*3*/ 
@@ -281,7 +281,7 @@ public class RoadTemplateManager {
 								};
 		
 		// 终点
-		template.ace = new float [][] {
+		template.m_fAiStart = new float [][] {
                                               
 			                                  new float [] {255 , 118 , 180 , 3},
                                               new float [] {250.60f , 118 , 180 , 3},
@@ -293,34 +293,34 @@ public class RoadTemplateManager {
 		};
 		
 		// 最小金币限制
-		template.ࡎ = new float[] { 38.2f, 38.6f, 39.1f, 39.0f, 38.5f, 38.8f, 38.7f };
+		template.m_fAiSpeed = new float[] { 38.2f, 38.6f, 39.1f, 39.0f, 38.5f, 38.8f, 38.7f };
 		
 		// 特殊的Boss效果
-		template.acf = new int[] {}; 
+		template.m_nCarIDs = new int[] {}; 
 		
 		// 相对于每个坡道起始位置的偏移量
-		template.ࡻ = new float[][]{ };
+		template.m_fCarStart = new float[][]{ };
 								
 		// Boss的半径
-		template.ࡐ = new float[] { };
+		template.m_fCarSpeed = new float[] { };
 		
 		// 地图
-		template.acg = 3;
+		template.m_nMapID = 3;
 		
 		// 背景模式  1.白天 2.夜晚
-		template.ࣄ = 1;
+		template.m_nBgMode = 1;
 		
 		m_TemplateList.Add( template );
 		
 		
 		// 4
 		template = new RoadTemplate();
-		template.abs = 4;
-		template.abt = "再战戈壁";
-		template.abu = -1;
-		template.abv = "map_index_4";
-		template.ࡡ = new float[]{410.40f, 195f, 180f };
-		template.abw = new int[][]{
+		template.m_nRoadID = 4;
+		template.m_szName = "再战戈壁";
+		template.m_nMoveDir = -1;
+		template.m_szIcon = "map_index_4";
+		template.m_fPlayerStart = new float[]{410.40f, 195f, 180f };
+		template.m_nPathItems = new int[][]{
 									new int[] {1 , 10 , -1 , 7 , 1 , -1 , 18 , 3 , -1 } ,
 									new int[] {1 , 30 , -1 , 20 , 3 , -1 , 24 , 1 , -1 , 7 , 1 , -1 } ,
 									new int[] {1 , 30 , -1 , 7 , 2 , -1 , 3 , 1 , -1 } ,
@@ -336,30 +336,30 @@ public class RoadTemplateManager {
 										
 									};
 		
-		template.ࢡ = 1;
+		template.m_nMapType = 1;
 		// 刷分
-		template.ࠌ = new int[] {120, 130, 150};
+		template.m_nRankTimes = new int[] {120, 130, 150};
 		// 完成任务数
-		template.aby = 2;
+		template.m_nTaskCount = 2;
 		// 任务描述
-		template.abz = new string[] {"任务1：收集120个金币", "任务2：收集3个氮气", "任务3：无损伤" };
+		template.m_szTaskTexts = new string[] {"任务1：收集120个金币", "任务2：收集3个氮气", "任务3：无损伤" };
 		// 任务
-		template.aca = new int[][] {	new int[] {1, 120 , 0},
+		template.m_nTasks = new int[][] {	new int[] {1, 120 , 0},
 										new int[] {2 , 3 , 0},
 										new int[] {0 , 0 , 2},
 									};
 		// 奖励
-		template.acb = new int[][] {	new int[] {2 , 1},
+		template.m_nRewards = new int[][] {	new int[] {2 , 1},
 										new int[] {4 , 1},
 										new int[] {5 , 1},
 									};
 		// 赤命材料
-		template.acc = 2;
+		template.m_nLaps = 2;
 		// 紫命材料
 		template.acd = 2;
 		
 		// 目标
-		template.ࡉ = new int[] {	4, /*1*/ 
+		template.m_nAiMotoIDs = new int[] {	4, /*1*/ 
 									5, /*2*/
 									6, /*3*/
 									4, /*4*/
@@ -368,7 +368,7 @@ public class RoadTemplateManager {
 									4, /*7*/	};
 		
 		// 终点
-		template.ace = new float [][] {
+		template.m_fAiStart = new float [][] {
                                               new float [] {405.40f, 189, 180, 0}, 
                                               new float [] {408.80f, 189, 180, 0},
                                               new float [] {415.20f, 189, 180, 0},
@@ -378,10 +378,10 @@ public class RoadTemplateManager {
                                               new float [] {412, 189, 180, 0},
 					};
 		// 最小金币限制
-		template.ࡎ = new float[] { 40.2f, 40.1f, 40.4f, 40.7f, 40.5f, 40.3f, 40.6f  };
+		template.m_fAiSpeed = new float[] { 40.2f, 40.1f, 40.4f, 40.7f, 40.5f, 40.3f, 40.6f  };
 		
 		// 特殊的Boss效果
-		template.acf = new int[] {
+		template.m_nCarIDs = new int[] {
 										21 , 22 , 21 , 
 										21 , 23 , 21 , 
 										22 , 21 , 21 , 
@@ -390,7 +390,7 @@ public class RoadTemplateManager {
 									}; 
 								
 		// 相对于每个坡道起始位置的偏移量
-		template.ࡻ = new float[][] {
+		template.m_fCarStart = new float[][] {
 			 						new float[] { 50 , 180f }, 	// 坡道第一段的偏移量
 			 						new float[] { 25 , 180f }, 	// 坡道第二段的偏移量
 									new float[] { 60 , 180f },	// 坡道第三段的偏移量
@@ -413,7 +413,7 @@ public class RoadTemplateManager {
 									
 								
 		// Boss的半径
-		template.ࡐ = new float[] {
+		template.m_fCarSpeed = new float[] {
 									20 , 20 , 20 , 
 									20 , 20 , 20 , 
 									20 , 20 , 20 , 
@@ -422,22 +422,22 @@ public class RoadTemplateManager {
 								  };
 		
 		// 地图
-		template.acg = 1;
+		template.m_nMapID = 1;
 		
 		// 背景模式  1.白天 2.夜晚
-		template.ࣄ = 2;
+		template.m_nBgMode = 2;
 		
-		// Template 4 is the only one with 14 entries in acf, ࡻ and ࡐ.
+		// Template 4 is the only one with 14 entries in m_nCarIDs, m_fCarStart and m_fCarSpeed.
 		m_TemplateList.Add( template );
 		
 		// 5
 		template = new RoadTemplate();
-		template.abs = 5;
-		template.abt = "冰川魅影";
-		template.abu = -1;
-		template.abv = "map_index_5";
-		template.ࡡ = new float[]{410.40f, 222f, 180f };
-		template.abw = new int[][]{						
+		template.m_nRoadID = 5;
+		template.m_szName = "冰川魅影";
+		template.m_nMoveDir = -1;
+		template.m_szIcon = "map_index_5";
+		template.m_fPlayerStart = new float[]{410.40f, 222f, 180f };
+		template.m_nPathItems = new int[][]{						
 									new int[] {1 , 10 , -1 , 7 , 1 , -1 , 13 , 2 , -1 , 0 , 7 , -1 , 18 , 3 , -1 , 13 , 2 , -1 , 0 , 7 , -1 },
 									new int[] {1 , 10 , -1 , 2 , 3 , -1 , 7 , 1 , -1 , 20 , 3 , -1 , 24 , 1 , -1 , 13 , 4 , -1 },
 									new int[] {1 , 30 , -1 , 7 , 2 , -1 , 3 , 1 , -1 , 11 , 1 , -1 , 13 , 1 , -1 },
@@ -457,30 +457,30 @@ public class RoadTemplateManager {
 										
 									};
 		
-		template.ࢡ = 1;
+		template.m_nMapType = 1;
 		// 刷分
-		template.ࠌ = new int[] {120, 130, 150};
+		template.m_nRankTimes = new int[] {120, 130, 150};
 		// 完成任务数
-		template.aby = 2;
+		template.m_nTaskCount = 2;
 		// 任务描述
-		template.abz = new string[] {"任务1：收集100个金币", "任务2：使用3次啤酒瓶", "任务3：低于3次死亡" };
+		template.m_szTaskTexts = new string[] {"任务1：收集100个金币", "任务2：使用3次啤酒瓶", "任务3：低于3次死亡" };
 		// 任务
-		template.aca = new int[][] {	new int[] { 1 , 100 , 0},
+		template.m_nTasks = new int[][] {	new int[] { 1 , 100 , 0},
 										new int[] { 18 , 3 , 0},
 										new int[] { 0 , 3 , 2},
 									};
 		// 奖励
-		template.acb = new int[][] {	new int[] {2 , 1},
+		template.m_nRewards = new int[][] {	new int[] {2 , 1},
 										new int[] {5 , 1},
 										new int[] {6 , 1},
 									};
 		// 赤命材料
-		template.acc = 2;
+		template.m_nLaps = 2;
 		// 紫命材料
 		template.acd = 2;
 		
 		// 目标
-		template.ࡉ = new int[] {	6 , /*1*/ 
+		template.m_nAiMotoIDs = new int[] {	6 , /*1*/ 
 									5 , /*2*/ 
 									4 , /*3*/ 
 									4 , /*4*/ 
@@ -490,7 +490,7 @@ public class RoadTemplateManager {
 								};
 		
 		// 终点
-		template.ace = new float [][] {
+		template.m_fAiStart = new float [][] {
                                               new float [] {405.40f, 216f, 180 , 0}, 
                                               new float [] {408.80f, 216f, 180 , 0},
                                               new float [] {415.20f, 216f, 180 , 0},
@@ -500,22 +500,22 @@ public class RoadTemplateManager {
                                               new float [] {412, 222, 180 , 0},
 					};
 		// 最小金币限制
-		template.ࡎ = new float[] { 39.5f, 39.0f, 39.0f, 39.5f, 39.5f, 39.0f, 39.0f   };
+		template.m_fAiSpeed = new float[] { 39.5f, 39.0f, 39.0f, 39.5f, 39.5f, 39.0f, 39.0f   };
 		
 		// 特殊的Boss效果
-		template.acf = new int[] {}; 
+		template.m_nCarIDs = new int[] {}; 
 		
 		// 相对于每个坡道起始位置的偏移量
-		template.ࡻ = new float[][]{};
+		template.m_fCarStart = new float[][]{};
 								
 		// Boss的半径
-		template.ࡐ = new float[]{};
+		template.m_fCarSpeed = new float[]{};
 		
 		// 地图
-		template.acg = 2;
+		template.m_nMapID = 2;
 		
 		// 背景模式  1.白天 2.夜晚
-		template.ࣄ = 2;
+		template.m_nBgMode = 2;
 		
 		m_TemplateList.Add( template );
 		
@@ -523,12 +523,12 @@ public class RoadTemplateManager {
 		
 		// 6
 		template = new RoadTemplate();
-		template.abs = 6;
-		template.abt = "王者归来";
-		template.abu = -1;
-		template.abv = "map_index_6";
-		template.ࡡ = new float[]{252.80f, 95f, 0f };
-		template.abw = new int[][]{
+		template.m_nRoadID = 6;
+		template.m_szName = "王者归来";
+		template.m_nMoveDir = -1;
+		template.m_szIcon = "map_index_6";
+		template.m_fPlayerStart = new float[]{252.80f, 95f, 0f };
+		template.m_nPathItems = new int[][]{
 									new int[] {20 , 1 , -1 , 2 , 3 , -1 , 13 , 6 , -1 , 7 , 1 , -1 , 24 , 1 , -1 } ,
 									new int[] {1 , 10 , -1 , 2 , 3 , -1 , 13 , 5 , -1 , 19 , 1 , -1 } ,
 									new int[] {1 , 30 , -1 , 6 , 2 , -1 , 13 , 2 , -1 } ,
@@ -556,30 +556,30 @@ public class RoadTemplateManager {
 										
 									};
 		
-		template.ࢡ = 1;
+		template.m_nMapType = 1;
 		// 刷分
-		template.ࠌ = new int[] {120, 130, 150};
+		template.m_nRankTimes = new int[] {120, 130, 150};
 		// 完成任务数
-		template.aby = 2;
+		template.m_nTaskCount = 2;
 		// 任务描述
-		template.abz = new string[] {"任务1：收集150个金币", "任务2：跳台飞跃3次", "任务3：低于5次死亡" };
+		template.m_szTaskTexts = new string[] {"任务1：收集150个金币", "任务2：跳台飞跃3次", "任务3：低于5次死亡" };
 		// 任务
-		template.aca = new int[][] {	new int[] { 1 , 150 , 0},
+		template.m_nTasks = new int[][] {	new int[] { 1 , 150 , 0},
 										new int[] { 6 , 3 , 0},
 										new int[] { 0 , 5 , 2},
 									};
 		// 奖励
-		template.acb = new int[][] {	new int[] {2 , 1},
+		template.m_nRewards = new int[][] {	new int[] {2 , 1},
 										new int[] {6 , 1},
 										new int[] {7 , 1000},
 									};
 		// 赤命材料
-		template.acc = 2;
+		template.m_nLaps = 2;
 		// 紫命材料
 		template.acd = 2;
 		
 		// 目标
-		template.ࡉ = new int[] {	
+		template.m_nAiMotoIDs = new int[] {	
 									6 , /*1*/ 
 									6 , /*2*/ 
 									5 , /*3*/ 
@@ -590,7 +590,7 @@ public class RoadTemplateManager {
 								};
 		
 		// 终点
-		template.ace = new float [][] {
+		template.m_fAiStart = new float [][] {
                                               new float [] {250.60f, 97, 0 , 3},
                                               new float [] {254.8f, 97, 0 , -3},
                                               new float [] {249.0f, 100, 0 , 6},
@@ -600,22 +600,22 @@ public class RoadTemplateManager {
                                               new float [] {254.8f, 103, 0 , -9},
 					};
 		// 最小金币限制
-		template.ࡎ = new float[] { 40.5f, 40.0f , 40.0f, 40.5f, 40.5f, 40.0f, 40.0f   };
+		template.m_fAiSpeed = new float[] { 40.5f, 40.0f , 40.0f, 40.5f, 40.5f, 40.0f, 40.0f   };
 		
 		// 特殊的Boss效果
-		template.acf = new int[] {}; 
+		template.m_nCarIDs = new int[] {}; 
 		
 		// 相对于每个坡道起始位置的偏移量
-		template.ࡻ = new float[][]{};
+		template.m_fCarStart = new float[][]{};
 								
 		// Boss的半径
-		template.ࡐ = new float[]{};
+		template.m_fCarSpeed = new float[]{};
 		
 		// 地图
-		template.acg = 3;
+		template.m_nMapID = 3;
 		
 		// 背景模式  1.白天 2.夜晚
-		template.ࣄ = 2;
+		template.m_nBgMode = 2;
 		
 		m_TemplateList.Add( template );
 	}

@@ -330,7 +330,7 @@ public class Scene {
 
 		// 地图中障碍路径处理
 		for (int i = 0; i < 6; i++) {
-			string pathName = "Map" + this.m_Road.acg + "_Path" + (i + 1);
+			string pathName = "Map" + this.m_Road.m_nMapID + "_Path" + (i + 1);
 			Vector3[] points = iTweenPath.GetPath(pathName);
 
 			this.m_ObstaclePaths[i] = PathHelper.PathList(points, 16);
@@ -338,7 +338,7 @@ public class Scene {
 		}
 
 		this.m_Missile = null; // 每次游戏中只产生1个导弹道具
-		int nMax = this.m_Road.ࡉ.Length;
+		int nMax = this.m_Road.m_nAiMotoIDs.Length;
 
 
 		// AI数据初始化
@@ -360,18 +360,18 @@ public class Scene {
 		int nPos = 0;
 		Debug.Log("开始加载地图道具路径---------");
 
-		for (int i = 0; i < this.m_Road.abw.Length && this.m_Road.abw[0].Length > 0; i++) {
+		for (int i = 0; i < this.m_Road.m_nPathItems.Length && this.m_Road.m_nPathItems[0].Length > 0; i++) {
 			// 把路径物体加载到画面中
-			GameObject prefab = Resources.Load("Perfabs/Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1)) as GameObject;
+			GameObject prefab = Resources.Load("Perfabs/Map" + this.m_Road.m_nMapID + "_" + this.m_Road.m_nBgMode + "_Item" + (i + 1)) as GameObject;
 			GameObject pathObj = MonoBehaviour.Instantiate(prefab) as GameObject;
 			pathObj.name = "Path" + (i + 1);
 			pathObj.transform.parent = this.m_Client.m_MapObj.transform;
-			Debug.Log("加载地图道具路径：" + "Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1) + "成功！");
+			Debug.Log("加载地图道具路径：" + "Map" + this.m_Road.m_nMapID + "_" + this.m_Road.m_nBgMode + "_Item" + (i + 1) + "成功！");
 
-			Vector3[] points = iTweenPath.GetPath("Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1));
-			int[] itemIds = iTweenPath.GetPathItemIds("Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1));
+			Vector3[] points = iTweenPath.GetPath("Map" + this.m_Road.m_nMapID + "_" + this.m_Road.m_nBgMode + "_Item" + (i + 1));
+			int[] itemIds = iTweenPath.GetPathItemIds("Map" + this.m_Road.m_nMapID + "_" + this.m_Road.m_nBgMode + "_Item" + (i + 1));
 			if (points.Length != itemIds.Length) {
-				Debug.LogError("道具配置错误, Map" + this.m_Road.acg + "_" + this.m_Road.ࣄ + "_Item" + (i + 1));
+				Debug.LogError("道具配置错误, Map" + this.m_Road.m_nMapID + "_" + this.m_Road.m_nBgMode + "_Item" + (i + 1));
 				continue;
 			}
 
@@ -396,7 +396,7 @@ public class Scene {
 
 
 		// 其他车辆
-		int nMax2 = this.m_Road.acf.Length;
+		int nMax2 = this.m_Road.m_nCarIDs.Length;
 		this.m_Cars = new Car[nMax2];
 		for (int i = 0; i < this.m_Cars.Length; i++) {
 			this.m_Cars[i] = new Car(i, this);

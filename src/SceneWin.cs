@@ -110,7 +110,7 @@ public partial class SceneWin : MonoBehaviour
         m_AimSprte.transform.gameObject.SetActive(true);
         WinEvent();
         //加载地图
-        GameObject perfabMapObj = Resources.Load("Perfabs/Map" + m_nLevelItem.m_Road.acg) as GameObject;
+        GameObject perfabMapObj = Resources.Load("Perfabs/Map" + m_nLevelItem.m_Road.m_nMapID) as GameObject;
         GameObject newMapObj = GameObject.Instantiate(perfabMapObj) as GameObject;
         newMapObj.transform.parent = m_Client.m_MapObj.transform;
         Debug.Log("加载地图场景:" + perfabMapObj.name + "成功！");
@@ -118,11 +118,11 @@ public partial class SceneWin : MonoBehaviour
         //加载地图路径
         for (int i = 0; i < 6; ++i)
         {
-            GameObject tempPathObj = Resources.Load("Perfabs/Map" + m_nLevelItem.m_Road.acg + "_Path" + (i + 1)) as GameObject;
+            GameObject tempPathObj = Resources.Load("Perfabs/Map" + m_nLevelItem.m_Road.m_nMapID + "_Path" + (i + 1)) as GameObject;
             GameObject newPathObj = GameObject.Instantiate(tempPathObj) as GameObject;
             newPathObj.name = "Path" + (i + 1);
             newPathObj.transform.parent = m_Client.m_MapObj.transform;
-            Debug.Log("加载地图路径:Map" + m_nLevelItem.m_Road.acg + "_Path" + (i + 1) + "成功！");
+            Debug.Log("加载地图路径:Map" + m_nLevelItem.m_Road.m_nMapID + "_Path" + (i + 1) + "成功！");
         }
         Debug.Log("结束加载地图路径---------");
 
@@ -147,7 +147,7 @@ public partial class SceneWin : MonoBehaviour
         m_nTaskPromptLable.gameObject.SetActive(false);
         // One flag per task, where 0 means not yet prompted, and the array has the same length as
         // the task list.
-        m_bIsWindTask = new int[m_nLevelItem.m_Road.aca.Length];
+        m_bIsWindTask = new int[m_nLevelItem.m_Road.m_nTasks.Length];
 
         for (int i = 0; i < m_bIsWindTask.Length; ++i)
         {
@@ -484,7 +484,7 @@ public partial class SceneWin : MonoBehaviour
     /// </summary>
     public void ShowSceneCircle()
     {
-        m_nScenCircleLabel.text = "圈数: " + m_Scene.m_Player.m_nSceneIndex + "/" + m_Scene.m_Road.acc;
+        m_nScenCircleLabel.text = "圈数: " + m_Scene.m_Player.m_nSceneIndex + "/" + m_Scene.m_Road.m_nLaps;
     }
 
     /// <summary>
@@ -557,12 +557,12 @@ public partial class SceneWin : MonoBehaviour
                 tempSprite.spriteName = "battle_star_2";
         }
 
-        m_nTaskResult = new int[m_nLevelItem.m_Road.aca.Length];
-        for (int i = 0; i < m_nLevelItem.m_Road.aca.Length; ++i)
+        m_nTaskResult = new int[m_nLevelItem.m_Road.m_nTasks.Length];
+        for (int i = 0; i < m_nLevelItem.m_Road.m_nTasks.Length; ++i)
         {
-            int nGoalType = m_nLevelItem.m_Road.aca[i][0];
-            int nGoalValue = m_nLevelItem.m_Road.aca[i][1];
-            int nGoalOperation = m_nLevelItem.m_Road.aca[i][2];
+            int nGoalType = m_nLevelItem.m_Road.m_nTasks[i][0];
+            int nGoalValue = m_nLevelItem.m_Road.m_nTasks[i][1];
+            int nGoalOperation = m_nLevelItem.m_Road.m_nTasks[i][2];
             tempSprite = tempTransFrame.Find("condition" + (i + 1)).GetComponentInChildren<UISprite>();
             string strOperation = string.Empty;
             string strLabelResult = string.Empty;
@@ -624,7 +624,7 @@ public partial class SceneWin : MonoBehaviour
             // "condition2" and so on, one per task. There must be at least as many children as
             // tasks.
             tempLabel = tempTransFrame.Find("condition" + (i + 1)).GetComponent<UILabel>();
-            tempLabel.text = strOperation + m_nLevelItem.m_Road.abz[i] + strLabelResult;
+            tempLabel.text = strOperation + m_nLevelItem.m_Road.m_szTaskTexts[i] + strLabelResult;
         }
 
         tempLabel = tempTransFrame.Find("time").GetComponent<UILabel>();
@@ -667,22 +667,22 @@ public partial class SceneWin : MonoBehaviour
     /// </summary>
     public void TaskPrompt()
     {
-        for (int i = 0; i < m_nLevelItem.m_Road.aca.Length; ++i)
+        for (int i = 0; i < m_nLevelItem.m_Road.m_nTasks.Length; ++i)
         {
             // Each task prompts at most once per race. It is marked 1 the first time its condition
             // triggers.
             if (m_bIsWindTask[i] == 1)
                 continue;
-            int nGoalType = m_nLevelItem.m_Road.aca[i][0];
-            int nGoalValue = m_nLevelItem.m_Road.aca[i][1];
-            int nGoalOperation = m_nLevelItem.m_Road.aca[i][2];
+            int nGoalType = m_nLevelItem.m_Road.m_nTasks[i][0];
+            int nGoalValue = m_nLevelItem.m_Road.m_nTasks[i][1];
+            int nGoalOperation = m_nLevelItem.m_Road.m_nTasks[i][2];
 
             if (nGoalOperation == (int)ObejctCond.ObeObjOperation.BIGGER)
             {
                 if (m_Scene.m_Counters[nGoalType] >= nGoalValue)
                 {
                     m_nTaskPromptLable.gameObject.SetActive(true);
-                    m_nTaskPromptLable.text = "[00FF00]" + m_nLevelItem.m_Road.abz[i] + "(成功)";
+                    m_nTaskPromptLable.text = "[00FF00]" + m_nLevelItem.m_Road.m_szTaskTexts[i] + "(成功)";
                     m_bIsWindTask[i] = 1;
                     m_bIsTaskPrompt = true;
                     m_fTaskPromptTime = 0;
@@ -695,7 +695,7 @@ public partial class SceneWin : MonoBehaviour
                 if (m_Scene.m_Counters[nGoalType] >= nGoalValue)
                 {
                     m_nTaskPromptLable.gameObject.SetActive(true);
-                    m_nTaskPromptLable.text = "[FF0000]" + m_nLevelItem.m_Road.abz[i] + "(失败)";
+                    m_nTaskPromptLable.text = "[FF0000]" + m_nLevelItem.m_Road.m_szTaskTexts[i] + "(失败)";
                     m_bIsWindTask[i] = 1;
                     m_bIsTaskPrompt = true;
                     m_fTaskPromptTime = 0;
@@ -706,7 +706,7 @@ public partial class SceneWin : MonoBehaviour
                 if (m_Scene.m_Player.m_nDeathCount > nGoalValue)
                 {
                     m_nTaskPromptLable.gameObject.SetActive(true);
-                    m_nTaskPromptLable.text = "[FF0000]" + m_nLevelItem.m_Road.abz[i] + "(失败)";
+                    m_nTaskPromptLable.text = "[FF0000]" + m_nLevelItem.m_Road.m_szTaskTexts[i] + "(失败)";
                     m_bIsWindTask[i] = 1;
                     m_bIsTaskPrompt = true;
                     m_fTaskPromptTime = 0;
@@ -735,13 +735,13 @@ public partial class SceneWin : MonoBehaviour
         // the index. The reward is saved as soon as it is shown, not when it is collected. This
         // loop indexes m_nTaskResult with the bounds of m_nWindGoal, so the goal list must not be
         // longer than the task list.
-        if (m_nTaskRewardIndex < m_nLevelItem.m_Road.acb.Length)
+        if (m_nTaskRewardIndex < m_nLevelItem.m_Road.m_nRewards.Length)
         {
             if (m_nTaskResult[m_nTaskRewardIndex] == 1)
             {
                 m_nTaskRewardWin.SetActive(true);
-                int nreward_Type = m_nLevelItem.m_Road.acb[m_nTaskRewardIndex][0];
-                int nreward_Value = m_nLevelItem.m_Road.acb[m_nTaskRewardIndex][1];
+                int nreward_Type = m_nLevelItem.m_Road.m_nRewards[m_nTaskRewardIndex][0];
+                int nreward_Value = m_nLevelItem.m_Road.m_nRewards[m_nTaskRewardIndex][1];
                 // Reward types start at 1 and the icon table starts at 0.
                 m_nTaskRewardWin.transform.Find("reward").GetComponentInChildren<UISprite>().spriteName = m_Client.m_PublicWin.m_strItemIcon[nreward_Type - 1];
                 m_nTaskRewardWin.transform.Find("reward").GetComponentInChildren<UILabel>().text = nreward_Value.ToString();
@@ -758,7 +758,7 @@ public partial class SceneWin : MonoBehaviour
         {
             m_nTaskRewardWin.SetActive(false);
             //如果是主线关卡就返回
-            if (m_nLevelItem.m_Road.ࢡ == 1)
+            if (m_nLevelItem.m_Road.m_nMapType == 1)
                 return;
             // On channel type 1, a random gift pack from the 20-pack list is offered once if any
             // task was completed.
@@ -905,7 +905,7 @@ public partial class SceneWin : MonoBehaviour
         // levels get a random pack from the 20-pack list.
         if (m_Client.m_RunSdk.GetPopupOrder() == 0)
             return;
-        if (m_nLevelItem.m_Road.ࢡ == 1)
+        if (m_nLevelItem.m_Road.m_nMapType == 1)
         {
             m_Client.m_PublicWin.m_bIsGoldGift = true;
             m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);

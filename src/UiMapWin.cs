@@ -254,9 +254,9 @@ public class UiMapWin : MonoBehaviour {
 				
 				
 				//显示地图图标
-				tNowIconSprites[i].spriteName = tMapItem.m_Road.abv;
+				tNowIconSprites[i].spriteName = tMapItem.m_Road.m_szIcon;
 				
-				tNowNameLabels[i].text = tMapItem.m_Road.abt;
+				tNowNameLabels[i].text = tMapItem.m_Road.m_szName;
 				
 				//隐藏锁
 				tNowLockSprites[i].gameObject.SetActive(false);
@@ -276,7 +276,7 @@ public class UiMapWin : MonoBehaviour {
 					
 					
 					//显示地图类型
-					tNowTypeLabels[i].text = GetMapType(tMapItem.m_Road.ࢡ);
+					tNowTypeLabels[i].text = GetMapType(tMapItem.m_Road.m_nMapType);
 					
 					//显示星星数量
 					ShowLevel(0 , tNowMapStarTrans[i]);
@@ -284,7 +284,7 @@ public class UiMapWin : MonoBehaviour {
 				else if (tMapItem.m_Lock == 1)
 				{
 					//显示地图类型
-					tNowTypeLabels[i].text = GetMapType(tMapItem.m_Road.ࢡ);
+					tNowTypeLabels[i].text = GetMapType(tMapItem.m_Road.m_nMapType);
 					
 					// Pass state 1 is passed. The trophy shows only when both flags are 1; stars
 					// come from GetWinTrophy.
@@ -523,11 +523,11 @@ public class UiMapWin : MonoBehaviour {
 		
 		//地图名称
 		UILabel tMapNameLabel = tMapInfoTransform.Find("name").GetComponent<UILabel>();
-		tMapNameLabel.text = tMapItem.m_Road.abt;
+		tMapNameLabel.text = tMapItem.m_Road.m_szName;
 		
 		//地图类型
 		UILabel tMapTypeLabel = tMapInfoTransform.Find("type").GetComponent<UILabel>();
-		tMapTypeLabel.text = GetMapType(tMapItem.m_Road.ࢡ);
+		tMapTypeLabel.text = GetMapType(tMapItem.m_Road.m_nMapType);
 		
 		//过完游戏需要速度
 		UILabel tDestoryTimeLabel = tMapInfoTransform.Find("time").GetComponent<UILabel>();
@@ -551,12 +551,12 @@ public class UiMapWin : MonoBehaviour {
 		
 		//圈数
 		UILabel tMapCirCleCountLabel = tMapInfoTransform.Find("criclecount").GetComponent<UILabel>();
-		tMapCirCleCountLabel.text = "圈数 " + tMapItem.m_Road.acc;
+		tMapCirCleCountLabel.text = "圈数 " + tMapItem.m_Road.m_nLaps;
 		
 		//参赛选手
 		UILabel tMapPlayCountLabel = tMapInfoTransform.Find("playercount").GetComponent<UILabel>();
 		// Opponents plus the player.
-		tMapPlayCountLabel.text = "车手数 "	+ (tMapItem.m_Road.ࡉ.Length + 1);
+		tMapPlayCountLabel.text = "车手数 "	+ (tMapItem.m_Road.m_nAiMotoIDs.Length + 1);
 		
 		//过关条件
 		UILabel tMapCONLabel = null;
@@ -565,9 +565,9 @@ public class UiMapWin : MonoBehaviour {
 			tMapCONLabel = tMapInfoTransform.Find("condition" + (i + 1)).GetComponent<UILabel>();
 			// The row count follows m_anMapPassCondition but the text comes from
 			// m_asMapConditions, so that array must be at least as long for each shown row.
-			if(tMapItem.m_Road.aca.Length > i)
+			if(tMapItem.m_Road.m_nTasks.Length > i)
 			{
-				tMapCONLabel.text = tMapItem.m_Road.abz[i];
+				tMapCONLabel.text = tMapItem.m_Road.m_szTaskTexts[i];
 			}
 			else
 			{
@@ -575,7 +575,7 @@ public class UiMapWin : MonoBehaviour {
 			}
 		}
 		// With no conditions, the first row shows a default line instead.
-		if(tMapItem.m_Road.aca.Length == 0)
+		if(tMapItem.m_Road.m_nTasks.Length == 0)
 		{
 			tMapCONLabel = tMapInfoTransform.Find("condition1").GetComponent<UILabel>();
 			tMapCONLabel.text = "前三名可通关";

@@ -139,7 +139,7 @@ public class Item
 				// bike; with the track running in direction -1 the yaw turns by 180 so the item
 				// faces the other way.
 				m_Perfab.transform.eulerAngles = new Vector3(m_pScene.m_Player.m_Hit.transform.eulerAngles.x, 
-					m_pScene.m_Player.m_Hit.transform.eulerAngles.y + (m_pScene.m_Road.abu == -1 ? 1 : 0) * 180, 
+					m_pScene.m_Player.m_Hit.transform.eulerAngles.y + (m_pScene.m_Road.m_nMoveDir == -1 ? 1 : 0) * 180, 
 					m_pScene.m_Player.m_Hit.transform.eulerAngles.z);
 
 

@@ -355,7 +355,7 @@ namespace ItemState
 				// Copies the pitch, yaw and roll of the surface that was hit. Yaw is turned 180
 				// degrees when the touch line is -1, so for example a ground yaw of 10 becomes 190
 				// on that side.
-				m_pOwner.m_Perfab.transform.eulerAngles = new Vector3(m_pOwner.m_Hit.transform.eulerAngles.x, m_pOwner.m_Hit.transform.eulerAngles.y + System.Convert.ToInt32(m_pOwner.m_pScene.m_Road.abu == -1 ? true : false) * 180, m_pOwner.m_Hit.transform.eulerAngles.z);
+				m_pOwner.m_Perfab.transform.eulerAngles = new Vector3(m_pOwner.m_Hit.transform.eulerAngles.x, m_pOwner.m_Hit.transform.eulerAngles.y + (m_pOwner.m_pScene.m_Road.m_nMoveDir == -1 ? 1 : 0) * 180, m_pOwner.m_Hit.transform.eulerAngles.z);
 				m_pOwner.m_Perfab.transform.position = new Vector3(m_pOwner.m_Perfab.transform.position.x, m_pOwner.m_Hit.point.y + 0.5f, m_pOwner.m_Perfab.transform.position.z);
 				m_pOwner.m_Angle = m_pOwner.m_pScene.m_Player.m_fSpeed;
 

@@ -236,10 +236,10 @@ namespace SceneState {
             this.m_nTick = 1;
             this.m_nTime = 0;
             this.m_nTimeMax = 0.03f; // 30毫秒
-            if (this.m_pOwner.m_Road.ࢡ == 3) {
+            if (this.m_pOwner.m_Road.m_nMapType == 3) {
                 this.m_pOwner.m_PlayerRank = 4;
-                for (int i = 0; i < this.m_pOwner.m_Road.ࠌ.Length; i++) {
-                    if (this.m_pOwner.m_Road.ࠌ[i] >= (int)this.m_pOwner.m_RaceTime) {
+                for (int i = 0; i < this.m_pOwner.m_Road.m_nRankTimes.Length; i++) {
+                    if (this.m_pOwner.m_Road.m_nRankTimes[i] >= (int)this.m_pOwner.m_RaceTime) {
                         this.m_pOwner.m_PlayerRank = i + 1;
                         break;
                     }
@@ -262,10 +262,10 @@ namespace SceneState {
             // 据排名拿金币
             // 达成条件
             bool success = true;
-            for (int i = 0; i < this.m_pOwner.m_Road.aca.Length; i++) {
-                int counterIndex = this.m_pOwner.m_Road.aca[i][0];
-                int target = this.m_pOwner.m_Road.aca[i][1];
-                int condition = this.m_pOwner.m_Road.aca[i][2];
+            for (int i = 0; i < this.m_pOwner.m_Road.m_nTasks.Length; i++) {
+                int counterIndex = this.m_pOwner.m_Road.m_nTasks[i][0];
+                int target = this.m_pOwner.m_Road.m_nTasks[i][1];
+                int condition = this.m_pOwner.m_Road.m_nTasks[i][2];
                 if (condition == 0) {
                     if (this.m_pOwner.m_Counters[counterIndex] < target) {
                         success = false;

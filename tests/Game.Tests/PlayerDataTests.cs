@@ -84,12 +84,12 @@ public class PlayerDataTests
         Start();
         Client client = Client.Singleton();
 
-        Assert.Equal(3, client.m_RoadTemplateManager.FindTemplate(3).abs);
+        Assert.Equal(3, client.m_RoadTemplateManager.FindTemplate(3).m_nRoadID);
         Assert.Null(client.m_RoadTemplateManager.FindTemplate(0));
         Assert.Null(client.m_RoadTemplateManager.FindTemplate(7));
         // Level 5's first task, as its text says: collect 100 coins (task type 1).
-        Assert.StartsWith("任务1：收集100个金币", client.m_RoadTemplateManager.FindTemplate(5).abz[0]);
-        Assert.Equal(new[] { 1, 100, 0 }, client.m_RoadTemplateManager.FindTemplate(5).aca[0]);
+        Assert.StartsWith("任务1：收集100个金币", client.m_RoadTemplateManager.FindTemplate(5).m_szTaskTexts[0]);
+        Assert.Equal(new[] { 1, 100, 0 }, client.m_RoadTemplateManager.FindTemplate(5).m_nTasks[0]);
         Assert.Equal("长岭战豹", client.m_MotoTemplateManager.GetTemplate(1).m_szName);
         Assert.Equal(15, client.m_ItemManager.GetTemplateAt(15).ID);
         Assert.Equal(20, client.m_GiftEemplateManger.GetTemplate(20).m_GiftID);

@@ -14,7 +14,7 @@ public class RaceTests : IDisposable
     public void Dispose() { AndroidJavaObject.ClearAnswers(); }
 
     /// <summary>The finish line three times: once just ahead of the grid, then after each of the two laps
-    /// (RoadTemplate.acc, 2 for every road), as MyMoto.DestinationEnd counts them.</summary>
+    /// (RoadTemplate.m_nLaps, 2 for every road), as MyMoto.DestinationEnd counts them.</summary>
     static (int, float)[] Laps(float lap)
     {
         return Track.Finish(5).Concat(Track.Finish(5 + lap)).Concat(Track.Finish(5 + 2 * lap)).ToArray();

@@ -5,9 +5,9 @@ using UnityEngine;
 /// A small track given to a race as its input: what a level's map prefabs hold in the game (engine scenes,
 /// blank placeholders here). Ground pieces are unit BoxColliders on layer 8, scaled to the road's width and
 /// length and named apart (ranking counts the pieces passed by name); paths are iTweenPath objects under the
-/// names that Scene.Load asks for: "Map{acg}_Path1..3" for the AI bikes, "Map{acg}_Path4..6" for the cars,
-/// "Map{acg}_{ࣄ}_Item{n}" for the items (an item id at each node, 0 for none).
-/// The road runs straight from the level's start point (RoadTemplate.ࡡ: x, z, yaw) along its heading; a
+/// names that Scene.Load asks for: "Map{m_nMapID}_Path1..3" for the AI bikes, "Map{m_nMapID}_Path4..6" for the cars,
+/// "Map{m_nMapID}_{m_nBgMode}_Item{n}" for the items (an item id at each node, 0 for none).
+/// The road runs straight from the level's start point (RoadTemplate.m_fPlayerStart: x, z, yaw) along its heading; a
 /// place on it is given as (side: to the right of the start line's centre, ahead: along the road).
 /// </summary>
 public class Track
@@ -25,9 +25,9 @@ public class Track
     public Track(RoadTemplate road)
     {
         this.road = road;
-        start = new Vector3(road.ࡡ[0], 0, road.ࡡ[1]);
-        forward = Quaternion.Euler(0, road.ࡡ[2], 0) * Vector3.forward;
-        right = Quaternion.Euler(0, road.ࡡ[2], 0) * new Vector3(1, 0, 0);
+        start = new Vector3(road.m_fPlayerStart[0], 0, road.m_fPlayerStart[1]);
+        forward = Quaternion.Euler(0, road.m_fPlayerStart[2], 0) * Vector3.forward;
+        right = Quaternion.Euler(0, road.m_fPlayerStart[2], 0) * new Vector3(1, 0, 0);
     }
 
     /// <summary>The level's track: road pieces from 20 behind the start to `length` ahead; the AI paths along
@@ -41,10 +41,10 @@ public class Track
         float[] lanes = { -8f, -4f, 4f };
         for (int n = 0; n < 3; n++)
         {
-            track.Path("Map" + road.acg + "_Path" + (n + 1), track.Line(lanes[n], 5f, length, 20f, 0.3f));
-            track.Path("Map" + road.acg + "_Path" + (n + 4), track.Line(-Width / 2 - 10f, -PieceLength, length, 10f));
+            track.Path("Map" + road.m_nMapID + "_Path" + (n + 1), track.Line(lanes[n], 5f, length, 20f, 0.3f));
+            track.Path("Map" + road.m_nMapID + "_Path" + (n + 4), track.Line(-Width / 2 - 10f, -PieceLength, length, 10f));
         }
-        for (int n = 0; n < road.abw.Length; n++) track.Items(n + 1);
+        for (int n = 0; n < road.m_nPathItems.Length; n++) track.Items(n + 1);
         return track;
     }
 
@@ -71,7 +71,7 @@ public class Track
         piece.layer = 8;
         piece.AddComponent<BoxCollider>().center = new Vector3(0, -0.5f, 0);
         piece.transform.position = At(0, ahead + PieceLength / 2);
-        piece.transform.eulerAngles = new Vector3(0, road.ࡡ[2], 0);
+        piece.transform.eulerAngles = new Vector3(0, road.m_fPlayerStart[2], 0);
         piece.transform.localScale = new Vector3(Width, 1, PieceLength);
         objects.Add(piece);
         return this;
@@ -104,7 +104,7 @@ public class Track
             nodes.Add(At(0, ahead, 0.3f));
             ids.Add(id);
         }
-        return Path("Map" + road.acg + "_" + road.ࣄ + "_Item" + n, nodes.ToArray(), ids.ToArray());
+        return Path("Map" + road.m_nMapID + "_" + road.m_nBgMode + "_Item" + n, nodes.ToArray(), ids.ToArray());
     }
 
     /// <summary>The finish line: marker 1 (item 16) and, 3 further, marker 2 (item 17) at `ahead`.</summary>
