@@ -244,18 +244,18 @@ public class AiMoto
         {
             if (m_fMoveTargetSpeed < m_fCruiseSpeed)
             {
-                // Eases toward cruise at twice the template's acm per second; with acm 5 and a 60
+                // Eases toward cruise at twice the template's m_nSpeed per second; with m_nSpeed 5 and a 60
                 // fps delta, each frame adds about 0.17.
                 m_fMoveTargetSpeed += m_MotoTemplate.m_nSpeed * 2f * delta;
 
                 // Overshoot is clamped to cruise; reaching cruise ends a boost, so the scene's
-                // boost counter zg is given back here.
+                // boost counter m_AiBoostCount is given back here.
                 if (m_fMoveTargetSpeed > m_fCruiseSpeed)
                 {
                     m_fMoveTargetSpeed = m_fCruiseSpeed;
                     if (m_nSpeedFlag == 1)
                     {
-                        // Releases the boost slot taken in SetSpeedFlag; without it zg would only
+                        // Releases the boost slot taken in SetSpeedFlag; without it m_AiBoostCount would only
                         // grow and boosts would stop being granted.
                         m_Scene.m_AiBoostCount--;
                     }
@@ -266,7 +266,7 @@ public class AiMoto
             else if (m_fMoveTargetSpeed > m_fCruiseSpeed)
             {
                 // A boost usually starts above cruise, so easing down to cruise ends it too and
-                // gives its zg slot back.
+                // gives its m_AiBoostCount slot back.
                 m_fMoveTargetSpeed -= m_MotoTemplate.m_nSpeed * 2f * delta;
                 if (m_fMoveTargetSpeed < m_fCruiseSpeed)
                 {
@@ -301,13 +301,13 @@ public class AiMoto
     {
         if (m_nSpeedFlag == 0)
         {
-            // Flag 1 is a boost capped by the scene counter zg: at most three bikes boost at once
-            // (zg 0, 1, 2 admit one more).
+            // Flag 1 is a boost capped by the scene counter m_AiBoostCount: at most three bikes boost at once
+            // (m_AiBoostCount 0, 1, 2 admit one more).
             if (nSpeedFlag == 1 && m_Scene.m_AiBoostCount <= 2)
             {
                 m_Scene.m_AiBoostCount++;
                 m_nSpeedFlag = 1;
-                // Cruise becomes 34 to 38 plus 6% of the scene's acn, capped at 39; with acn 50
+                // Cruise becomes 34 to 38 plus 6% of the player's m_nRange, capped at 39; with m_nRange 50
                 // the range is 37 to 41, clamped to 39.
                 m_fCruiseSpeed = UnityEngine.Random.Range(34f, 38f) + m_Scene.m_Player.m_MotoTemplate.m_nRange * 0.06f;
 
@@ -765,7 +765,7 @@ public class AiMoto
     public void SetStateHit()
     {
         // A crash is refused while already crashed or respawning, which also prevents double
-        // handling of the zg slot.
+        // handling of the m_AiBoostCount slot.
         if (m_CurStatus != AiMotoState.STATUS.HIT && m_CurStatus != AiMotoState.STATUS.RESET)
         {
             m_StateMachine.ChangeState(m_StateHit);

@@ -250,7 +250,7 @@ namespace AiMotoState
             m_nTimeMax = 0.1f;
             m_nFrame = 0;
 
-            // A boosting bike hands back its zg slot here, since a crash keeps Update from easing
+            // A boosting bike hands back its m_AiBoostCount slot here, since a crash keeps Update from easing
             // out of the boost.
             if (m_pOwner.m_nSpeedFlag == 1)
             {

@@ -73,7 +73,7 @@ namespace MyMotoSecondState
 						return;
 					}
 					
-					// ur is a cooldown timer: 0 means ready, and any positive value counts up
+					// m_fAttackTime is a cooldown timer: 0 means ready, and any positive value counts up
 					// until it reaches 3.6 s, then resets to 0. Setting it to 0.001 below starts
 					// it, so a successful attack blocks the next one for about 3.6 s.
 					if(m_pOwner.m_fAttackTime > 0)
@@ -91,16 +91,16 @@ namespace MyMotoSecondState
 					}
 					
 					
-					// The order of the lookups gives priority. A target found by wr wins, then ws,
-					// then the parameterless ࢠ, and only the first match triggers an attack.
+					// The order of the lookups gives priority. A target found by CheckLeftAttack wins, then CheckRightAttack,
+					// then the parameterless CheckForwardAttack, and only the first match triggers an attack.
 					AiMoto pAttackTarget = m_pOwner.CheckLeftAttack();
 					bool blUseSkill = false;
 					if(pAttackTarget != null)
 					{
 						
 						m_pOwner.m_AiEnemy = pAttackTarget;
-						// zt records the chosen side for the scene: 1 with the wr target, -1 with
-						// ws, and 0 with the parameterless ࢠ.
+						// m_fRate records the chosen side for the scene: 1 with the CheckLeftAttack target, -1 with
+						// CheckRightAttack, and 0 with the parameterless CheckForwardAttack.
 						m_pOwner.m_SceneWin.m_Scene.m_SlowState.m_fRate = 1;
 						m_pOwner.ChangeToSecondAttackLeft();
 						
@@ -176,7 +176,7 @@ namespace MyMotoSecondState
 					}
 					
 					// Aiming needs a held item whose state is PICK_WEAPONS. With no item at all,
-					// the check above has already run, so ࠌ is not null here.
+					// the check above has already run, so m_Horn is not null here.
 					if(m_pOwner.m_SceneWin.m_Scene.m_Horn.m_Status != ItemState.STATUS.PICK_WEAPONS)
 					{
 						return;
@@ -195,7 +195,7 @@ namespace MyMotoSecondState
 						m_pOwner.ChangeToSecondAutoAttack();
 							
 						// -1 matches no branch, so this state does nothing more until it is left.
-						// Setting ys.uk before calling ࡨ hands the target to ys first.
+						// Setting m_Player.m_AiEnemy before calling ChangeToSecondAutoAttack hands the target over first.
 						m_nTick = -1;
 						
 					
@@ -216,8 +216,8 @@ namespace MyMotoSecondState
 	
 	
 	/// <summary>
-	/// AttackLeft, AttackRight and AttackForward share one timeline: 0.3 s wind-up, then oj on the
-	/// target, then 1 s before ࡓ ends the attack. They differ only in the status they record.
+	/// AttackLeft, AttackRight and AttackForward share one timeline: 0.3 s wind-up, then SetStateHit on the
+	/// target, then 1 s before ChangeToSecondIdle ends the attack. They differ only in the status they record.
 	/// </summary>
 	public class AttackLeft : State<MyMoto>
 	{
@@ -251,13 +251,13 @@ namespace MyMotoSecondState
 			}
 			else if(m_nTick == 2)
 			{
-				// If uk is null, the state stays at tick 2 and retries each frame, so the attack
+				// If m_AiEnemy is null, the state stays at tick 2 and retries each frame, so the attack
 				// waits rather than skipping the hit.
 				if(m_pOwner.m_AiEnemy != null)
 				{
 					m_pOwner.m_AiEnemy.SetStateHit();
 					
-					// oj is called on the target once only, because the state moves straight on to
+					// SetStateHit is called on the target once only, because the state moves straight on to
 					// tick 3.
 					m_nTick = 3;
 					m_nTime = 0;
@@ -409,8 +409,8 @@ namespace MyMotoSecondState
 	}
 	
 	/// <summary>
-	/// AutoAttack plays a sound, calls sb on the held item and hides the aim sprite, then waits 0.6
-	/// s and goes idle at tick -1. Enter reads ࠌ without a null check, so it needs a held item.
+	/// AutoAttack plays a sound, calls ChangeToThrowWeapons on the held item and hides the aim sprite, then waits 0.6
+	/// s and goes idle at tick -1. Enter reads m_Horn without a null check, so it needs a held item.
 	/// </summary>
 	public class AutoAttack : State<MyMoto>
 	{
@@ -429,7 +429,7 @@ namespace MyMotoSecondState
 			m_nTick = 1;
 			m_nTime = 0;
 			m_nTimeMax = 0.6f;
-			// Enter reads ࠌ without checking for null, so this state must only be entered while an
+			// Enter reads m_Horn without checking for null, so this state must only be entered while an
 			// item is held, as the idle weapon poll ensures.
 			m_pOwner.m_SceneWin.m_Scene.m_Horn.ChangeToThrowWeapons();
 			m_pOwner.m_SceneWin.m_AimSprte.gameObject.SetActive(false);

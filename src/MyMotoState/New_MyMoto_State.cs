@@ -47,7 +47,7 @@ namespace MyMotoState
             m_nTimeMax = 0.01f;
 
             m_pOwner.m_fSpeed = 0;
-            // ul and vl are reloaded from vn on every spawn, so values changed earlier in the run
+            // m_fSpeedinessOrg and m_fHeart are reloaded from m_MotoTemplate on every spawn, so values changed earlier in the run
             // do not carry over.
             m_pOwner.m_fSpeedinessOrg = m_pOwner.m_MotoTemplate.m_nRange;
 
@@ -98,7 +98,7 @@ namespace MyMotoState
         }
 
         /// <summary>
-        /// MoveEnd is not called by Execute. Whatever calls it moves the bike on by way of wy.
+        /// MoveEnd is not called by Execute. Whatever calls it moves the bike on by way of ChangeToIdle.
         /// </summary>
         public void MoveEnd()
         {
@@ -132,8 +132,8 @@ namespace MyMotoState
     }
 
     /// <summary>
-    /// Reset puts ui back at the saved position ut, which Death records at the moment of the crash.
-    /// It then restores the stored rotations and local position, and calls xc on the next tick.
+    /// Reset puts m_pMyMotoGameObject back at the saved position m_TempVector, which Death records at the moment of the crash.
+    /// It then restores the stored rotations and local position, and calls ChangeToWalk on the next tick.
     /// </summary>
     public class Reset : State<MyMoto>
     {
@@ -153,7 +153,7 @@ namespace MyMotoState
 
             m_nTick = 1;
             m_nTime = 0;
-            // With m_nTimeMax at 0, tick 1 ends on the first frame, so xc runs one frame after the
+            // With m_nTimeMax at 0, tick 1 ends on the first frame, so ChangeToWalk runs one frame after the
             // transforms are restored.
             m_nTimeMax = 0;
 
@@ -163,7 +163,7 @@ namespace MyMotoState
             m_pOwner.m_PlayerTransform.transform.localEulerAngles = m_pOwner.m_PlayerEuleAngles;
             m_pOwner.m_PlayerTransform.transform.localPosition = m_pOwner.m_PlayerLocationPosition;
 
-            // The ride animation plays only when vj is null, which is the same condition Walk uses
+            // The ride animation plays only when m_pWeaponsObject is null, which is the same condition Walk uses
             // before it cross-fades.
             if (m_pOwner.m_AnimationCom != null && m_pOwner.m_pWeaponsObject == null)
             {
@@ -318,7 +318,7 @@ namespace MyMotoState
 
     /// <summary>
     /// MoveLeft rotates ui by -m_fTurnSpeed degrees per second on the Y axis. The turn speed ramps
-    /// up by ࡍ on each step until it reaches ࡕ, and the lean eases toward +16° on uj.
+    /// up by m_fTurnSpeedStep on each step until it reaches m_fTurnSpeedMax, and the lean eases toward +16° on m_MotoBodyTransform.
     /// </summary>
     public class MoveLeft : State<MyMoto>
     {
@@ -379,8 +379,8 @@ namespace MyMotoState
                     m_pOwner.m_pMyMotoGameObject.transform.Rotate(0, -m_fTurnSpeed * m_nTimeCount, 0);
 
                     m_fTurnSpeed = m_fTurnSpeed + m_pOwner.m_fTurnSpeedStep;
-                    // Turn speed is clamped between uo and ࡕ. Because uo equals the starting
-                    // speed, the lower clamp only matters if ࡍ is negative.
+                    // Turn speed is clamped between m_fTurnSpeedMin and m_fTurnSpeedMax. Because m_fTurnSpeedMin equals the starting
+                    // speed, the lower clamp only matters if m_fTurnSpeedStep is negative.
                     if (m_fTurnSpeed >= m_pOwner.m_fTurnSpeedMax)
                     {
                         m_fTurnSpeed = m_pOwner.m_fTurnSpeedMax;
@@ -521,7 +521,7 @@ namespace MyMotoState
 
         /// <summary>
         /// In all three jumps, the height rises at 4.5 units/s to 2.5, then falls at 5 units/s to
-        /// 0. At 0 the bike returns to the tw state. That takes about 0.56 s up and 0.5 s down, so
+        /// 0. At 0 the bike returns to the mWalk state. That takes about 0.56 s up and 0.5 s down, so
         /// about 1.06 s in total.
         /// </summary>
         public override void Enter()
@@ -727,7 +727,7 @@ namespace MyMotoState
             m_nTime = 0;
             m_nTimeMax = 0.006f;
 
-            // A straight jump spins on Y around ࢳ rather than rolling on Z, and plays the jump
+            // A straight jump spins on Y around m_GeonTransform rather than rolling on Z, and plays the jump
             // animation.
             m_fSpinAngle = -15;
 
@@ -845,8 +845,8 @@ namespace MyMotoState
 
     /// <summary>
     /// Death has two phases. First, 0.3 s of throw-up motion with the crash overlay hidden. Then
-    /// 1.8 s with the overlay shown, after which the bike is marked with vh = true and vg = 0 and
-    /// wz is called.
+    /// 1.8 s with the overlay shown, after which the bike is marked with m_bMyMotoUseItemCanMove = true and m_fMyMotoControlTime = 0 and
+    /// ChangeToReset is called.
     /// </summary>
     public class Death : State<MyMoto>
     {
@@ -871,7 +871,7 @@ namespace MyMotoState
             //弹出	摄影机自由移动
             m_nFrame = 0;
 
-            // The crash position is saved into ut, and Reset later puts the bike back at this
+            // The crash position is saved into m_TempVector, and Reset later puts the bike back at this
             // point.
             m_pOwner.m_TempVector.Set(
                 m_pOwner.m_pMyMotoGameObject.transform.position.x,
@@ -887,7 +887,7 @@ namespace MyMotoState
                 m_pOwner.m_AnimationCom.CrossFade("Player1_Death");
             }
 
-            // A held item is destroyed and the scene's item reference ࠌ is cleared together with
+            // A held item is destroyed and the scene's item reference m_Horn is cleared together with
             // it, so the weapon poll sees no item after a crash.
             if (m_pOwner.m_pWeaponsObject != null)
             {
@@ -910,7 +910,7 @@ namespace MyMotoState
             {
                 m_nTime = m_nTime + fTimeElapsed;
                 // Phase one uses the total time since entry, not a per-frame step. Both the
-                // translate and wp get a growing value, so the motion speeds up over the 0.3 s.
+                // translate and Forward get a growing value, so the motion speeds up over the 0.3 s.
                 if (m_nTime <= m_nTimeMax)
                 {
                     m_nTimeCount = m_nTime;
@@ -937,7 +937,7 @@ namespace MyMotoState
                 {
                     m_nTime = 0;
 
-                    // Scale and lean on uj are restored before the respawn flag is set, so the
+                    // Scale and lean on m_MotoBodyTransform are restored before the respawn flag is set, so the
                     // bike does not come back in the 90° crash pose.
                     m_pOwner.m_MotoBodyTransform.transform.localScale = new Vector3(1, 1, 1);
                     m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(0, 0, 0);
