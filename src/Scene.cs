@@ -297,7 +297,7 @@ public class Scene {
 	/// <summary>
 	/// 跳跃的摄象机
 	/// </summary>
-	public void UpdateJumpCamera(float height, float ࡔ) {
+	public void UpdateJumpCamera(float height, float fieldOfView) {
 		float ratio = height / 2.5f;
 		// 为了３差值进行跟随赋值
 		float angleY = Mathf.SmoothDampAngle(this.m_Camera.transform.eulerAngles.y,
@@ -312,7 +312,7 @@ public class Scene {
 
 		this.m_Camera.transform.position = this.m_Player.m_MotoBodyTransform.transform.position + new Vector3(0, m_Height, 0) + back * m_Distance;
 
-		this.m_Camera.fieldOfView = ࡔ - ratio * 15;
+		this.m_Camera.fieldOfView = fieldOfView - ratio * 15;
 	}
 
 	public bool Load() {
@@ -495,8 +495,8 @@ public class Scene {
 	public void RotationCamera(float direction) {
 		RotateCamera(direction);
 	}
-	public void JumpCamera(float height, float ࡔ) {
-		UpdateJumpCamera(height, ࡔ);
+	public void JumpCamera(float height, float fieldOfView) {
+		UpdateJumpCamera(height, fieldOfView);
 	}
 	public void CreateMissle() {
 		FireMissile();
