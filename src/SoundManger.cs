@@ -122,7 +122,7 @@ public class SoundManger  {
     {
 
         AudioClip audio = LoadMusic(musicName);
-        AudioSource bgSource = GetBgSource() as AudioSource;
+        AudioSource bgSource = GetBgSource();
         bgSource.clip = audio;
         bgSource.loop = loop;
         bgSource.volume = volume;
@@ -184,7 +184,7 @@ public class SoundManger  {
     public static void playAnotherMusic(string file, bool loop, float volume = 0.3f)
     {
         AudioClip mainClip = LoadMusic(file);
-        AudioSource mainSource = GetScensSource() as AudioSource;
+        AudioSource mainSource = GetScensSource();
         mainSource.clip = mainClip;
         mainSource.loop = loop;
         mainSource.volume = volume;

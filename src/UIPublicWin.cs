@@ -393,7 +393,7 @@ public class UIPublicWin : MonoBehaviour {
 			name = item.Find("Count").GetComponent<UILabel>();
 
 			// Gold pack 10 shows a fixed amount label instead of its description.
-			if((int)giftTemplate.m_GiftID == 10){
+			if(giftTemplate.m_GiftID == 10){
 				name.text = "10W金币";
 			}else{
 				name.text = giftTemplate.m_Text;
@@ -424,7 +424,7 @@ public class UIPublicWin : MonoBehaviour {
 			name = item.Find("name").GetComponent<UILabel>();
 			// Pack 9 raises max stamina, so its label reads as a limit increase. The other packs
 			// restore stamina by Items[0][1].
-			if((int)giftTemplate.m_GiftID == 9){
+			if(giftTemplate.m_GiftID == 9){
 				name.text = "体力上限+"+giftTemplate.m_Content[0][1];
 			}else{
 				name.text = "恢复" + giftTemplate.m_Content[0][1] + "体力";
@@ -489,8 +489,8 @@ public class UIPublicWin : MonoBehaviour {
 				}else{
 					name.text = "现仅需" + giftTemplate.m_PayCount + "元";
 				}
-				if(((int)giftTemplate.m_GiftID == 6 &&  m_Client.m_nPlayerBase.m_HappyGift == 1)
-				   ||((int)giftTemplate.m_GiftID == 5 &&  m_Client.m_nPlayerBase.m_NewGift == 1)){
+				if((giftTemplate.m_GiftID == 6 &&  m_Client.m_nPlayerBase.m_HappyGift == 1)
+				   ||(giftTemplate.m_GiftID == 5 &&  m_Client.m_nPlayerBase.m_NewGift == 1)){
 					item.gameObject.SetActive(false);
 				}
 				// When only the newbie gift has been bought, the blessing entry is moved to this
@@ -650,7 +650,7 @@ public class UIPublicWin : MonoBehaviour {
 		SoundManger.playOneShot(Comm.Game_Sound_Btn, 1f);
 		Debug.Log("购买");
 		//是否是金币礼包
-		if ((int)m_nGiftTemplate.m_GiftID == 20)
+		if (m_nGiftTemplate.m_GiftID == 20)
 		{
 			//金币足够
 			if (m_Client.m_nPlayerBase.m_Gold >= m_nGiftTemplate.m_PayCount)
@@ -755,19 +755,19 @@ public class UIPublicWin : MonoBehaviour {
 		name = giftWin.transform.Find("Info").Find("info").GetComponent<UILabel>();
 		if(m_nGiftTemplate.m_GiftID == 5 || m_nGiftTemplate.m_GiftID == 6){
 			if(m_Client.m_RunSdk.GetPhoneType() == 3){
-				if((int)m_nGiftTemplate.m_GiftID == 5){
+				if(m_nGiftTemplate.m_GiftID == 5){
 					name.text =  "购买新手礼包，原价6元，现仅需1元";
 				}else{
 					name.text =  "购买祝福礼包，原价6元，现仅需1元";
 				}
 			}else if(m_Client.m_RunSdk.GetPhoneType() == 2){
-				if((int)m_nGiftTemplate.m_GiftID == 5){
+				if(m_nGiftTemplate.m_GiftID == 5){
 					name.text =  "购买新手礼包，原价6元，现仅需0.1元";
 				}else{
 					name.text =  "购买祝福礼包，原价6元，现仅需0.1元";
 				}
 			}else if(m_Client.m_RunSdk.GetPhoneType() == 1){
-				if((int)m_nGiftTemplate.m_GiftID == 5){
+				if(m_nGiftTemplate.m_GiftID == 5){
 					name.text =  "购买新手礼包，原价6元，现仅需0.01元";
 				}else{
 					name.text =  "购买祝福礼包，原价6元，现仅需0.01元";

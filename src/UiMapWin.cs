@@ -748,7 +748,7 @@ public class UiMapWin : MonoBehaviour {
 		// clamp(slot - 1, 0, 1) * 130, so slot 0 gives (-280, 70), 1 gives (-70, 70), 2 gives
 		// (-280, -60) and 3 gives (-70, -60). The info panel grows from the clicked slot to (233,
 		// 15).
-		Vector3 toPos = new Vector3((int)(-280 + nMapPackItemID % 2 * 210) ,(int)( 70 - Mathf.Clamp(nMapPackItemID - 1 , 0 , 1) * 130) , 0f ) ;
+		Vector3 toPos = new Vector3((-280 + nMapPackItemID % 2 * 210) ,( 70 - Mathf.Clamp(nMapPackItemID - 1 , 0 , 1) * 130) , 0f ) ;
 		
 		
 		//获得地图信息子节点组件

@@ -564,7 +564,7 @@ public class Item
 		// Picks a random gift ID; the int overload of Random.Range excludes the upper bound, so
 		// every entry of m_n20RMBGift can be picked and the index stays in range. An empty array
 		// throws.
-		gid = Client.Singleton().m_PublicWin.m_n20RMBGift[(int)UnityEngine.Random.Range(0, Client.Singleton().m_PublicWin.m_n20RMBGift.Length)];
+		gid = Client.Singleton().m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, Client.Singleton().m_PublicWin.m_n20RMBGift.Length)];
 		
 		// Pauses the scene while the gift panel shows, and hides the effect, so the item needs an
 		// effect object.

@@ -311,7 +311,7 @@ public class ItemTemplateManager{
 	}
 	
 	public ItemTemplate GetTemplate(int nTemplateID){
-		return  (ItemTemplate)GetTemplateAt(nTemplateID);
+		return  GetTemplateAt(nTemplateID);
 	}
 	
 	public void Create(){
@@ -412,7 +412,7 @@ namespace ItemState
 					// missile 1 s later. This check runs after the target search, so a target
 					// found on the same update is dropped.
 					if(m_pOwner.m_n3DHigh > Comm.MISSILE_MAX_DISTANCE){
-						ParticleSystem pParticle = (ParticleSystem)m_pOwner.m_Perfab.transform.Find("burst").GetComponent<ParticleSystem>();
+						ParticleSystem pParticle = m_pOwner.m_Perfab.transform.Find("burst").GetComponent<ParticleSystem>();
 						pParticle.Play();
 						m_nTime = 0;
 						m_nTimeMax = 1;
@@ -440,7 +440,7 @@ namespace ItemState
 					// A hit means being within 1 unit of the target. Only a car is killed at the
 					// moment of impact. An item target is removed one second later, in tick 3.
 					if(Vector3.Distance(posTarget, m_pOwner.m_Perfab.transform.position) < 1.0){
-						ParticleSystem pParticle = (ParticleSystem)m_pOwner.m_Perfab.transform.Find("burst").GetComponent<ParticleSystem>();
+						ParticleSystem pParticle = m_pOwner.m_Perfab.transform.Find("burst").GetComponent<ParticleSystem>();
 						pParticle.Play();
 						SoundManger.playOneShot(Comm.Game_DaoDan_BaoZha, 1f);
 						if(tempValue == 1){

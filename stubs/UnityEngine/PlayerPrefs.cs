@@ -78,7 +78,7 @@ namespace UnityEngine
             {
                 string[] parts = line.Split('\t');
                 string text = Unescape(parts[2]);
-                d[Unescape(parts[1])] = parts[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : (object)text;
+                d[Unescape(parts[1])] = parts[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : text;
             }
             return d;
         }
