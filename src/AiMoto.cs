@@ -159,12 +159,12 @@ public class AiMoto
 
     public int m_nRank; // place in the race, set by Scene.GetPlayerRank
 
-    public int m_nMoveBackFrame;
+    public int m_nPassedSegments;
 
     /// <summary>
     /// 已跑完的赛道段总长度
     /// </summary>
-    private float m_fMoveBackTime;
+    private float m_fPassedLength;
 
     public RaycastHit m_hitInfo;
 
@@ -581,14 +581,14 @@ public class AiMoto
             {
                 // The finished segment adds the distance between the two colliders' origins, not
                 // the distance actually driven.
-                m_fMoveBackTime += Vector3.Distance(m_hitInfo.transform.position, m_LastTrackTransform.position);
+                m_fPassedLength += Vector3.Distance(m_hitInfo.transform.position, m_LastTrackTransform.position);
                 m_LastTrackTransform = m_hitInfo.transform;
-                m_nMoveBackFrame++;
+                m_nPassedSegments++;
                 m_fSegmentLength = 0;
             }
 
             m_fSegmentLength += nDelta;
-            m_fLength = m_fMoveBackTime + m_fSegmentLength;
+            m_fLength = m_fPassedLength + m_fSegmentLength;
         }
         else
         {
@@ -596,9 +596,9 @@ public class AiMoto
             // replaces the spawn length loaded in Load.
             m_LastTrackTransform = m_hitInfo.transform;
             m_fSegmentLength = 0;
-            m_fMoveBackTime = 0;
+            m_fPassedLength = 0;
             m_fLength = 0;
-            m_nMoveBackFrame = 0;
+            m_nPassedSegments = 0;
         }
     }
 

@@ -37,7 +37,7 @@ public class MyMoto
     public GameObject m_WheelBackTransform;//后轮
     public Animation m_AnimationCom;//动画组件
     public AiMoto m_AiEnemy;
-    public float m_fRunDistance;//目标速度
+    public float m_fMoveTargetSpeed;//目标速度
     public float m_fSpeed;					//当前速度
     public float m_fWait;
     public float m_fHp;
@@ -80,7 +80,7 @@ public class MyMoto
     public float m_fTurnSpeedMax;//转弯角速度上限
     public float m_fTurnSpeedMin;//转弯角速度下限
     public float m_fTurnSpeedStep;//转弯角速度每步增量
-    public float m_fSpeedArea;//行驶了的距离
+    public float m_fLength;//行驶了的距离
     public MotoTemplate m_MotoTemplate;//摩托车模版
     public Transform m_ItemT;//上一次经过的路面
     public Material m_Material;
@@ -93,8 +93,8 @@ public class MyMoto
     public float m_fGroundHeight;
     public RaycastHit m_Hit;
     public Vector3 m_TempVector;//死亡时的位置, Reset 回到这里
-    private float m_fTimeDaej;
-    private float m_fTimeReduceSpeed;
+    private float m_fSegmentLength;
+    private float m_fPassedLength;
     public int m_nID = 8;
     public float m_fSpeedinessOrg = 3.0f;//角色基础速度
     private Vector3 m_Ray = new Vector3();
@@ -130,7 +130,7 @@ public class MyMoto
         mAutoAttack = new MyMotoSecondState.AutoAttack(this);
 
 
-        m_fSpeedArea = 0.0f;
+        m_fLength = 0.0f;
         m_nSceneIndex = 0;
         m_MyMotoEulerAngles = Vector3.zero;
         m_PlayerEuleAngles = Vector3.zero;
@@ -158,27 +158,27 @@ public class MyMoto
         if (m_eStatus != MyMotoState.STATUS.CREATE && m_eStatus != MyMotoState.STATUS.READY &&
             m_eStatus != MyMotoState.STATUS.RESET && m_eStatus != MyMotoState.STATUS.DEATH)
         {
-            if (m_fSpeed < m_fRunDistance)
+            if (m_fSpeed < m_fMoveTargetSpeed)
             {
 
                 // Speed climbs toward the target at twice m_fHeart per second and is clamped so it
                 // never overshoots. For example, with m_fHeart 5 and a 0.02 s frame it gains 0.2,
-                // and it stops exactly at m_fRunDistance.
+                // and it stops exactly at m_fMoveTargetSpeed.
                 m_fSpeed += m_fHeart * 2.0f * fDeltaTime;
-                if (m_fSpeed > m_fRunDistance)
+                if (m_fSpeed > m_fMoveTargetSpeed)
                 {
-                    m_fSpeed = m_fRunDistance;
+                    m_fSpeed = m_fMoveTargetSpeed;
                 }
             }
-            else if (m_fSpeed > m_fRunDistance)
+            else if (m_fSpeed > m_fMoveTargetSpeed)
             {
 
                 // When the target drops, for example after a boost ends, speed falls at the
                 // template's deceleration per second, again clamped at the target.
                 m_fSpeed -= m_MotoTemplate.m_nSpeed * fDeltaTime;
-                if (m_fSpeed < m_fRunDistance)
+                if (m_fSpeed < m_fMoveTargetSpeed)
                 {
-                    m_fSpeed = m_fRunDistance;
+                    m_fSpeed = m_fMoveTargetSpeed;
                 }
             }
             // The wheel turns a fixed 30 degrees every frame, whatever the speed or frame time.
@@ -324,7 +324,7 @@ public class MyMoto
         m_pScreenEffect.SetActive(false);
 
         m_ItemT = null;
-        m_fSpeedArea = 0.0f;
+        m_fLength = 0.0f;
         // The rest angles and position are captured after the effects are attached, for the states
         // to restore later.
         m_MyMotoEulerAngles = m_GeonTransform.transform.localEulerAngles;
@@ -382,11 +382,11 @@ public class MyMoto
     {
         // The target speed is the base plus the zone boost (index 0) plus the nitrogen boost
         // (index 1). For example, 3 + 2 + 2 = 7. It is capped at 46, and nIndex is not used.
-        m_fRunDistance = m_fSpeedinessOrg + m_fAddSpeed[0] + m_fAddSpeed[1];
+        m_fMoveTargetSpeed = m_fSpeedinessOrg + m_fAddSpeed[0] + m_fAddSpeed[1];
 
-        if (m_fRunDistance >= 46.0f)
+        if (m_fMoveTargetSpeed >= 46.0f)
         {
-            m_fRunDistance = 46.0f;
+            m_fMoveTargetSpeed = 46.0f;
         }
 
         // The effects follow the boost flags, not m_fAddSpeed, so each flag must be set before
@@ -397,7 +397,7 @@ public class MyMoto
     public void Brake()
     {
         SoundManger.playOneShot(Comm.Game_Sound_Reduce_Speed, 1.0f);
-        // The brake removes 10 speed with a floor of 3 and cancels both boosts. m_fRunDistance is
+        // The brake removes 10 speed with a floor of 3 and cancels both boosts. m_fMoveTargetSpeed is
         // only recomputed on the next Speed call.
         m_fBrakeDistance = 1.3f;
         m_fSpeed -= 10.0f;
@@ -735,14 +735,14 @@ public class MyMoto
         return distance;
     }
 
-    public int m_RankIndex;
+    public int m_nPassedSegments;
 
     /// <summary>
     /// This uses m_Hit from the caller's latest ground raycast, so it must run straight after one
     /// that hit. Progress is the summed distance between centres of the road pieces passed, plus
     /// the movement since the last change of piece. The argument is that movement, not time.
     /// </summary>
-    public void Rank(float fDeltaTime)
+    public void Rank(float fDistance)
     {
         if (m_ItemT != null)
         {
@@ -750,23 +750,23 @@ public class MyMoto
             // count as one.
             if (m_ItemT.name != m_Hit.transform.name)
             {
-                m_fTimeReduceSpeed = m_fTimeReduceSpeed + Vector3.Distance(m_Hit.transform.position, m_ItemT.position);
+                m_fPassedLength = m_fPassedLength + Vector3.Distance(m_Hit.transform.position, m_ItemT.position);
                 m_ItemT = m_Hit.transform;
-                m_RankIndex++;
-                m_fTimeDaej = 0.0f;
+                m_nPassedSegments++;
+                m_fSegmentLength = 0.0f;
             }
 
-            m_fTimeDaej += fDeltaTime;
-            m_fSpeedArea = m_fTimeReduceSpeed + m_fTimeDaej;
+            m_fSegmentLength += fDistance;
+            m_fLength = m_fPassedLength + m_fSegmentLength;
         }
         else
         {
             // The first call only records the starting piece and resets all progress to zero.
             m_ItemT = m_Hit.transform;
-            m_fTimeDaej = 0.0f;
-            m_fTimeReduceSpeed = 0.0f;
-            m_fSpeedArea = 0.0f;
-            m_RankIndex = 0;
+            m_fSegmentLength = 0.0f;
+            m_fPassedLength = 0.0f;
+            m_fLength = 0.0f;
+            m_nPassedSegments = 0;
         }
     }
 

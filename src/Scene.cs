@@ -177,7 +177,7 @@ public class Scene {
 			MotoRank aiRank = new MotoRank(i, this.m_AiMotos[i].m_fLength);
 			this.m_Ranks.Add(aiRank);
 		}
-		MotoRank playerRank = new MotoRank(8, this.m_Player.m_fSpeedArea);
+		MotoRank playerRank = new MotoRank(8, this.m_Player.m_fLength);
 		this.m_Ranks.Add(playerRank);
 
 		// 根据分数大小进行排名，排名为数组下标0开始，加1
@@ -259,10 +259,10 @@ public class Scene {
 			MotoRank rank = this.m_Ranks[i];
 			text += "[index = " + rank.Score + ", distance = " + rank.useTimer + ", ";
 			if (rank.Score != 8) {
-				text += this.m_AiMotos[rank.Score].m_fCruiseSpeed + ", count = " + this.m_AiMotos[rank.Score].m_nMoveBackFrame + "]";
+				text += this.m_AiMotos[rank.Score].m_fCruiseSpeed + ", count = " + this.m_AiMotos[rank.Score].m_nPassedSegments + "]";
 			}
 			else {
-				text += this.m_Player.m_fSpeedinessOrg + ", count = " + this.m_Player.m_RankIndex + "]";
+				text += this.m_Player.m_fSpeedinessOrg + ", count = " + this.m_Player.m_nPassedSegments + "]";
 			}
 		}
 		Debug.LogWarning("排名: " + text);

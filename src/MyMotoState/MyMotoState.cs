@@ -281,7 +281,7 @@ namespace MyMotoState
                         // SmoothDampAngle takes the shortest way round, so a lean read as 350°
                         // eases toward 360, not backward through 180. The 0.1 s smoothing time
                         // gives a quick straighten.
-                        float cpfEa = Mathf.SmoothDampAngle(
+                        float leanAngle = Mathf.SmoothDampAngle(
                             m_pOwner.m_MotoBodyTransform.transform.eulerAngles.z,
                             0,
                             ref m_fAngleVelocity,
@@ -289,7 +289,7 @@ namespace MyMotoState
                         m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(
                             0,
                             0,
-                            cpfEa
+                            leanAngle
                             );
                     }
                 }
@@ -374,7 +374,7 @@ namespace MyMotoState
                     m_nTime = 0;
 
                     float fSpeed = 0;
-                    float cpfEa = 0;
+                    float leanAngle = 0;
 
                     m_pOwner.m_pMyMotoGameObject.transform.Rotate(0, -m_fTurnSpeed * m_nTimeCount, 0);
 
@@ -390,7 +390,7 @@ namespace MyMotoState
                         m_fTurnSpeed = m_pOwner.m_fTurnSpeedMin;
                     }
 
-                    cpfEa = Mathf.SmoothDampAngle(
+                    leanAngle = Mathf.SmoothDampAngle(
                         m_pOwner.m_MotoBodyTransform.transform.eulerAngles.z,
                         16,
                         ref m_fTiltVelocity,
@@ -398,7 +398,7 @@ namespace MyMotoState
                     m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(
                         0,
                         0,
-                        cpfEa
+                        leanAngle
                         );
 
                     //摩托车前进
@@ -468,7 +468,7 @@ namespace MyMotoState
                     m_nTimeCount = m_nTime;
                     m_nTime = 0;
 
-                    float cpfEa = 0;
+                    float leanAngle = 0;
 
                     m_pOwner.m_pMyMotoGameObject.transform.Rotate(0, m_fTurnSpeed * m_nTimeCount, 0);
 
@@ -482,7 +482,7 @@ namespace MyMotoState
                         m_fTurnSpeed = m_pOwner.m_fTurnSpeedMin;
                     }
 
-                    cpfEa = Mathf.SmoothDampAngle(
+                    leanAngle = Mathf.SmoothDampAngle(
                         m_pOwner.m_MotoBodyTransform.transform.eulerAngles.z,
                         -16,
                         ref m_fTiltVelocity,
@@ -490,7 +490,7 @@ namespace MyMotoState
                     m_pOwner.m_MotoBodyTransform.transform.localEulerAngles = new Vector3(
                         0,
                         0,
-                        cpfEa
+                        leanAngle
                         );
 
                     //摩托车前进

@@ -331,10 +331,10 @@ public class RaceTests : IDisposable
         // The nitrogen picked up on the way: nitrogen on adds 2 to the top speed, off takes it away.
         WaitUntil(game, () => player.m_fNitrogenValue > 0, 3);
         game.Click("BattleWin/Nitrogen");
-        Assert.Equal(player.m_fSpeedinessOrg + 2, player.m_fRunDistance);
+        Assert.Equal(player.m_fSpeedinessOrg + 2, player.m_fMoveTargetSpeed);
         Assert.True(player.m_pSpeedEffect.activeSelf);
         game.Click("BattleWin/Nitrogen");
-        Assert.Equal(player.m_fSpeedinessOrg, player.m_fRunDistance);
+        Assert.Equal(player.m_fSpeedinessOrg, player.m_fMoveTargetSpeed);
 
         // Left held: the bike turns left; released: it rides straight on.
         game.Press("Left/LeftBtn");
